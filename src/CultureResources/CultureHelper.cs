@@ -1,0 +1,198 @@
+using Autodesk.Common.AResourcesControl;
+using System;
+using System.Globalization;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace CultureResources
+{
+	internal class CultureHelper
+	{
+		private static Assembly resourceAssembly;
+
+		private static CultureManager cultureManager;
+
+		/// <summary>
+		/// -1 never matches a requested LCID, so the first GetCultureManagerByLcid call always
+		/// builds a manager.
+		/// </summary>
+		private static long currentLcid = -1L;
+
+		private static string currentCultureName = "";
+
+		private static CultureInfo systemUiCulture;
+
+		private static CultureInfo systemCulture;
+
+		private static CultureInfo savedUiCulture;
+
+		private static CultureInfo savedCulture;
+
+		[DllImport("kernel32.dll")]
+		private static extern int GetSystemDefaultLCID();
+
+		public static Assembly GetResourceAssembly()
+		{
+			if (CultureHelper.resourceAssembly == null)
+			{
+				Assembly executingAssembly = Assembly.GetExecutingAssembly();
+				return executingAssembly;
+			}
+			else
+			{
+				return CultureHelper.resourceAssembly;
+			}
+		}
+
+		public static void SetResourceAssembly(Assembly e)
+		{
+			CultureHelper.resourceAssembly = e;
+		}
+
+		public static CultureManager GetCultureManager()
+		{
+			CultureManager culture;
+			culture = CultureHelper.cultureManager;
+			return culture;
+		}
+
+		public static CultureManager GetCultureManagerByLcid(long e)
+		{
+			CultureManager culture;
+			// Same LCID as last time reuses the cached manager, building it only if none exists
+			// yet.
+			if (e == CultureHelper.currentLcid)
+			{
+				if (CultureHelper.cultureManager == null)
+				{
+					CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), e);
+					if (!CultureHelper.cultureManager.Loaded())
+					{
+						// Falls back to LCID 1 when resources for the requested LCID fail to load.
+						CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), (long)1);
+					}
+				}
+				culture = CultureHelper.cultureManager;
+				return culture;
+			}
+			else
+			{
+				// Records the new LCID before building, so a later call with the same value hits
+				// the cache even if loading fell back to LCID 1.
+				CultureHelper.currentLcid = e;
+				culture = CultureHelper.CreateCultureManagerByLcid(e);
+				return culture;
+			}
+		}
+
+		/// <summary>
+		/// Always replaces the shared manager, which GetCultureManager and both lookup methods then
+		/// return.
+		/// </summary>
+		public static CultureManager CreateCultureManagerByLcid(long e)
+		{
+			CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), e);
+			if (!CultureHelper.cultureManager.Loaded())
+			{
+				CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), (long)1);
+			}
+			CultureManager culture = CultureHelper.cultureManager;
+			return culture;
+		}
+
+		public static CultureManager GetCultureManagerByName(string e)
+		{
+			CultureManager culture;
+			// Rebuilds also when the thread UI culture no longer matches the cached name, for
+			// example after SetThreadCulture.
+			if (e != CultureHelper.currentCultureName || CultureHelper.currentCultureName != Thread.CurrentThread.CurrentUICulture.Name)
+			{
+				CultureHelper.currentCultureName = e;
+				culture = CultureHelper.CreateCultureManagerByName(e);
+				return culture;
+			}
+			else
+			{
+				if (CultureHelper.cultureManager == null)
+				{
+					CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), e);
+					if (!CultureHelper.cultureManager.Loaded())
+					{
+						// Falls back to en-US when resources for the requested name fail to load.
+						CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), "en-US");
+					}
+				}
+				culture = CultureHelper.cultureManager;
+				return culture;
+			}
+		}
+
+		public static CultureManager CreateCultureManagerByName(string e)
+		{
+			CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), e);
+			if (!CultureHelper.cultureManager.Loaded())
+			{
+				CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), "en-US");
+			}
+			CultureManager culture = CultureHelper.cultureManager;
+			return culture;
+		}
+
+		/// <summary>
+		/// Saves only one previous pair; a second call before RestoreThreadCulture overwrites it,
+		/// and restoring without a prior call assigns null.
+		/// </summary>
+		public static void SetThreadCulture(string e)
+		{
+			CultureHelper.savedUiCulture = Thread.CurrentThread.CurrentUICulture;
+			CultureHelper.savedCulture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentUICulture = new CultureInfo(e);
+			Thread.CurrentThread.CurrentCulture = new CultureInfo(e);
+		}
+
+		public static void RestoreThreadCulture()
+		{
+			Thread.CurrentThread.CurrentUICulture = CultureHelper.savedUiCulture;
+			Thread.CurrentThread.CurrentCulture = CultureHelper.savedCulture;
+		}
+
+		public static CultureInfo GetSystemCulture()
+		{
+			CultureInfo culture;
+			if (CultureHelper.systemCulture == null)
+			{
+				try
+				{
+					// The LCID constructor throws for values the framework cannot map, so the
+					// thread culture is used instead; the result is cached for the process.
+					CultureHelper.systemCulture = new CultureInfo(CultureHelper.GetSystemDefaultLCID());
+				}
+				catch (Exception)
+				{
+					CultureHelper.systemCulture = Thread.CurrentThread.CurrentCulture;
+				}
+			}
+			culture = CultureHelper.systemCulture;
+			return culture;
+		}
+
+		public static CultureInfo GetSystemUiCulture()
+		{
+			CultureInfo culture;
+			if (CultureHelper.systemUiCulture == null)
+			{
+				try
+				{
+					CultureHelper.systemUiCulture = new CultureInfo(CultureHelper.GetSystemDefaultLCID());
+				}
+				catch (Exception)
+				{
+					CultureHelper.systemUiCulture = Thread.CurrentThread.CurrentUICulture;
+				}
+			}
+			culture = CultureHelper.systemUiCulture;
+			return culture;
+		}
+	}
+}

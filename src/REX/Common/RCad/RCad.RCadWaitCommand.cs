@@ -1,0 +1,75 @@
+using System.Windows.Forms;
+
+namespace REX.Common.RCad
+{
+    /// <summary>
+    /// 
+    /// </summary>
+    public class RCadWaitCommand : RCadCommand
+    {
+        // The flag for the state of the Command
+
+        /// <summary>
+        /// 
+        /// </summary>
+        private bool Busy = false;
+
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public RCadWaitCommand()
+        {
+            // Handlers are attached in the constructor so the end notice clears Busy.
+            Started += new Wrum3AFHgjgZYUZMD1.CommandEventHandler(runCmd_Executed);
+            StatusChanged += new Wrum3AFHgjgZYUZMD1.CommandEventHandler(runCmd_Ended);
+        }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public void WaitForEndCommand()
+        {
+            RunCmd();
+            // Busy is set after RunCmd, so an Ended notice raised during RunCmd is overwritten and
+            // the loop below never ends.
+            Busy = true;
+            // The loop pumps the message queue so COM callbacks can arrive; it has no timeout and
+            // spins the CPU.
+            while (Busy)
+            {
+                System.Windows.Forms.Application.DoEvents();
+            }
+        }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        /// <param name="EventSource"></param>
+        /// <param name="e"></param>
+        private void runCmd_Ended(object EventSource, ref RCadCommandEventArgs e)
+        {
+
+            // Only Ended ends the wait; Failed and Cancelled leave Busy set.
+            if (e.Result == RCadCommandEventArgs.CmdResult.Ended)
+            {
+                Busy = false;
+            }
+
+
+        }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        /// <param name="EventSource"></param>
+        /// <param name="e"></param>
+        private void runCmd_Executed(object EventSource, ref RCadCommandEventArgs e)
+        {
+            // NOP
+        }
+        
+
+    }
+
+}
