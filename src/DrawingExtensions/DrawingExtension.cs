@@ -14,7 +14,7 @@ using REX.API.Reinforcement;
 using REX.Common;
 using REX.Common.Revit.Geometry;
 using REX.DReinfDrawing.Main;
-using REX.DReinfDrawing.Resources;
+using Strings = REX.DReinfDrawing.Resources.Strings;
 using REX.Drawing;
 using REX.Selection;
 
@@ -53,8 +53,8 @@ namespace DrawingExtensions
 		/// </summary>
 		public void SetDrawingData(string name, RCADDrawingData drawingData)
 		{
-			var drawingSettings = RebarExtension.GetMainData().Project.GetDrawingSettings();
-			SelectionState selection = drawingSettings.FindSelection(name);
+			var drawingSettings = RebarExtension.GetDataStore().elementSettings.SelectionCache;
+			SelectionState selection = drawingSettings[name];
 			if (selection == null)
 			{
 				return;
@@ -133,8 +133,8 @@ namespace DrawingExtensions
 		{
 			BuildBoundingBoxes();
 			REXSelection selection = new REXSelection(ThisProduct, ThisExtension.Revit.Application());
-			RebarExtension.GetMainData().Project.GetDrawingSettings().SetSelection(selection.Get(SelectionOptions, ""));
-			return RebarExtension.GetMainData().Project.GetDrawingSettings().HasSelection();
+			RebarExtension.GetDataStore().elementSettings.SelectionCache.SetSelection(selection.Get(SelectionOptions, ""));
+			return RebarExtension.GetDataStore().elementSettings.SelectionCache.HasElements;
 		}
 
 		/// <summary>
@@ -144,13 +144,13 @@ namespace DrawingExtensions
 		/// </summary>
 		public void InitializeProject()
 		{
-			RebarExtension.GetMainData().Project.SetRegional("en-US");
+			RebarExtension.GetDataStore().elementSettings.SetRegional("en-US");
 			RebarDrawingExtension2 extension = (RebarDrawingExtension2)ThisExtension;
 			foreach (DReinfDrawingTemplate template in extension.Settings.Templates)
 			{
 				if (template.Regional == ThisExtension.System.RegionalSettings.Regional.Name)
 				{
-					RebarExtension.GetMainData().Project.SetRegional(template.Regional);
+					RebarExtension.GetDataStore().elementSettings.SetRegional(template.Regional);
 					break;
 				}
 			}
@@ -167,12 +167,12 @@ namespace DrawingExtensions
 				ProjectSettings settings = ProjectLookup.FindProjectSettings(projectId);
 				if (settings != null)
 				{
-					RebarExtension.GetMainData().Project.SetRegional(settings.GetRegional());
-					RebarExtension.GetMainData().Project.SetLayout(settings.GetLayout());
-					RebarExtension.GetMainData().Project.SetBarOptions(settings.GetBarOptions());
-					RebarExtension.GetMainData().Project.SetTableOptions(settings.GetTableOptions());
-					RebarExtension.GetMainData().Project.SetDimensionOptions(settings.GetDimensionOptions());
-					RebarExtension.GetMainData().Project.GetDrawingInfo().Set(settings.GetDrawingInfo());
+					RebarExtension.GetDataStore().elementSettings.SetRegional(settings.GetRegional());
+					RebarExtension.GetDataStore().elementSettings.SetLayout(settings.GetLayout());
+					RebarExtension.GetDataStore().elementSettings.SetBarOptions(settings.GetBarOptions());
+					RebarExtension.GetDataStore().elementSettings.SetTableOptions(settings.GetTableOptions());
+					RebarExtension.GetDataStore().elementSettings.SetDimensionOptions(settings.GetDimensionOptions());
+					RebarExtension.GetDataStore().elementSettings.DrawingData.Set(settings.DrawingData);
 				}
 			}
 			else
@@ -298,7 +298,7 @@ namespace DrawingExtensions
 		/// </summary>
 		public bool DWGExport()
 		{
-			if (ThisApplication.Context2.Product.Type == REXInterfaceType.Revit && RebarExtension.GetMainData().Project.IsDwgTransferEnabled())
+			if (ThisApplication.Context2.Product.Type == REXInterfaceType.Revit && RebarExtension.GetDataStore().elementSettings.IsDwgTransferEnabled())
 			{
 				try
 				{
@@ -312,7 +312,7 @@ namespace DrawingExtensions
 						{
 							fileName = Strings.Texts.DefaultFileName();
 						}
-						dwgFilePath = RebarExtension.CadApp.SaveActiveDocumentSafly(RebarExtension.GetMainData().Paths.GetUserLocation(false, false), fileName + ".dwg");
+						dwgFilePath = RebarExtension.CadApp.SaveActiveDocumentSafly(RebarExtension.GetDataStore().environment.GetUserLocation(false, false), fileName + ".dwg");
 						// An empty path from the save call counts as failure.
 						if (dwgFilePath != "")
 						{
@@ -335,7 +335,7 @@ namespace DrawingExtensions
 		/// </summary>
 		public bool DWGImport()
 		{
-			if (ThisApplication.Context2.Product.Type == REXInterfaceType.Revit && RebarExtension.GetMainData().Project.IsDwgTransferEnabled())
+			if (ThisApplication.Context2.Product.Type == REXInterfaceType.Revit && RebarExtension.GetDataStore().elementSettings.IsDwgTransferEnabled())
 			{
 				try
 				{
@@ -353,11 +353,11 @@ namespace DrawingExtensions
 							{
 								if (index == 1)
 								{
-									view.Name = RebarExtension.GetMainData().Project.GetDrawingInfo().ElementName;
+									view.Name = RebarExtension.GetDataStore().elementSettings.DrawingData.ElementName;
 								}
 								else
 								{
-									view.Name = RebarExtension.GetMainData().Project.GetDrawingInfo().ElementName + index.ToString();
+									view.Name = RebarExtension.GetDataStore().elementSettings.DrawingData.ElementName + index.ToString();
 								}
 								named = true;
 							}

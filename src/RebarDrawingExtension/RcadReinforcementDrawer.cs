@@ -18,6 +18,7 @@ using App.Selection;
 using RebarSelection;
 using ModelerBridge;
 using ReinforcementDrawing;
+using ProjectStorage;
 
 namespace RebarDrawingExtension
 {
@@ -92,7 +93,12 @@ namespace RebarDrawingExtension
                         module.SetIsReady(true);
                         R = true;
                      }
-                     else module.SetIsReady(false);
+                     else
+                     {
+                        module.SetIsReady(false);
+                        // Kept for the version-mismatch message (%v2).
+                        module.SetFileName(run.Version);
+                     }
                   }
                }
             }
@@ -159,10 +165,10 @@ namespace RebarDrawingExtension
                   // elements only when no type bits remain.
                   SE.ElementType &= ~ET;
                   if (SE.ElementType == 0)
-                     GetHostExtension().GetProject().Settings.GetModules().GetSelectedElements().Remove(SE);
+                     GetHostExtension().GetProject().Settings.GetModules().SelectedElements.Remove(SE);
 
                }
-               GetHostExtension().GetProject().Settings.GetModules().GetSelectionGroups().Remove(GetHostExtension().GetProject().Settings.GetModules().GetItem(i).GetTitle());
+               GetHostExtension().GetProject().Settings.GetModules().Groups.Remove(GetHostExtension().GetProject().Settings.GetModules().GetItem(i).GetTitle());
             }
             else
             {
@@ -178,12 +184,12 @@ namespace RebarDrawingExtension
                     // kept and just-removed elements; only elements with no type bits left leave
                     // the global selection.
                     if (SE.ElementType == 0)
-                        GetHostExtension().GetProject().Settings.GetModules().GetSelectedElements().Remove(SE);
+                        GetHostExtension().GetProject().Settings.GetModules().SelectedElements.Remove(SE);
                 }
 
                 if (GetHostExtension().GetProject().Settings.GetModules().GetItem(i).GetSelectionGroup().Elements.Count == 0)
                 {
-                    GetHostExtension().GetProject().Settings.GetModules().GetSelectionGroups().Remove(GetHostExtension().GetProject().Settings.GetModules().GetItem(i).GetTitle());
+                    GetHostExtension().GetProject().Settings.GetModules().Groups.Remove(GetHostExtension().GetProject().Settings.GetModules().GetItem(i).GetTitle());
                 }
             }
          }
@@ -228,7 +234,7 @@ namespace RebarDrawingExtension
          {
             try
             {
-            standardApplication = REXAccessibility.LoadStandardExtension(GetHostExtension().GetProject().Settings.GetModules().GetStandardModuleName());
+            standardApplication = REXAccessibility.LoadStandardExtension(GetHostExtension().GetProject().Settings.GetModules().GetActiveName());
 
             if (standardApplication != null && standardApplication.Extension != null)
             {
@@ -246,18 +252,18 @@ namespace RebarDrawingExtension
                // Copies the application context into the shared context field; the same field is
                // reused later by DrawModules and DrawModule.
                Autodesk.REX.Framework.REXContext.Set(ref context, ref appContext);
-               context.Extension.Name = GetHostExtension().GetProject().Settings.GetModules().GetStandardModuleName();
+               context.Extension.Name = GetHostExtension().GetProject().Settings.GetModules().GetActiveName();
 
                ProjectSettings settings = GetHostExtension().GetProject().Settings;
-               settings.GetContextData().ASDType = "rbcr";
-               settings.GetContextData().ASDTemplate = "";
-               settings.GetContextData().ASDVersion = asdVersion;
-               settings.GetContextData().Write(ref context);
+               settings.DrawingData.ASDType = "rbcr";
+               settings.DrawingData.ASDTemplate = "";
+               settings.DrawingData.ASDVersion = asdVersion;
+               settings.DrawingData.Write(ref context);
 
                if (context.Extension.References.ContainsKey("REX_ModuleDescription"))
-                  context.Extension.References["REX_ModuleDescription"] = GetHostExtension().GetProject().Settings.GetModules().GetStandardModuleName();
+                  context.Extension.References["REX_ModuleDescription"] = GetHostExtension().GetProject().Settings.GetModules().GetActiveName();
                else
-                  context.Extension.References.Add("REX_ModuleDescription", GetHostExtension().GetProject().Settings.GetModules().GetStandardModuleName());
+                  context.Extension.References.Add("REX_ModuleDescription", GetHostExtension().GetProject().Settings.GetModules().GetActiveName());
 
                if (context.Extension.References.ContainsKey("REX_RunContext"))
                   context.Extension.References["REX_RunContext"] = "RCad";
@@ -292,10 +298,10 @@ namespace RebarDrawingExtension
                // marks the bar database as loaded.
                if (ThisContext.Product.Type == REXInterfaceType.Desktop && GetHostExtension().GetProject().Settings.GetModules().GetReadSettings())
                {
-                  ((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().GetStandardModule().GetElementTag(0).ReinforcementOptions = new REX.API.Reinforcement.ReinforcementSettings();
-                    ((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().GetStandardModule().GetElementTag(0).ReinforcementOptions.Read(ref context);
+                  ((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().CurrentEntry.GetElementTag(0).ReinforcementOptions = new REX.API.Reinforcement.ReinforcementSettings();
+                    ((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().CurrentEntry.GetElementTag(0).ReinforcementOptions.Read(ref context);
                     
-                  if (!string.IsNullOrEmpty(((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().GetStandardModule().GetElementTag(0).ReinforcementOptions.BarDbName))
+                  if (!string.IsNullOrEmpty(((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().CurrentEntry.GetElementTag(0).ReinforcementOptions.BarDbName))
                      settings.GetModules().SetBarDatabaseLoaded(true);
                }
 
@@ -354,10 +360,10 @@ namespace RebarDrawingExtension
                context.Extension.Name = module.GetTitle();
 
                ProjectSettings settings = ((RebarDrawingExtension2)ThisExtension).GetProject().Settings;
-               settings.GetContextData().ASDType = "rbcr";
-               settings.GetContextData().ASDTemplate = "";
-               settings.GetContextData().ASDVersion = asdVersion;
-               settings.GetContextData().Write(ref context);
+               settings.DrawingData.ASDType = "rbcr";
+               settings.DrawingData.ASDTemplate = "";
+               settings.DrawingData.ASDVersion = asdVersion;
+               settings.DrawingData.Write(ref context);
 
                if (context.Extension.References.ContainsKey("REX_ModuleDescription"))
                   context.Extension.References["REX_ModuleDescription"] = module.GetTitle();
@@ -431,8 +437,8 @@ namespace RebarDrawingExtension
         // OnCommandRun; otherwise modules are drawn and exported directly.
         if (useCommand)
         {
-           ((RebarDrawingExtension2)ThisExtension).CadApp.RCadCmd.CommandRun += OnCommandRun;
-           ((RebarDrawingExtension2)ThisExtension).CadApp.RCadCmd.CommandFinished += OnCommandFinished;
+           ((RebarDrawingExtension2)ThisExtension).CadApp.RCadCmd.Started += OnCommandRun;
+           ((RebarDrawingExtension2)ThisExtension).CadApp.RCadCmd.StatusChanged += OnCommandFinished;
             return ((RebarDrawingExtension2)ThisExtension).CadApp.RunCmd();
         }
         bool retrect = DrawModules();
@@ -453,7 +459,7 @@ namespace RebarDrawingExtension
     void OnCommandRun(object Sender, ref  RCadCommandEventArgs args)
     {
       // A failed general refresh cancels the command; the DWG is exported in either case.
-      args.Result = ((RebarDrawingExtension2)ThisExtension).RefreshGeneral() ? RCadCommandEventArgs.CmdResult.OK : RCadCommandEventArgs.CmdResult.Cancel;
+      args.Result = ((RebarDrawingExtension2)ThisExtension).RefreshGeneral() ? RCadCommandEventArgs.CmdResult.OK : RCadCommandEventArgs.CmdResult.Cancelled;
       ((RebarDrawingExtension2)ThisExtension).ExportDwg();
     }
 
@@ -480,13 +486,13 @@ namespace RebarDrawingExtension
                      if(settings.GetModules().GetItem(i).GetTitle() == context.Extension.Name)
                      {
                        //we need to store "ElementName" parameter for easier distribution
-                       settings.GetContextData().ElementName = settings.GetModules().GetItem(i).SelectedItems[0].Name;
+                       settings.DrawingData.ElementName = settings.GetModules().GetItem(i).SelectedItems[0].Name;
                        settings.GetModules().GetItem(i).GetElementTag(0).ReinforcementOptions.Write(ref context);
                        break;
                      }
                    }
 
-                   GetHostExtension().GetProject().Settings.GetContextData().Write(ref context);
+                   GetHostExtension().GetProject().Settings.DrawingData.Write(ref context);
 
                     REXCommand cmd = new REXCommand(REXCommandType.DoCommand);
                     cmd.CommandObject = "RCad";
@@ -596,7 +602,7 @@ namespace RebarDrawingExtension
             if (module.GetApplication() != null && module.GetApplication().Extension != null)
             {
               RebarDrawingExtension2 host = ((RebarDrawingExtension2)ThisExtension);
-                   host.GetProject().Settings.GetContextData().Write(ref context);
+                   host.GetProject().Settings.DrawingData.Write(ref context);
                
 
                if (module.GetDrawing() != null)

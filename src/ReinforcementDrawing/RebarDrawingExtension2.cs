@@ -9,7 +9,7 @@ using REX.API;
 using REX.Selection;
 using REX.Elements.Resources.Dialogs;
 using System.Windows.Forms;
-using Autodesk.REX.Framework.REXEnvironment;
+using static Autodesk.REX.Framework.REXEnvironment;
 using Autodesk.REX.Framework.REXCatalogues;
 
 #region Namespaces
@@ -23,6 +23,7 @@ using ElementsEditor;
 using ImageResources;
 using Persistence;
 using ProjectIntegration;
+using ProjectStorage;
 using RebarDrawingExtension;
 using RebarSelection;
 #endregion
@@ -181,7 +182,7 @@ namespace ReinforcementDrawing
             Settings.LoadSettings();
 
             // Check if selection exist.
-            if (!GetDataStore().elementSettings.GetSelections().HasSelection())
+            if (!GetDataStore().elementSettings.GetSelections().HasElements)
             {
                 progressBar.Hide();
                 System.SystemBase.Errors.AddError("ErrNoSelection", "", null);
@@ -381,7 +382,7 @@ namespace ReinforcementDrawing
 
                 // Regional lookup needs the element's code object; without it, a missed direct
                 // match means the code is undefined.
-                if (codeData == null && GetDataStore().elementSettings.GetCode() != null)
+                if (codeData == null && GetDataStore().elementSettings.DrawingCode != null)
                 {
                     DReinfDrawingTemplate templateData = Settings.Templates.Find(delegate(DReinfDrawingTemplate obj)
                     {
@@ -395,7 +396,7 @@ namespace ReinforcementDrawing
                     RegionalCodeFinder findCode = delegate(string regional)
                     {
                         DReinfDrawingCode found = null;
-                        foreach (string current in GetDataStore().elementSettings.GetCode().Regionals)
+                        foreach (string current in GetDataStore().elementSettings.DrawingCode.Regionals)
                         {
                             found = Settings.Codes.Find(delegate(DReinfDrawingCode obj)
                             {
@@ -415,7 +416,7 @@ namespace ReinforcementDrawing
                     if (templateData != null)
                         codeData = findCode(templateData.Regional);
 
-                    if (codeData == null && GetDataStore().elementSettings.GetCode().Regionals != null && GetDataStore().elementSettings.GetCode().Regionals.Count > 0)
+                    if (codeData == null && GetDataStore().elementSettings.DrawingCode.Regionals != null && GetDataStore().elementSettings.DrawingCode.Regionals.Count > 0)
                     {
                         codeData = findCode("");
                     }
@@ -471,7 +472,7 @@ namespace ReinforcementDrawing
             {
                 // The region variable is first used to hold the template path, then overwritten by
                 // the region read from that file.
-                region = GetTemplatePath(GetDataStore().elementSettings.GetRegion(), GetDataStore().elementSettings.GetCode());
+                region = GetTemplatePath(GetDataStore().elementSettings.GetRegional(), GetDataStore().elementSettings.DrawingCode);
                 if (!CadApp.GetFileSettings(region, out region, out fileName))
                     return false;
 
@@ -667,7 +668,7 @@ namespace ReinforcementDrawing
             {
                 // Rebar ids are passed as a new list, so later changes to the element selection's
                 // list do not alter the stored selection.
-                List<int> rebars = GetDataStore().elementSettings.GetSelections().GetRebarIds();
+                List<int> rebars = GetDataStore().elementSettings.GetSelections().GetRebarFamilyIds();
                 if (rebars != null)
                 {
                     GetElementSelection().SetRebarIds(new List<int>(rebars));
@@ -682,10 +683,10 @@ namespace ReinforcementDrawing
         public bool ApplySelectedGroup(string code)
         {
             bool succeeded = true;
-            GetDataStore().elementSettings.GetSelections().SetActive(GetDataStore().elementSettings.GetSelections().FindByTitle(code));
+            GetDataStore().elementSettings.GetSelections().CurrentEntry = GetDataStore().elementSettings.GetSelections()[code];
             GetDataStore().elementSettings.GetSelections().SetActiveName(code);
 
-            if (!GetDataStore().elementSettings.GetSelections().IsInitialized())
+            if (!GetDataStore().elementSettings.GetSelections().IsPopulated)
             {
                 // Keep creating module extensions, dropping the active group after each failure
                 // and making the first remaining group active. The loop ends on success or once no
@@ -703,10 +704,10 @@ namespace ReinforcementDrawing
                                 // The group removed here is the one matching the active name.
                                 // Because Remove is keyed by title, groups with the same title are
                                 // removed together.
-                                GetDataStore().elementSettings.GetSelections().GetGroups().Remove(GetDataStore().elementSettings.GetSelections().GetItem(k).GetTitle());
+                                GetDataStore().elementSettings.GetSelections().Groups.Remove(GetDataStore().elementSettings.GetSelections().GetItem(k).GetTitle());
                                 if (GetDataStore().elementSettings.GetSelections().GetCount() > 0)
                                 {
-                                    GetDataStore().elementSettings.GetSelections().SetActive(GetDataStore().elementSettings.GetSelections().GetItem(0));
+                                    GetDataStore().elementSettings.GetSelections().CurrentEntry = GetDataStore().elementSettings.GetSelections().GetItem(0);
                                     GetDataStore().elementSettings.GetSelections().SetActiveName(GetDataStore().elementSettings.GetSelections().GetItem(0).GetTitle());
                                 }
                                 break;
@@ -798,7 +799,7 @@ namespace ReinforcementDrawing
             _subControlElements = new SubControlElements(this, _subControlGeneral);
 
             _pageElements.NamingPage = _pageNaming;
-            _pageElements.ElementsCollection.Compare = new ElementCompareDelegate(GetDataStore().elementSettings.GetSelections().CompareElements);
+            _pageElements.ElementsCollection.Compare = new ElementCompareDelegate(GetDataStore().elementSettings.GetSelections().AreElementsEquivalent);
             if (ThisProduct == REXInterfaceType.Rcim)
             {
                 _pageElements.GroupingEnabled = false;
@@ -861,7 +862,7 @@ namespace ReinforcementDrawing
         #region OnUpdateDialogs
         public override void OnUpdateDialogs()
         {
-            ((MainForm)GetForm()).UpdateView();
+            ((MainForm)GetForm()).ReservedHook();
 
             _subControlGeneral.LoadControls();
             _subControlMapping.UpdateDialog();
@@ -919,7 +920,7 @@ namespace ReinforcementDrawing
                 string templatePath;
 
                 // Open new drawing from template
-                string template = GetTemplatePath(GetDataStore().elementSettings.GetRegion(), GetDataStore().elementSettings.GetCode());
+                string template = GetTemplatePath(GetDataStore().elementSettings.GetRegional(), GetDataStore().elementSettings.DrawingCode);
 
                 if (!CadApp.OpenTemplate(template, out templatePath))
                     return false;
@@ -934,7 +935,7 @@ namespace ReinforcementDrawing
             }
 
             // If data isn't inited yet.
-            if (!GetDataStore().elementSettings.GetSelections().IsInitialized() &&
+            if (!GetDataStore().elementSettings.GetSelections().IsPopulated &&
                 !_drawer.CreateModuleExtensions(true, null))
                 return false;// Error!
 

@@ -4,6 +4,7 @@ namespace App.Persistence {
     using Autodesk.Revit.DB;
     using Autodesk.REX.Framework;
     using RCADDrawingData = REX.Drawing.RCADDrawingData;
+    using ProjectStorage;
     
     
     /// <summary>
@@ -15,12 +16,21 @@ namespace App.Persistence {
         
         public ProjectSettings elementSettings;
         
+        /// <summary>
+        /// The project settings; the same object as elementSettings.
+        /// </summary>
+        public ProjectSettings Settings {
+            get {
+                return this.elementSettings;
+            }
+        }
+        
         static ExtensionDataStore() {
         }
         
         public ExtensionDataStore(REX.Common.REXExtension Ext) : 
                 base(Ext) {
-            this.environment = new Autodesk.REX.Framework.REXEnvironment(REX.Common.REXConst.ENG_DedicatedVersionName);
+            this.environment = new Autodesk.REX.Framework.REXEnvironment(REX.Common.REXVersion.DedicatedVersionName);
             this.VersionCurrent = 1;
             this.elementSettings = new ProjectSettings(base.ThisExtension);
         }

@@ -65,7 +65,7 @@ namespace App.Rebar {
         public RebarMapper(ReinforcementDrawing.RebarDrawingExtension2 Ext, REX.API.Reinforcement.ReinforcementSettings Settings, string AsdDatabase) {
             this.extension = Ext;
             this.settings = Settings;
-            this.environment = new Autodesk.REX.Framework.REXEnvironment(REX.Common.REXConst.ENG_DedicatedVersionName);
+            this.environment = new Autodesk.REX.Framework.REXEnvironment(REX.Common.REXVersion.DedicatedVersionName);
             this.familyConverter = new REX.ContentGenerator.Converters.RVTFamilyConverter(Ext.Revit.CommandData(), true);
             this.familyConverter.ContentMapper.DialogSettings.Menu = false;
             this.familyConverter.ContentMapper.DialogSettings.List = false;

@@ -1,4 +1,5 @@
 using Autodesk.REX.Framework;
+using Rebar.Elements;
 namespace App.Selection {
     using System;
     using System.Collections.Generic;
@@ -63,6 +64,16 @@ namespace App.Selection {
         [System.Runtime.CompilerServices.SpecialName()]
         public void SetTitle(string value) {
             this.title = value;
+        }
+
+        /// <summary>
+        /// The module's description when one is known, otherwise its title.
+        /// </summary>
+        public string GetDisplayName() {
+            if (string.IsNullOrEmpty(this.author)) {
+                return this.title;
+            }
+            return this.author;
         }
 
         [System.Runtime.CompilerServices.SpecialName()]

@@ -52,7 +52,7 @@ namespace REX.DReinfDrawing
 
         // If the engine does not load, nothing is shown and the result mapping below still decides
         // the return value.
-        Autodesk.REX.Framework.REXEnvironment Environment = new Autodesk.REX.Framework.REXEnvironment(REXConst.ENG_DedicatedVersionName);
+        Autodesk.REX.Framework.REXEnvironment Environment = new Autodesk.REX.Framework.REXEnvironment(REXVersion.DedicatedVersionName);
         if(Environment.LoadEngine(ref ctx))
         {
           // Get parent REX control window from new REX context.

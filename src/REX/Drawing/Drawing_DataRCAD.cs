@@ -39,7 +39,7 @@ namespace REX.Drawing
     // ASD data
     //-------------------------
     public string CultureInfoName = "en-US";
-    public string ASDVersion = REX.Common.REXConst.ENG_DedicatedVersionName;
+    public string ASDVersion = REX.Common.REXVersion.DedicatedVersionName;
     public string ASDType = "rbcr";
     public string ASDTemplate = "";
 

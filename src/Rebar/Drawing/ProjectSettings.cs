@@ -9,7 +9,7 @@ using Autodesk.REX.Framework;
 using REX.Drawing;
 using Rebar.Selection;
 
-namespace Rebar.Drawing
+namespace ProjectStorage
 {
     /// <summary>
     /// Nastavení aplikace pro daný projekt
@@ -201,6 +201,111 @@ namespace Rebar.Drawing
             get;
             set;
         }
+        #endregion
+            #region Project state
+        string projectId = "";
+        string regional = "";
+        string region = "";
+        string unitSystem = "";
+        string barDatabase = "";
+        string shapeDatabase = "";
+        string drawingFile = "";
+        bool temporaryFile;
+        string projectName = "";
+        bool usesTemplateSettings = true;
+        bool formworkOnly;
+        bool dwgTransfer = true;
+        string templateName = "";
+
+        /// <summary>
+        /// Selection collection of this project; the same object as <see cref="SelectionCache"/>.
+        /// </summary>
+        public DrawingSettings GetSelections() { return SelectionCache; }
+        public DrawingSettings GetModules() { return SelectionCache; }
+        public DrawingSettings kdeZfRe4R() { return SelectionCache; }
+
+        /// <summary>
+        /// Drawing data of this project; the same object as <see cref="DrawingData"/>.
+        /// </summary>
+        public RCADDrawingData L5yjXvArc() { return DrawingData; }
+
+        /// <summary>
+        /// Id of the host project these settings belong to (the key of ProjectLookup).
+        /// </summary>
+        public string GetProjectId() { return projectId; }
+        public void SetProjectId(string value) { projectId = value; }
+
+        /// <summary>
+        /// Regional of the template (country) chosen for the drawing, e.g. "en-US".
+        /// </summary>
+        public string GetRegional() { return regional; }
+        public void SetRegional(string value) { regional = value; }
+
+        /// <summary>
+        /// Reinforcement code read from the CAD project or drawing file.
+        /// </summary>
+        public string GetRegion() { return region; }
+        public void SetRegion(string value) { region = value; }
+
+        /// <summary>
+        /// Unit system (culture name) found from the bar database.
+        /// </summary>
+        public string GetUnitSystem() { return unitSystem; }
+        public void SetUnitSystem(string value) { unitSystem = value; }
+
+        public string GetBarDatabase() { return barDatabase; }
+        public void SetBarDatabase(string value) { barDatabase = value; }
+
+        public string GetShapeDatabase() { return shapeDatabase; }
+        public void SetShapeDatabase(string value) { shapeDatabase = value; }
+
+        /// <summary>
+        /// Template or drawing file the user picked; used while <see cref="IsTemporaryFile"/> is true.
+        /// </summary>
+        public string GetDrawingFile() { return drawingFile; }
+        public void SetDrawingFile(string value) { drawingFile = value; }
+
+        /// <summary>
+        /// True when the drawing starts from a file of the user's instead of a template or a CAD project.
+        /// </summary>
+        public bool IsTemporaryFile() { return temporaryFile; }
+        public void SetTemporaryFile(bool value) { temporaryFile = value; }
+
+        /// <summary>
+        /// Name of the open CAD project to draw into; empty for a new drawing.
+        /// </summary>
+        public string GetProjectName() { return projectName; }
+        public void SetProjectName(string value) { projectName = value; }
+
+        /// <summary>
+        /// True when the databases come from the template of the chosen regional.
+        /// </summary>
+        public bool UsesTemplateSettings() { return usesTemplateSettings; }
+        public void SetUsesTemplateSettings(bool value) { usesTemplateSettings = value; }
+
+        public bool GetFormworkOnly() { return formworkOnly; }
+        public void SetFormworkOnly(bool value) { formworkOnly = value; }
+
+        /// <summary>
+        /// True when the drawing is brought back into the host as DWG.
+        /// </summary>
+        public bool IsDwgTransferEnabled() { return dwgTransfer; }
+        public void SetDwgTransferEnabled(bool value) { dwgTransfer = value; }
+
+        public string GetTemplateName() { return templateName; }
+        public void SetTemplateName(string value) { templateName = value; }
+
+        /// <summary>
+        /// Layout and display options kept per project and copied from a stored project.
+        /// </summary>
+        public string GetLayout() { return SheetCode; }
+        public void SetLayout(string value) { SheetCode = value; }
+        public bool GetBarOptions() { return ShowBarMarks; }
+        public void SetBarOptions(bool value) { ShowBarMarks = value; }
+        public bool GetTableOptions() { return ShowLengths; }
+        public void SetTableOptions(bool value) { ShowLengths = value; }
+        public bool GetDimensionOptions() { return ShowDimensions; }
+        public void SetDimensionOptions(bool value) { ShowDimensions = value; }
         #endregion
     }
 }

@@ -190,6 +190,9 @@ namespace Rebar.Selection
                 DReinfDrawingste.SetIsActive(true);
                 DReinfDrawingste.SetIsReady(false);
                 DReinfDrawingste.SetSelectionGroup(Data);
+                // The group's first host element names the drawing (see SetDrawingData).
+                if (Data.Elements != null && Data.Elements.Count > 0 && Data.Elements[0].Elements.Count > 0)
+                    DReinfDrawingste.SetTag(Data.Elements[0].Elements[0]);
                 Data.Tag = DReinfDrawingste;
             }
         }
@@ -491,6 +494,117 @@ namespace Rebar.Selection
         {
             get { return currentEntry; }
             set { currentEntry = value; }
+        }
+        #endregion
+            #region Selection state
+        /// <summary>
+        /// Host selection result (selected and removed elements)
+        /// </summary>
+        REXSelectionElements selectionResult;
+        string activeName;
+        bool macroMode;
+        bool exclusiveMode;
+        bool readSettings;
+        bool barDatabaseLoaded;
+
+        /// <summary>
+        /// Takes the host selection: its elements become the selected elements, and the result is
+        /// kept for the elements no module takes.
+        /// </summary>
+        public void SetSelection(REXSelectionElements result)
+        {
+            selectionResult = result;
+            SelectedElements = result;
+        }
+
+        public REXSelectionElements GetSelectionResult()
+        {
+            return selectionResult;
+        }
+
+        /// <summary>
+        /// Name (module title) of the active group.
+        /// </summary>
+        public string GetActiveName()
+        {
+            return activeName;
+        }
+
+        public void SetActiveName(string value)
+        {
+            activeName = value;
+        }
+
+        /// <summary>
+        /// Macro mode: the multiselection modules draw their element groups themselves.
+        /// </summary>
+        public bool GetMacroMode()
+        {
+            return macroMode;
+        }
+
+        public void SetMacroMode(bool value)
+        {
+            macroMode = value;
+        }
+
+        /// <summary>
+        /// In exclusive macro mode only multiselection modules stay active.
+        /// </summary>
+        public bool GetExclusiveMode()
+        {
+            return exclusiveMode;
+        }
+
+        /// <summary>
+        /// Reinforcement settings are read back from the module after its creation.
+        /// </summary>
+        public bool GetReadSettings()
+        {
+            return readSettings;
+        }
+
+        public bool GetBarDatabaseLoaded()
+        {
+            return barDatabaseLoaded;
+        }
+
+        public void SetBarDatabaseLoaded(bool value)
+        {
+            barDatabaseLoaded = value;
+        }
+
+        /// <summary>
+        /// Number of groups; the same as <see cref="GroupCount"/>.
+        /// </summary>
+        public int GetCount()
+        {
+            return GroupCount;
+        }
+
+        /// <summary>
+        /// Group at the index; the same as the int indexer.
+        /// </summary>
+        public SelectionState GetItem(int Index)
+        {
+            return this[Index];
+        }
+
+        /// <summary>
+        /// Distinct element kinds of the selected elements, in selection order.
+        /// </summary>
+        public List<ElementType> GetElementTypes()
+        {
+            List<ElementType> types = new List<ElementType>();
+            if (SelectedElements != null)
+            {
+                foreach (REXSelectionElement Elem in SelectedElements)
+                {
+                    if (!types.Contains(Elem.ElementType))
+                        types.Add(Elem.ElementType);
+                }
+            }
+            return types;
         }
         #endregion
     }

@@ -65,17 +65,17 @@ namespace REX.Common.RCad
             // is set to null so a second call does nothing.
             if (cadApp != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(cadApp);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(cadApp)) System.Runtime.InteropServices.Marshal.ReleaseComObject(cadApp);
                 cadApp = null;
             }
             if (acad != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(acad);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(acad)) System.Runtime.InteropServices.Marshal.ReleaseComObject(acad);
                 acad = null;
             }
             if (rcad != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(rcad);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(rcad)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rcad);
                 rcad = null;
             }
         }
@@ -271,8 +271,8 @@ namespace REX.Common.RCad
                 // The generator's result count is returned; 0 also means an exception was thrown.
                 int ret = dgService.GenerateReinfDrawings(ids);
 
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(ids);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(dgService);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(ids)) System.Runtime.InteropServices.Marshal.ReleaseComObject(ids);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(dgService)) System.Runtime.InteropServices.Marshal.ReleaseComObject(dgService);
 
                 return ret;
             }

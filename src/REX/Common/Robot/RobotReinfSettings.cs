@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 
-using Autodesk.REX.Common;
+using Autodesk.REX.Framework;
 
 namespace REX.Common.Robot
 {

@@ -5,19 +5,11 @@ using System.Xml;
 using System.IO;
 
 using REX.Common;
-using REX.Geometry;
 using REX.Controls.Forms;
-using REX.Foundation.Forms;
 using Autodesk.REX.Framework;
 using REX.API;
 using REX.Elements;
-using REX.Elements.Collections;
 using REX.Common.XML;
-using REX.Geometry.Revit;
-using Autodesk.Common;
-using Autodesk.RO._3dData.Interop;
-using Autodesk.ASD.Concrete;
-using ACD = Autodesk.ASD.Concrete.Drawing;
 using REX.Drawing;
 using App.Selection;
 
@@ -101,7 +93,7 @@ namespace REX.DReinfDrawing.Main
     public DReinfDrawingGeneral General = new DReinfDrawingGeneral();
 
     // Environment.
-    Autodesk.REX.Framework.REXEnvironment Environment = new Autodesk.REX.Framework.REXEnvironment(REXConst.ENG_DedicatedVersionName);
+    Autodesk.REX.Framework.REXEnvironment Environment = new Autodesk.REX.Framework.REXEnvironment(REXVersion.DedicatedVersionName);
 
     public string ModuleName = "";
 
@@ -376,7 +368,7 @@ namespace REX.DReinfDrawing.Main
             string Description = REXXML.GetAttributeAsString(Node.ChildNodes[i], "description");
 
             // Names with no selection state are ignored.
-            SelectionState ext = GetFoundationExtension().Module.Selection.GetStates().GetState(Name);
+            SelectionState ext = GetFoundationExtension().GetDataStore().elementSettings.SelectionCache[Name];
             if(ext != null)
             {
               // manual_positioning is read only when the description is empty, so a described
@@ -481,7 +473,7 @@ namespace REX.DReinfDrawing.Main
             // --- Manual positioning.---
 
             // Read manual positioning option for only the current run.
-            SelectionState ext = GetFoundationExtension().Module.Selection.GetStates().GetState(ModuleName);
+            SelectionState ext = GetFoundationExtension().GetDataStore().elementSettings.SelectionCache[ModuleName];
             // The state is looked up by ModuleName, so each context entry with the attribute
             // overwrites the locked flag and the last one read decides.
             if(ext != null)

@@ -1,19 +1,11 @@
 using System.Windows.Forms;
 
 using REX.Common;
-using REX.Geometry;
 using REX.Controls.Forms;
-using REX.Foundation.Forms;
 using Autodesk.REX.Framework;
 using REX.API;
 using REX.Elements;
-using REX.Elements.Collections;
 using REX.Common.XML;
-using REX.Geometry.Revit;
-using Autodesk.Common;
-using Autodesk.RO._3dData.Interop;
-using Autodesk.ASD.Concrete;
-using ACD = Autodesk.ASD.Concrete.Drawing;
 using REX.Drawing;
 
 using Autodesk.Revit.UI;

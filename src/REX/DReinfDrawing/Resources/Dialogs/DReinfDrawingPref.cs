@@ -1,8 +1,11 @@
 using System;
 using System.Windows.Forms;
-using Autodesk.REX.Common;
+using Autodesk.REX.Framework;
 using REX;
 using REX.Common;
+using App.Persistence;
+using App.Rebar;
+using ReinforcementDrawing;
 
 namespace REX.DReinfDrawing.Resources.Dialogs
 {
@@ -25,10 +28,10 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         #region Instances Helper Functions
 
-        internal Extension GetExt()
+        internal RebarDrawingExtension2 GetExt()
         {
             // A direct cast, which throws if the form was created with a different extension type.
-            return (Extension)ThisExtension;
+            return (RebarDrawingExtension2)ThisExtension;
         }
 
         #endregion
@@ -38,32 +41,32 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         public void SetDialog()
         {
             // The loaded environment is not used later in this method.
-            REXEnvironment ESAenv = new REXEnvironment(REXConst.ENG_DedicatedVersionName);
+            REXEnvironment ESAenv = new REXEnvironment(REXVersion.DedicatedVersionName);
             ESAenv.LoadSettings();
 
-            ExtensionData extData = (ExtensionData)ThisExtension.GetData();
+            ExtensionDataStore extData = (ExtensionDataStore)ThisExtension.GetData();
 
-            checkBoxAddElement.Checked = extData.Settings.OutSettings.AddElem;
-            textBoxAxisHorizontal.Text = extData.Settings.OutSettings.AxisHorizontal;
-            textBoxAxisVertical.Text = extData.Settings.OutSettings.AxisVertical;
+            checkBoxAddElement.Checked = extData.elementSettings.DrawingData.AddElem;
+            textBoxAxisHorizontal.Text = extData.elementSettings.DrawingData.AxisHorizontal;
+            textBoxAxisVertical.Text = extData.elementSettings.DrawingData.AxisVertical;
 
             // The source code is shown only when running under Robot; other hosts get an empty
             // box.
             if (ThisContext.Product.Type == REXInterfaceType.ROBOT)
             {
-                this.textBoxSourceCode.Text = extData.Settings.RSTinput.ReinfCode;
+                this.textBoxSourceCode.Text = GetExt().GetElementSelection().GetReinforcementSettings().ReinfCode;
             }
             else
             {
                 this.textBoxSourceCode.Text = "";
             }
 
-            this.textBoxSourceRebars.Text = extData.Settings.RSTinput.BarDbName;
+            this.textBoxSourceRebars.Text = GetExt().GetElementSelection().GetReinforcementSettings().BarDbName;
 
             // Destination values come straight from the settings and the boxes are never read
             // back, so edits made there are not saved.
-            this.textBoxDestRebars.Text = extData.Settings.DM_BarMapping;
-            this.textBoxDestCode.Text = extData.Settings.DM_ReinfCode;
+            this.textBoxDestRebars.Text = GetExt().GetElementSelection().GetOptions().BarDbName;
+            this.textBoxDestCode.Text = GetExt().GetElementSelection().GetOptions().ReinfCode;
         }
 
         private void OK_Button_Click(System.Object sender, System.EventArgs e)
@@ -77,8 +80,8 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         private void enbDisButtons()
         {
-            Extension ext = GetExt();
-            ExtensionData extData = ext.GetExtData();
+            RebarDrawingExtension2 ext = GetExt();
+            ExtensionDataStore extData = ext.GetDataStore();
 
             // Rebar mapping is turned off under Robot, where the source data already comes from
             // the Robot selection.
@@ -96,7 +99,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         private void DReinfDrawingPref_Shown(System.Object sender, System.EventArgs e)
         {
-            ExtensionData extData = (ExtensionData)ThisExtension.GetData();
+            ExtensionDataStore extData = (ExtensionDataStore)ThisExtension.GetData();
             this.enbDisButtons();
         }
 
@@ -110,11 +113,11 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         /// </summary>
         private void ButtonOK_Click(System.Object sender, System.EventArgs e)
         {
-            ExtensionData extData = (ExtensionData)ThisExtension.GetData();
+            ExtensionDataStore extData = (ExtensionDataStore)ThisExtension.GetData();
 
-            extData.Settings.OutSettings.AddElem = checkBoxAddElement.Checked;
-            extData.Settings.OutSettings.AxisHorizontal = textBoxAxisHorizontal.Text;
-            extData.Settings.OutSettings.AxisVertical = textBoxAxisVertical.Text;
+            extData.elementSettings.DrawingData.AddElem = checkBoxAddElement.Checked;
+            extData.elementSettings.DrawingData.AxisHorizontal = textBoxAxisHorizontal.Text;
+            extData.elementSettings.DrawingData.AxisVertical = textBoxAxisVertical.Text;
 
             ThisExtension.OnUpdateDialogs();
 
@@ -135,11 +138,10 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         private void btnLongMapping_Click(object sender, EventArgs e)
         {
-            // The mapping dialog gets the live RSTinput object, so any change it makes there
+            // The mapping dialog gets the live reinforcement settings, so any change it makes there
             // applies to the extension settings without needing OK on this form.
-            DMmappingProperties frm = new DMmappingProperties(GetExt(), GetExt().GetExtData().Settings.RSTinput, GetExt().GetExtData().Settings.DM_BarMapping);
-            frm.SetDialog(true);
-            frm.ShowModal();
+            RebarMapper frm = new RebarMapper(GetExt(), GetExt().GetElementSelection().GetReinforcementSettings(), GetExt().GetElementSelection().GetOptions().BarDbName);
+            frm.ApplySettings(true);
         }
 
         #endregion

@@ -62,7 +62,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 			command.CommandObject = true;
 			// The extension's return value decides whether the form may close; false cancels the
 			// close and keeps the dialog open.
-			if (base.ThisExtension.Command(ref command))
+			if ((bool)base.ThisExtension.Command(ref command))
 			{
 				e.Cancel = false;
 				return;

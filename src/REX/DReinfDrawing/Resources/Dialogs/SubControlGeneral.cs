@@ -8,6 +8,8 @@ using REX.DReinfDrawing.Resources.Strings;
 using App.Persistence;
 using App.Selection;
 using ProjectRegistry;
+using ProjectStorage;
+using Rebar.Selection;
 using RebarDrawingExtension;
 using RebarSelection;
 using ReinforcementDrawing;
@@ -109,7 +111,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             _updateInProgress = true;
 
             // Set data
-            if(cd.elementSettings.ftDkTKV3x())
+            if(cd.elementSettings.IsTemporaryFile())
             {
                 this._indexPrevSelected = comboBoxProject.SelectedIndex;
                 comboBoxCountry.Enabled = false;
@@ -118,7 +120,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                 comboBoxProject.Text = Resources.Strings.Texts.dk();
                 // Only the file name is shown, after an ellipsis prefix. For example, a stored
                 // path of C:\t\a.dwt appears as "...\a.dwt".
-                textBoxFile.Text = @"...\" + Path.GetFileName(cd.elementSettings.kUkvGN5om());
+                textBoxFile.Text = @"...\" + Path.GetFileName(cd.elementSettings.GetDrawingFile());
                 comboBoxCountry.Text = "";
             }
             else
@@ -128,7 +130,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                 comboBoxProject.DropDownStyle = ComboBoxStyle.DropDownList;
                 // Only a remembered index of 1 or more is restored. A value of 0 or -1, or one
                 // past the end, falls to the next branch, which selects the first entry and sets
-                // JBwP3udYp(true).
+                // SetUsesTemplateSettings(true).
                 if(comboBoxProject.Items.Count > 0 && this._indexPrevSelected < comboBoxProject.Items.Count && this._indexPrevSelected > 0 )
                 {
                     comboBoxProject.SelectedIndex = this._indexPrevSelected;
@@ -136,14 +138,14 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                 else if(comboBoxProject.Items.Count > 0)
                 {
                     comboBoxProject.SelectedIndex = 0;
-                    cd.elementSettings.JBwP3udYp(true);
+                    cd.elementSettings.SetUsesTemplateSettings(true);
                 }
             }
-            if (cd.elementSettings.GrvXISKAp())
+            if (cd.elementSettings.UsesTemplateSettings())
             {
                 foreach (Main.DReinfDrawingTemplate tml in GetExtension().Settings.Templates)
                 {
-                    if (tml.Regional == cd.elementSettings.dwcJEoPbw())
+                    if (tml.Regional == cd.elementSettings.GetRegional())
                     {
                         comboBoxCountry.Enabled = labelRegSet.Enabled = true;
                         comboBoxCountry.Text = tml.Description;
@@ -173,16 +175,16 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             // [22831] User can change origin of DWG drawing for DSA task and DWG file created externally (in AutoCAD)
             UpdateOptionStates(null);
 
-            GetExtension().GetProductHandler().SetDrawingData(hp.HTKKI76wV().GetTitle() , cd.elementSettings.L5yjXvArc());
+            GetExtension().GetProductHandler().SetDrawingData(hp.CurrentEntry.GetTitle() , cd.elementSettings.L5yjXvArc());
 
             // [3829 FR 3] Draw formwork only
-            checkBoxFormOnly.Checked = cd.elementSettings.vT6qUYE10();
+            checkBoxFormOnly.Checked = cd.elementSettings.GetFormworkOnly();
             // This is also set after UpdateOptionStates, which clears it. The saved flag is
             // restored while the enabled state stays as computed.
             checkBoxUserPositioning.Checked = cd.elementSettings.L5yjXvArc().UserPositioning;
 
             // Passing true keeps a chosen template file: ApplyProjectSelection returns early when
-            // ftDkTKV3x() is set.
+            // IsTemporaryFile() is set.
             ApplyProjectSelection(true);
 
             _updateInProgress = false;
@@ -204,14 +206,14 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             {
                 // Find the code matching the shape database and the current regional
                 Main.DReinfDrawingCode code = GetExtension().Settings.Codes.Find(c =>
-                    c.ShapeDB == GetExtension().GetElementSelection().ymre5risI().ShapeDbName &&
-                    (c.Regionals.Contains(cd.elementSettings.dwcJEoPbw()) || c.Regional == cd.elementSettings.dwcJEoPbw()));
+                    c.ShapeDB == GetExtension().GetElementSelection().GetOptions().ShapeDbName &&
+                    (c.Regionals.Contains(cd.elementSettings.GetRegional()) || c.Regional == cd.elementSettings.GetRegional()));
 
                 if (code != null)
                 {
                     foreach (Main.DReinfDrawingTemplate tml in re.Settings.Templates)
                     {
-                        if (cd.elementSettings.dwcJEoPbw() == tml.Regional)
+                        if (cd.elementSettings.GetRegional() == tml.Regional)
                         {
                             if (!comboBoxCountry.Items.Contains(tml.Description))
                             {
@@ -230,12 +232,12 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                     // found code. Only a warning is logged and nothing is selected.
                     if (comboBoxCountry.Items.Count == 0)
                     {
-                        REXLogger.Log(REXLogger.Level.Warning, "Can't find template for current RSA settings! (" + cd.elementSettings.dwcJEoPbw() + " / " + code.Design + ")");
+                        REXLogger.Log(REXLogger.Level.Warning, "Can't find template for current RSA settings! (" + cd.elementSettings.GetRegional() + " / " + code.Design + ")");
                     }
                 }
                 else
                 {
-                    REXLogger.Log(REXLogger.Level.Warning, "Can't find code for shape database! (" + cd.elementSettings.dwcJEoPbw() + " / " + GetExtension().GetElementSelection().ymre5risI().ShapeDbName + ")");
+                    REXLogger.Log(REXLogger.Level.Warning, "Can't find code for shape database! (" + cd.elementSettings.GetRegional() + " / " + GetExtension().GetElementSelection().GetOptions().ShapeDbName + ")");
                 }
             }
             else
@@ -245,7 +247,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                     if (!comboBoxCountry.Items.Contains(tml.Description))
                     {
                         comboBoxCountry.Items.Add(tml.Description);
-                        if (cd.elementSettings.dwcJEoPbw() == tml.Regional)
+                        if (cd.elementSettings.GetRegional() == tml.Regional)
                         {
                             selectedIndex = index;
                         }
@@ -265,10 +267,10 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                 List<string> projects;
 
                 // && binds tighter than ||, so RSA always takes the filtered list, while RD takes
-                // it only when hp.cWoiorOit() is true.
-                if (ThisProduct == REXInterfaceType.RSA || ThisProduct == REXInterfaceType.RD && hp.cWoiorOit())
+                // it only when hp.GetBarDatabaseLoaded() is true.
+                if (ThisProduct == REXInterfaceType.RSA || ThisProduct == REXInterfaceType.RD && hp.GetBarDatabaseLoaded())
                 {
-                    projects = cadApp.GetProjectList(false, GetExtension().GetElementSelection().ymre5risI().BarDbName, GetExtension().BijSiCOMA().elementSettings.rYfGewylI());
+                    projects = cadApp.GetProjectList(false, GetExtension().GetElementSelection().GetOptions().BarDbName, GetExtension().BijSiCOMA().elementSettings.GetRegion());
                 }
                 else
                 {
@@ -286,7 +288,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                     }
                 }
 
-                if (!cd.elementSettings.ftDkTKV3x())
+                if (!cd.elementSettings.IsTemporaryFile())
                 {
                     // More than one item means at least one real project exists besides the fixed
                     // first entry.
@@ -295,7 +297,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                         // FindString matches the start of an item, ignoring case, and returns the
                         // first hit or -1. A saved name that is a prefix of another project can
                         // therefore select the earlier one.
-                        int found = comboBoxProject.FindString(cd.elementSettings.Q47NiyVdI());
+                        int found = comboBoxProject.FindString(cd.elementSettings.GetProjectName());
                         if (found > -1)
                         {
                             comboBoxProject.SelectedIndex = found;
@@ -346,7 +348,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             {
                 if (re.Settings.Templates[i].Description == this.comboBoxCountry.Text)
                 {
-                    cd.elementSettings.y1OngfbMn(re.Settings.Templates[i].Regional);
+                    cd.elementSettings.SetRegional(re.Settings.Templates[i].Regional);
                     break;
                 }
             }
@@ -365,7 +367,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             {
                 if (re.Settings.Templates[i].Description == this.comboBoxCountry.Text)
                 {
-                    cd.elementSettings.y1OngfbMn(re.Settings.Templates[i].Regional);
+                    cd.elementSettings.SetRegional(re.Settings.Templates[i].Regional);
                     break;
                 }
             }
@@ -374,25 +376,25 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             ApplyElementTypes();
 
             // Get Drawing settings
-            cd.elementSettings.L5yjXvArc().CultureInfoName = cd.elementSettings.dwcJEoPbw();
+            cd.elementSettings.L5yjXvArc().CultureInfoName = cd.elementSettings.GetRegional();
 
             // [#8870][#8871][36354]
             cd.elementSettings.L5yjXvArc().UserPositioning = this.checkBoxUserPositioning.Checked; // User change location
             
 
             // [12238] [8286]
-            cd.elementSettings.fc8mooAfd(this.checkBoxAutoDWGImport.Checked); //De/Activate AutoCAD import
+            cd.elementSettings.SetDwgTransferEnabled(this.checkBoxAutoDWGImport.Checked); //De/Activate AutoCAD import
             
-            cd.elementSettings.NREBH83To(checkBoxFormOnly.Checked);
+            cd.elementSettings.SetFormworkOnly(checkBoxFormOnly.Checked);
 
             // [#3829 FR 3] Draw formwork only
             cd.elementSettings.L5yjXvArc().DrawFormworkOnly = checkBoxFormOnly.Checked;
 
-            // The selection's FormworkOnly is written only when kdeZfRe4R().ymre5risI() is false.
-            if(!cd.elementSettings.kdeZfRe4R().ymre5risI()) // Import reinforcement data from file
+            // The selection's FormworkOnly is written only when kdeZfRe4R().GetReadSettings() is false.
+            if(!cd.elementSettings.kdeZfRe4R().GetReadSettings()) // Import reinforcement data from file
             {
                 // ECO #10004: Differences between Elements that should be detailed/reinforced outside Reinforcement Drawing Module and its data content in RC Data file are not updated with certification
-                GetExtension().GetElementSelection().ymre5risI().FormworkOnly = checkBoxFormOnly.Checked; 
+                GetExtension().GetElementSelection().GetOptions().FormworkOnly = checkBoxFormOnly.Checked; 
             }
 
             // This must run last, because it copies the settings written above into the project
@@ -407,14 +409,14 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         {
             // Returning here leaves checkBoxFormOnly exactly as it was. Only the positioning
             // option is forced off.
-            if (GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().fc8mooAfd()) // DWG
+            if (GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().GetMacroMode()) // DWG
             {
                 this.checkBoxUserPositioning.Enabled = false;
                 this.checkBoxUserPositioning.Checked = false;
                 return;
             }
 
-            if (!GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().ymre5risI())
+            if (!GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().GetReadSettings())
             {
                 this.checkBoxUserPositioning.Enabled = true;
                 // The chained assignment clears both the checkbox and _positioningChanged.
@@ -428,9 +430,9 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
             // When none of these selection and reinforcement combinations holds, formwork-only is
             // forced on and cannot be changed.
-            if (GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().HTKKI76wV().GetSelectionGroup().Module.REXDataExist && !GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().HTKKI76wV().HasMultiselection() ||
-              (GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().HTKKI76wV().HasReinforcement() && GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().HTKKI76wV().HasMultiselection() ||
-              !GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().HTKKI76wV().HasReinforcement() && GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().HTKKI76wV().GetSelectionGroup().Module.REXDataExist && GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().HTKKI76wV().HasMultiselection()
+            if (GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.GetSelectionGroup().Module.REXDataExist && !GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasMultiselection() ||
+              (GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasReinforcement() && GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasMultiselection() ||
+              !GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasReinforcement() && GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.GetSelectionGroup().Module.REXDataExist && GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasMultiselection()
               ))
             {
                 this.checkBoxFormOnly.Checked = false;
@@ -447,13 +449,13 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         {
             ExtensionDataStore cd = GetExtension().BijSiCOMA();
 
-            if (!cd.elementSettings.kdeZfRe4R().fc8mooAfd())
+            if (!cd.elementSettings.kdeZfRe4R().GetMacroMode())
             {
-                // Element types are copied only when kdeZfRe4R().fc8mooAfd() is false. Otherwise
+                // Element types are copied only when kdeZfRe4R().GetMacroMode() is false. Otherwise
                 // the tags are left unchanged.
-                for (int i = 0; i < cd.elementSettings.kdeZfRe4R().sGYyCi9dq(); i++)
+                for (int i = 0; i < cd.elementSettings.kdeZfRe4R().GroupCount; i++)
                 {
-                    SelectionState j = cd.elementSettings.kdeZfRe4R().kLn3VygJf(i);
+                    SelectionState j = cd.elementSettings.kdeZfRe4R()[i];
                     for (int k = 0; k < j.GetElementCount(); k++)
                     {
                         j.GetElementTag(k).SelectedElement.ElementType = j.GetElementTag(k).ElementKind;
@@ -478,23 +480,23 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                     // created and added only when the lookup finds none.
                     if (pRD != null) // Exist
                     {
-                        pRD.by7Hh75X0(i_RDProjId);
-                        pRD.y1OngfbMn(cd.elementSettings.dwcJEoPbw());
-                        pRD.JBwP3udYp(cd.elementSettings.GrvXISKAp());// Use Regional check box
-                        pRD.qag5WyAQM(cd.elementSettings.Q47NiyVdI());// Project name
-                        pRD.cWoiorOit(cd.elementSettings.kUkvGN5om());// DWG_template_path
-                        pRD.dt(cd.elementSettings.ftDkTKV3x());// Exist
+                        pRD.SetProjectId(i_RDProjId);
+                        pRD.SetRegional(cd.elementSettings.GetRegional());
+                        pRD.SetUsesTemplateSettings(cd.elementSettings.UsesTemplateSettings());// Use Regional check box
+                        pRD.SetProjectName(cd.elementSettings.GetProjectName());// Project name
+                        pRD.SetDrawingFile(cd.elementSettings.GetDrawingFile());// DWG_template_path
+                        pRD.SetTemporaryFile(cd.elementSettings.IsTemporaryFile());// Exist
                         pRD.L5yjXvArc().Set(cd.elementSettings.L5yjXvArc());
                         return;
                     }
                     // if does not exist already, create new
                     pRD = new ProjectSettings(this.ThisExtension);
-                    pRD.by7Hh75X0(i_RDProjId);
-                    pRD.y1OngfbMn( cd.elementSettings.dwcJEoPbw());
-                    pRD.JBwP3udYp(cd.elementSettings.GrvXISKAp());// Use Regional check box
-                    pRD.qag5WyAQM(cd.elementSettings.Q47NiyVdI());// Project name
-                    pRD.cWoiorOit(cd.elementSettings.kUkvGN5om()); // DWG_template_path
-                    pRD.dt(cd.elementSettings.ftDkTKV3x());// Exist
+                    pRD.SetProjectId(i_RDProjId);
+                    pRD.SetRegional( cd.elementSettings.GetRegional());
+                    pRD.SetUsesTemplateSettings(cd.elementSettings.UsesTemplateSettings());// Use Regional check box
+                    pRD.SetProjectName(cd.elementSettings.GetProjectName());// Project name
+                    pRD.SetDrawingFile(cd.elementSettings.GetDrawingFile()); // DWG_template_path
+                    pRD.SetTemporaryFile(cd.elementSettings.IsTemporaryFile());// Exist
                     pRD.L5yjXvArc().Set(cd.elementSettings.L5yjXvArc());
                     ProjectLookup.Projects.Add(pRD);
                 }
@@ -511,20 +513,20 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
             // During a refresh, a file template choice must not be overwritten by the project
             // combo.
-            if (keepFileTemplate && cd.elementSettings.ftDkTKV3x())
+            if (keepFileTemplate && cd.elementSettings.IsTemporaryFile())
                 return;
 
             // Index 0 is the fixed first entry. It clears the project name and sets dt(false).
             if (comboBoxProject.SelectedIndex == 0)
             {
-                cd.elementSettings.JBwP3udYp(true);
-                cd.elementSettings.dt(false);
-                cd.elementSettings.qag5WyAQM("");
+                cd.elementSettings.SetUsesTemplateSettings(true);
+                cd.elementSettings.SetTemporaryFile(false);
+                cd.elementSettings.SetProjectName("");
             }
             else
             {
-                cd.elementSettings.JBwP3udYp(false);
-                cd.elementSettings.qag5WyAQM((string)comboBoxProject.SelectedItem);
+                cd.elementSettings.SetUsesTemplateSettings(false);
+                cd.elementSettings.SetProjectName((string)comboBoxProject.SelectedItem);
             }
             // This is remembered so LoadControls can restore the selection after it switches the
             // combo style back.
@@ -563,14 +565,14 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             ExtensionDataStore cd = GetExtension().BijSiCOMA();
 
             openFileDialog.CheckFileExists = true;
-            openFileDialog.FileName = cd.elementSettings.kUkvGN5om();
+            openFileDialog.FileName = cd.elementSettings.GetDrawingFile();
             openFileDialog.Filter = Texts.JBwP3udYp();
             // Pokud je na konci fitru strednik, dostane se do filu jako char a padne mi pak aplikace
             if (openFileDialog.Filter.Substring(openFileDialog.Filter.Length - 1) == ";")
                 openFileDialog.Filter = openFileDialog.Filter.Substring(0, openFileDialog.Filter.Length - 1);
 
             // Pokud je zvolen soubor, pak následuje automaticky změna template na soubor
-            cd.elementSettings.dt(false);
+            cd.elementSettings.SetTemporaryFile(false);
 
             // Browse file
             if (openFileDialog.ShowDialog() == DialogResult.OK)
@@ -578,9 +580,9 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                 textBoxFile.Text = openFileDialog.FileName;
                 if (System.IO.File.Exists(textBoxFile.Text))
                 {
-                    cd.elementSettings.dt(true);
-                    cd.elementSettings.JBwP3udYp(false);
-                    cd.elementSettings.cWoiorOit(textBoxFile.Text);
+                    cd.elementSettings.SetTemporaryFile(true);
+                    cd.elementSettings.SetUsesTemplateSettings(false);
+                    cd.elementSettings.SetDrawingFile(textBoxFile.Text);
 
                     // [22229] Pokud uz bude projekt existovat, neprojdu touto podminkou - proto se musi na drawingData nastavit stejne jako pri kontrole sablon - viz prikaz GetExtension().ResolveDatabases();
                     if (!GetExtension().ResolveDatabases())
@@ -589,16 +591,16 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                             ThisExtension.ShowMessageBox("The selected template can not be used to generate a drawing\nbecause the template settings are not compatible with Robot Structural Analysis settings.");
                         else
                             ThisExtension.ShowMessageBox("The selected template can not be used to generate a drawing\nbecause the template settings are not compatible with Reinforcement Drawing module.");
-                        cd.elementSettings.dt(false);
+                        cd.elementSettings.SetTemporaryFile(false);
                         // The assignment empties the text box and passes the same empty string to
                         // cWoiorOit.
-                        cd.elementSettings.cWoiorOit(textBoxFile.Text = "");
+                        cd.elementSettings.SetDrawingFile(textBoxFile.Text = "");
                     }
                 }
                 else
                 {
                     MessageBox.Show(ThisExtension.GetWindowForParent(), Texts.B47T34Wht(), Texts.dj(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    cd.elementSettings.dt(false);
+                    cd.elementSettings.SetTemporaryFile(false);
                 }
                 // The refresh runs only after OK, including the failed and rolled-back cases, so
                 // the display matches the reset state.
