@@ -65,7 +65,7 @@ namespace REX.Selection
             {
                 foreach (Element element in application.ActiveUIDocument.Selection.Elements)
                 {
-                    REXSelectionElement selected = new REXSelectionElement { Name = element.Name };
+                    REXSelectionElement selected = new REXSelectionElement { Name = element.Name, ReinforcementExist = element.BarTypeIds.Count > 0 || element.StirrupTypeIds.Count > 0 };
                     selected.Elements.Add(element);
                     selected.ElementID.Add(element.Id.IntegerValue);
                     Parameter mark = element.get_Parameter(BuiltInParameter.ALL_MODEL_MARK);

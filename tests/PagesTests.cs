@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Application = System.Windows.Forms.Application;
+using Autodesk.REX.Framework;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using App.Selection;
+using ProjectRegistry;
+using ProjectStorage;
+using Rebar.Selection;
+using ReinforcementDrawing;
+using REX.Common;
+using REX.DReinfDrawing;
+using REX.DReinfDrawing.Resources.Dialogs;
+using Xunit;
+
+/// <summary>
+/// The window's pages (General, Elements, Mapping) doing their work through the extension, and the option-state rules
+/// of the General page.
+/// </summary>
+public class PagesTests
+{
+    const string BarTypes = "[RebarBarType 11]\nName = 12M\nBar Diameter = 12\n\n[RebarBarType 12]\nName = 20M\nBar Diameter = 20\n\n"
+        + "[RebarBarType 13]\nName = 10M\nBar Diameter = 10\n\n";
+    const string Beam = "[FamilyInstance {0}]\nName = {1} x {2}mm\nCategory = Structural Framing\nStructural Type = Beam\nBar Types = 12, 11\n"
+        + "Stirrup Types = 13\nMark = {3}\nWidth = {1}\nHeight = {2}\nLength = 6000\nStructural Material = C30/37\nSelected = yes\n\n";
+    const string Column = "[FamilyInstance 201]\nName = 400 x 400mm\nCategory = Structural Columns\nStructural Type = Column\nBar Types = 11\n"
+        + "Stirrup Types = 13\nMark = C1\nWidth = 400\nDepth = 400\nLength = 3500\nSelected = yes\n\n";
+
+    /// <summary>
+    /// A fresh copy of the built engine folder and one host session on a model; each Start opens the tool's window on it.
+    /// </summary>
+    sealed class HostSession : IDisposable
+    {
+        readonly string previous = Environment.GetEnvironmentVariable("REX_ENGINE_ROOT");
+        readonly string root = Path.Combine(Path.GetTempPath(), "rex-pages-" + Guid.NewGuid().ToString("N"));
+        readonly UIApplication host;
+
+        public HostSession(string model)
+        {
+            Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engine"), root);
+            Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", root);
+            REXExtension.MessageLog = new List<string>();
+            string path = Path.Combine(root, "model.txt");
+            File.WriteAllText(path, "[ProjectInfo 1]\nProject Name = Test\n\n" + BarTypes + model);
+            host = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
+            host.OpenAndActivateDocument(path);
+        }
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            foreach (string folder in Directory.GetDirectories(from))
+                Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
+        }
+
+        /// <summary>
+        /// Runs the host's command and returns the extension behind the window it opened.
+        /// </summary>
+        public RebarDrawingExtension2 Start()
+        {
+            string message = "";
+            Assert.Equal(Result.Succeeded, new DirectRevitAccess().Execute(new ExternalCommandData(host), ref message, new ElementSet()));
+            REXExtensionForm form = null;
+            foreach (Form open in Application.OpenForms)
+                form = open as REXExtensionForm ?? form;
+            Assert.NotNull(form);
+            return (RebarDrawingExtension2)form.ThisExtension;
+        }
+
+        public static void CloseWindows()
+        {
+            foreach (Form form in new List<Form>(OpenForms()))
+                form.Close();
+            Application.DoEvents();
+        }
+
+        static IEnumerable<Form> OpenForms()
+        {
+            foreach (Form form in Application.OpenForms)
+                yield return form;
+        }
+
+        public void Dispose()
+        {
+            CloseWindows();
+            REXExtension.MessageLog = null;
+            Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", previous);
+            Directory.Delete(root, true);
+        }
+    }
+
+    static T Page<T>(RebarDrawingExtension2 ext, string name) where T : Control
+    {
+        return (T)ext.Layout.GetItem(name).Dialog;
+    }
+
+    static T Find<T>(Control page, string name) where T : Control
+    {
+        return (T)page.Controls.Find(name, true)[0];
+    }
+
+    [Fact]
+    public void General_ChoicesAreWrittenBackAndFoundAgainForTheProject()
+    {
+        using (HostSession session = new HostSession(string.Format(Beam, 101, 300, 600, "B1")))
+        {
+            RebarDrawingExtension2 ext = session.Start();
+            ComboBox country = Find<ComboBox>(Page<SubControlGeneral>(ext, "General"), "comboBoxCountry");
+            Assert.Equal("United States", country.Text);
+
+            country.SelectedItem = "United Kingdom";
+            ext.OnSetData();
+
+            Assert.Equal("en-GB", ext.GetDataStore().elementSettings.GetRegional());
+            ProjectSettings stored = ProjectLookup.FindProjectSettings(ext.GetProductHandler().GetProjectId());
+            Assert.Equal("en-GB", stored.GetRegional());
+
+            // Started again on the same model, the page shows the stored choice.
+            HostSession.CloseWindows();
+            RebarDrawingExtension2 again = session.Start();
+            Assert.Equal("United Kingdom", Find<ComboBox>(Page<SubControlGeneral>(again, "General"), "comboBoxCountry").Text);
+            Assert.Equal("en-GB", again.GetDataStore().elementSettings.GetRegional());
+        }
+    }
+
+    [Fact]
+    public void Elements_EquivalentElementsMakeOneGroup()
+    {
+        using (HostSession session = new HostSession(string.Format(Beam, 101, 300, 600, "B1") + string.Format(Beam, 102, 300, 600, "B1")
+            + string.Format(Beam, 103, 400, 800, "B2")))
+        {
+            RebarDrawingExtension2 ext = session.Start();
+            ext.OnSetData();
+
+            SelectionState beams = ext.GetDataStore().elementSettings.GetSelections()["DReinfBeam"];
+            Assert.Equal(2, beams.SelectedItems.Count);
+            Assert.Equal(new[] { 2, 1 }, new[] { beams.SelectedItems[0].Elements.Count, beams.SelectedItems[1].Elements.Count });
+            Assert.Equal("B1", beams.SelectedItems[0].Elements[0].Mark);
+            Assert.Equal("B2", beams.SelectedItems[1].Elements[0].Mark);
+        }
+    }
+
+    [Fact]
+    public void Mapping_ChosenDatabaseBarsAreWrittenIntoTheSettings()
+    {
+        using (HostSession session = new HostSession(string.Format(Beam, 101, 300, 600, "B1")))
+        {
+            RebarDrawingExtension2 ext = session.Start();
+            DataGridView grid = Find<Panel>(Page<SubControlMapping>(ext, "Mapping"), "panelMapping").Controls[0] as DataGridView;
+            Assert.NotNull(grid);
+            // The host's bar types with the database bars of nearest diameter.
+            Assert.Equal("20M", grid.Rows[0].Cells["Type"].Value);
+            Assert.Equal("ASTM A615 / #6", grid.Rows[0].Cells["Bar"].Value);
+
+            grid.Rows[0].Cells["Bar"].Value = "ASTM A615 / #8";
+            ext.OnSetData();
+
+            REX.API.Reinforcement.ReinforcementSettings settings = ext.GetElementSelection().GetReinforcementSettings();
+            // The beam's bar types 12, 11 and its stirrup type 13, in that order.
+            Assert.Equal(new[] { "#8", "#4", "#3" }, settings.RsaBarDiamName.ToArray());
+            Assert.Equal(new[] { "Grade 60", "Grade 60", "Grade 60" }, settings.RsaBarSteel.ToArray());
+        }
+    }
+
+    [Fact]
+    public void General_OptionStates()
+    {
+        using (HostSession session = new HostSession(string.Format(Beam, 101, 300, 600, "B1") + Column))
+        {
+            RebarDrawingExtension2 ext = session.Start();
+            SubControlGeneral general = Page<SubControlGeneral>(ext, "General");
+            CheckBox import = Find<CheckBox>(general, "checkBoxAutoDWGImport");
+            CheckBox formOnly = Find<CheckBox>(general, "checkBoxFormOnly");
+            CheckBox positioning = Find<CheckBox>(general, "checkBoxUserPositioning");
+            DrawingSettings selections = ext.GetDataStore().elementSettings.GetSelections();
+
+            // DWG import follows the value only while the settings file allows it.
+            general.DWGImportEnabled = false;
+            Assert.False(import.Enabled);
+            general.DWGImportEnabled = true;
+            Assert.True(import.Enabled);
+            import.Checked = true;
+            ext.Settings.General.DWGImport = false;
+            general.DWGImportEnabled = true;
+            Assert.False(import.Enabled);
+            Assert.False(import.Checked);
+
+            // Macro mode: no user positioning, formwork-only left as it is.
+            selections.SetMacroMode(true);
+            positioning.Enabled = positioning.Checked = true;
+            formOnly.Checked = true;
+            formOnly.Enabled = true;
+            general.UpdateOptionStates(null);
+            Assert.False(positioning.Enabled);
+            Assert.False(positioning.Checked);
+            Assert.True(formOnly.Checked && formOnly.Enabled);
+
+            // Otherwise positioning is offered; formwork-only is free for a module with element data and
+            // multiselection, and forced on for one without.
+            selections.SetMacroMode(false);
+            selections.CurrentEntry = selections["DReinfBeam"];
+            general.UpdateOptionStates(null);
+            Assert.True(positioning.Enabled);
+            Assert.False(positioning.Checked);
+            Assert.True(formOnly.Enabled);
+            Assert.False(formOnly.Checked);
+
+            selections.CurrentEntry = selections["DReinfColumn"];
+            general.UpdateOptionStates(null);
+            Assert.False(formOnly.Enabled);
+            Assert.True(formOnly.Checked);
+        }
+    }
+}
