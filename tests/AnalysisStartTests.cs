@@ -1,16 +1,17 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using Autodesk.REX.Framework;
 using Autodesk.Revit.UI;
 using DrawingExtensions;
+using RBCTCOMSERVERLib;
 using ReinforcementDrawing;
 using REX.Common;
 using REX.Common.Robot;
 using Xunit;
 
 /// <summary>
-/// The analysis host's start: the engine creates REX.DReinfDrawing.Application with the host's input in the context.
+/// The analysis host's start: the engine creates REX.DReinfDrawing.Application with the host's input in the context,
+/// and OK draws the handed-on beams in the CAD application's document.
 /// </summary>
 public class AnalysisStartTests
 {
@@ -21,26 +22,12 @@ public class AnalysisStartTests
         "[FamilyInstance 102]\nName = 300 x 600mm\nCategory = Structural Framing\nStructural Type = Beam\nBar Types = 11\nMark = B1\nWidth = 300\nHeight = 600\nLength = 6000\nStructural Material = Concrete C30/37\nSelected = yes\n\n" +
         "[FamilyInstance 201]\nName = 400 x 400mm\nCategory = Structural Columns\nStructural Type = Column\nMark = C1\nWidth = 400\nDepth = 400\nLength = 3500\nStructural Material = Concrete C30/37\nSelected = yes\n";
 
-    static void Copy(string from, string to)
-    {
-        Directory.CreateDirectory(to);
-        foreach (string file in Directory.GetFiles(from))
-            File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-        foreach (string folder in Directory.GetDirectories(from))
-            Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
-    }
-
     [Fact]
-    public void AnalysisHostStart_TakesTheHostInputAndLeavesOutNaming()
+    public void AnalysisHostStart_TakesTheHostInputLeavesOutNaming_AndOKDrawsInTheCadDocument()
     {
-        string root = Path.Combine(Path.GetTempPath(), "joins-" + Guid.NewGuid().ToString("N"));
-        Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engine"), root);
-        string old = Environment.GetEnvironmentVariable("REX_ENGINE_ROOT");
-        Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", root);
-        REXExtension.MessageLog = new List<string>();
-        try
+        using (GenerationTests.EngineRoot engine = new GenerationTests.EngineRoot())
         {
-            string model = Path.Combine(root, "model.txt");
+            string model = Path.Combine(engine.Root, "model.txt");
             File.WriteAllText(model, Model);
             UIApplication host = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
             host.OpenAndActivateDocument(model);
@@ -70,15 +57,22 @@ public class AnalysisStartTests
             Assert.Equal("en-GB", ext.GetDataStore().elementSettings.GetRegional());
             Assert.NotNull(ext.Layout.GetItem("Mapping"));
             Assert.Null(ext.Layout.GetItem("Naming"));
+
+            application.Show();
+            REXCommand ok = new REXCommand(REXCommandType.OK);
+            Assert.Equal(true, ext.Command(ref ok));
+            Application.DoEvents();
+
+            // The window closed after the run, which ends as a success; the analysis product groups its beams by id.
+            Assert.Equal(REXResultType.Success, ctx.Extension.Result);
+            Assert.False(((Form)ext.GetForm()).Visible);
+            RbctAcadDocument drawing = (RbctAcadDocument)((RbctAutoCADClass)ext.ASD.AutoCAD).ActiveDocument;
+            Assert.Equal(new[] { "DReinfBeam 1", "DReinfBeam 2" }, drawing.Database.Components.ConvertAll(c => c.Label));
+            Assert.Equal(drawing.Database.Components[0].Lines, drawing.Database.Components[1].Lines);
+            Assert.Contains("Section: 300 x 600", drawing.Database.Components[0].Lines);
             // DWG transfer is the BIM host's only.
             Assert.False(ext.ExportDwg());
-            ext.OnClose();
-        }
-        finally
-        {
-            REXExtension.MessageLog = null;
-            Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", old);
-            try { Directory.Delete(root, true); } catch (IOException) { }
+            Assert.False(ext.ImportDwg());
         }
     }
 }

@@ -34,7 +34,7 @@ public class GenerationTests
     /// <summary>
     /// A fresh copy of the built engine folder (REX_ENGINE_ROOT points at it while the run lasts).
     /// </summary>
-    sealed class EngineRoot : IDisposable
+    internal sealed class EngineRoot : IDisposable
     {
         readonly string previous = Environment.GetEnvironmentVariable("REX_ENGINE_ROOT");
         public readonly string Root = Path.Combine(Path.GetTempPath(), "rex-gen-" + Guid.NewGuid().ToString("N"));
@@ -126,8 +126,9 @@ public class GenerationTests
         using (EngineRoot engine = new EngineRoot())
         {
             Document document = engine.StartAndPressOK(string.Format(Beam, 101, 300, 600, "B1") + string.Format(Beam, 102, 300, 600, "B1")
-                + string.Format(Beam, 103, 400, 800, "B2"));
+                + string.Format(Beam, 103, 400, 800, "B2") + Column);
 
+            // In macro mode the multiselection module draws; the column beside the beams is left to its own module.
             string dwg = Path.Combine(engine.Root, "User", "model.dwg");
             RbctDatabase drawing = RbctDatabase.Load(dwg);
             Assert.Equal(new[] { "DReinfBeam 1", "DReinfBeam 2" }, drawing.Components.ConvertAll(c => c.Label));

@@ -211,8 +211,8 @@ namespace App.Selection {
         }
         
         /// <summary>
-        /// Links the new context back to both its element and this state. An existing Tag is never
-        /// replaced.
+        /// Links the new context, with its own reinforcement settings, back to both its element and
+        /// this state. An existing Tag is never replaced.
         /// </summary>
         private void AttachContext(REX.Selection.REXSelectionElement element) {
             RebarSelection.ReinforcementContext context;
@@ -220,6 +220,7 @@ namespace App.Selection {
                 context = new RebarSelection.ReinforcementContext();
                 context.SelectedElement = element;
                 context.ElementSource = this;
+                context.ReinforcementOptions = new REX.API.Reinforcement.ReinforcementSettings();
                 element.Tag = context;
             }
         }
