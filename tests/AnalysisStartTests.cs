@@ -1,7 +1,5 @@
-using System.IO;
 using System.Windows.Forms;
 using Autodesk.REX.Framework;
-using Autodesk.Revit.UI;
 using DrawingExtensions;
 using RBCTCOMSERVERLib;
 using ReinforcementDrawing;
@@ -16,7 +14,6 @@ using Xunit;
 public class AnalysisStartTests
 {
     const string Model =
-        "[ProjectInfo 1]\nName = Project Information\n\n" +
         "[RebarBarType 11]\nName = 12M\nBar Diameter = 12\n\n" +
         "[FamilyInstance 101]\nName = 300 x 600mm\nCategory = Structural Framing\nStructural Type = Beam\nBar Types = 11\nMark = B1\nWidth = 300\nHeight = 600\nLength = 6000\nStructural Material = Concrete C30/37\nSelected = yes\n\n" +
         "[FamilyInstance 102]\nName = 300 x 600mm\nCategory = Structural Framing\nStructural Type = Beam\nBar Types = 11\nMark = B1\nWidth = 300\nHeight = 600\nLength = 6000\nStructural Material = Concrete C30/37\nSelected = yes\n\n" +
@@ -25,13 +22,8 @@ public class AnalysisStartTests
     [Fact]
     public void AnalysisHostStart_TakesTheHostInputLeavesOutNaming_AndOKDrawsInTheCadDocument()
     {
-        using (GenerationTests.EngineRoot engine = new GenerationTests.EngineRoot())
+        using (EngineRun engine = new EngineRun(Model))
         {
-            string model = Path.Combine(engine.Root, "model.txt");
-            File.WriteAllText(model, Model);
-            UIApplication host = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
-            host.OpenAndActivateDocument(model);
-
             // The analysis host's input for its selected beams (the column it does not hand on).
             RobotReinfSettings input = new RobotReinfSettings();
             input.FromRobot = true;
@@ -43,7 +35,7 @@ public class AnalysisStartTests
             input.ElementNames.AddRange(new[] { "Beam 101", "Beam 102" });
             REXContext ctx = new REXContext();
             ctx.Product.Type = REXInterfaceType.Rcim;
-            ctx.Product.Objects[BarHandler.HostObjectKey] = host.Application;
+            ctx.Product.Objects[BarHandler.HostObjectKey] = engine.Host.Application;
             Assert.True(input.Write(ref ctx));
 
             REX.DReinfDrawing.Application application = new REX.DReinfDrawing.Application();

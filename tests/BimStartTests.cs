@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Windows.Forms;
 using App.Selection;
-using Application = System.Windows.Forms.Application;
 using Autodesk.REX.Framework;
-using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using ReinforcementDrawing;
 using REX.API;
@@ -23,114 +19,32 @@ public class BimStartTests
 {
     const string Beam = "[FamilyInstance {0}]\nName = 300 x 600mm\nCategory = Structural Framing\nMark = B1\n";
 
-    /// <summary>
-    /// A copy of the built engine folder pointed at by REX_ENGINE_ROOT, and a model file in it.
-    /// </summary>
-    sealed class HostRun : IDisposable
-    {
-        readonly string previous = Environment.GetEnvironmentVariable("REX_ENGINE_ROOT");
-        public readonly string Root = Path.Combine(Path.GetTempPath(), "rex-host-" + Guid.NewGuid().ToString("N"));
-        public readonly List<string> Boxes = new List<string>();
-        public readonly List<string> Messages = new List<string>();
-
-        public HostRun()
-        {
-            Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engine"), Root);
-            Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", Root);
-        }
-
-        static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from))
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            foreach (string folder in Directory.GetDirectories(from))
-                Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
-        }
-
-        /// <summary>
-        /// Runs the command as the host does on a model of the given blocks; message boxes are noted and closed, the
-        /// engine's messages are logged. The tool's window stays open for the caller to look at.
-        /// </summary>
-        public Result Execute(string model, out UIDocument document)
-        {
-            string path = Path.Combine(Root, "model.txt");
-            File.WriteAllText(path, "[ProjectInfo 1]\nProject Name = Test\n\n" + model);
-            UIApplication host = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
-            document = host.OpenAndActivateDocument(path);
-            string message = "";
-            Timer closer = new Timer { Interval = 100 };
-            closer.Tick += delegate
-            {
-                foreach (Form form in new List<Form>(OpenForms()))
-                {
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        Boxes.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        form.Close();
-                    }
-                }
-            };
-            REXExtension.MessageLog = Messages;
-            closer.Start();
-            try
-            {
-                return new DirectRevitAccess().Execute(new ExternalCommandData(host), ref message, new ElementSet());
-            }
-            finally
-            {
-                closer.Stop();
-                REXExtension.MessageLog = null;
-            }
-        }
-
-        public static List<Form> OpenForms()
-        {
-            List<Form> forms = new List<Form>();
-            foreach (Form form in Application.OpenForms)
-                forms.Add(form);
-            return forms;
-        }
-
-        public void Dispose()
-        {
-            foreach (Form form in OpenForms())
-                form.Close();
-            Application.DoEvents();
-            Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", previous);
-            Directory.Delete(Root, true);
-        }
-    }
-
     [Fact]
     public void Start_OnSelection_IgnoresTheWallAndOpensTheWindow()
     {
-        using (HostRun run = new HostRun())
+        using (EngineRun run = new EngineRun(string.Format(Beam, 101) + "Selected = yes\n\n" + string.Format(Beam, 102) + "Selected = yes\n\n"
+            + "[FamilyInstance 201]\nName = 400 x 400mm\nCategory = Structural Columns\nMark = C1\nSelected = yes\n\n"
+            + "[Wall 301]\nName = Basic Wall\nCategory = Walls\nSelected = yes\n"))
         {
-            UIDocument document;
-            Result result = run.Execute(string.Format(Beam, 101) + "Selected = yes\n\n" + string.Format(Beam, 102) + "Selected = yes\n\n"
-                + "[FamilyInstance 201]\nName = 400 x 400mm\nCategory = Structural Columns\nMark = C1\nSelected = yes\n\n"
-                + "[Wall 301]\nName = Basic Wall\nCategory = Walls\nSelected = yes\n", out document);
+            Result result = run.Execute();
 
             Assert.Equal(Result.Succeeded, result);
             Assert.Empty(run.Boxes);
             Assert.Equal(new[] { REX.DReinfDrawing.Resources.Strings.Texts.ElementsIgnoredMessage().Replace("\\n", "\n") }, run.Messages);
-            Assert.Contains(HostRun.OpenForms(), f => f is REXExtensionForm && f.Visible);
+            Assert.Contains(EngineRun.OpenForms(), f => f is REXExtensionForm && f.Visible);
         }
     }
 
     [Fact]
     public void Start_WithoutSelection_ShowsTheNoSelectionMessageAndEnds()
     {
-        using (HostRun run = new HostRun())
+        using (EngineRun run = new EngineRun(string.Format(Beam, 101)))
         {
-            UIDocument document;
-            Result result = run.Execute(string.Format(Beam, 101), out document);
+            Result result = run.Execute();
 
             Assert.Equal(Result.Failed, result);
             Assert.Equal(new[] { REX.DReinfDrawing.Resources.Strings.Texts.NoSelectionMessage() }, run.Boxes);
-            Assert.DoesNotContain(HostRun.OpenForms(), f => f is REXExtensionForm && f.Visible);
+            Assert.DoesNotContain(EngineRun.OpenForms(), f => f is REXExtensionForm && f.Visible);
         }
     }
 

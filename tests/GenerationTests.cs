@@ -28,74 +28,21 @@ public class GenerationTests
     const string BarTypes = "[RebarBarType 11]\nName = 12M\nBar Diameter = 12\n\n[RebarBarType 13]\nName = 10M\nBar Diameter = 10\n\n";
     const string Beam = "[FamilyInstance {0}]\nName = {1} x {2}mm\nCategory = Structural Framing\nStructural Type = Beam\nBar Types = 11\n"
         + "Stirrup Types = 13\nMark = {3}\nWidth = {1}\nHeight = {2}\nLength = 6000\nStructural Material = C30/37\nSelected = yes\n\n";
-    const string Column = "[FamilyInstance 201]\nName = 400 x 400mm\nCategory = Structural Columns\nStructural Type = Column\nBar Types = 11\n"
-        + "Stirrup Types = 13\nMark = C1\nWidth = 400\nDepth = 400\nLength = 3500\nSelected = yes\n\n";
 
     /// <summary>
-    /// A fresh copy of the built engine folder (REX_ENGINE_ROOT points at it while the run lasts).
+    /// Starts the tool on the model as the host does and presses OK in its window; returns the model as the host holds it
+    /// afterwards.
     /// </summary>
-    internal sealed class EngineRoot : IDisposable
+    static Document StartAndPressOK(EngineRun engine, string model)
     {
-        readonly string previous = Environment.GetEnvironmentVariable("REX_ENGINE_ROOT");
-        public readonly string Root = Path.Combine(Path.GetTempPath(), "rex-gen-" + Guid.NewGuid().ToString("N"));
-        public readonly List<string> Messages = new List<string>();
-
-        public EngineRoot()
-        {
-            Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engine"), Root);
-            Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", Root);
-            REXExtension.MessageLog = Messages;
-        }
-
-        static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from))
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            foreach (string folder in Directory.GetDirectories(from))
-                Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
-        }
-
-        /// <summary>
-        /// Starts the tool on the model as the host does and presses OK in its window; returns the model as the host
-        /// holds it afterwards.
-        /// </summary>
-        public Document StartAndPressOK(string model)
-        {
-            string path = Path.Combine(Root, "model.txt");
-            File.WriteAllText(path, "[ProjectInfo 1]\nProject Name = Test\n\n" + BarTypes + model);
-            UIApplication host = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
-            Document document = host.OpenAndActivateDocument(path).Document;
-            string message = "";
-            Assert.Equal(Result.Succeeded, new DirectRevitAccess().Execute(new ExternalCommandData(host), ref message, new ElementSet()));
-            REXExtensionForm form = null;
-            foreach (Form open in Application.OpenForms)
-                form = open as REXExtensionForm ?? form;
-            Assert.NotNull(form);
-            // The user asks for the drawing to come back into the model.
-            ((CheckBox)form.Controls.Find("checkBoxAutoDWGImport", true)[0]).Checked = true;
-            REXCommand ok = new REXCommand(REXCommandType.OK);
-            Assert.Equal(true, form.ThisExtension.Command(ref ok));
-            Application.DoEvents();
-            return document;
-        }
-
-        public void Dispose()
-        {
-            REXExtension.MessageLog = null;
-            foreach (Form form in new List<Form>(OpenFormList()))
-                form.Close();
-            Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", previous);
-            Directory.Delete(Root, true);
-        }
-
-        static List<Form> OpenFormList()
-        {
-            List<Form> forms = new List<Form>();
-            foreach (Form form in Application.OpenForms)
-                forms.Add(form);
-            return forms;
-        }
+        Document document = engine.Open(BarTypes + model);
+        REXExtensionForm form = engine.Start();
+        // The user asks for the drawing to come back into the model.
+        ((CheckBox)form.Controls.Find("checkBoxAutoDWGImport", true)[0]).Checked = true;
+        REXCommand ok = new REXCommand(REXCommandType.OK);
+        Assert.Equal(true, form.ThisExtension.Command(ref ok));
+        Application.DoEvents();
+        return document;
     }
 
     /// <summary>
@@ -123,10 +70,10 @@ public class GenerationTests
     [Fact]
     public void OK_MacroMode_DrawsOneComponentPerBeamGroup_AndImportsTheDrawingIntoANamedView()
     {
-        using (EngineRoot engine = new EngineRoot())
+        using (EngineRun engine = new EngineRun())
         {
-            Document document = engine.StartAndPressOK(string.Format(Beam, 101, 300, 600, "B1") + string.Format(Beam, 102, 300, 600, "B1")
-                + string.Format(Beam, 103, 400, 800, "B2") + Column);
+            Document document = StartAndPressOK(engine, string.Format(Beam, 101, 300, 600, "B1") + string.Format(Beam, 102, 300, 600, "B1")
+                + string.Format(Beam, 103, 400, 800, "B2") + EngineRun.Column);
 
             // In macro mode the multiselection module draws; the column beside the beams is left to its own module.
             string dwg = Path.Combine(engine.Root, "User", "model.dwg");
@@ -142,9 +89,9 @@ public class GenerationTests
     [Fact]
     public void OK_StandardModule_DrawsTheColumnThroughItsCommand()
     {
-        using (EngineRoot engine = new EngineRoot())
+        using (EngineRun engine = new EngineRun())
         {
-            Document document = engine.StartAndPressOK(Column);
+            Document document = StartAndPressOK(engine, EngineRun.Column);
 
             string dwg = Path.Combine(engine.Root, "User", "model.dwg");
             RbctDatabase drawing = RbctDatabase.Load(dwg);
@@ -185,7 +132,7 @@ public class GenerationTests
         return ext.GetDataStore().elementSettings.GetModules()[name];
     }
 
-    static void RunsFor(EngineRoot engine, string module, string extension, string version)
+    static void RunsFor(EngineRun engine, string module, string extension, string version)
     {
         File.WriteAllText(Path.Combine(engine.Root, "Modules", module, "settings.xml"), "<ROXML><settings><run><context name=\"RCad\" module=\""
             + extension + "\" version=\"" + version + "\" /></run></settings></ROXML>");
@@ -194,7 +141,7 @@ public class GenerationTests
     [Fact]
     public void ActivateInstalledModules_CompletesTheModulesWhoseFileIsInstalled()
     {
-        using (EngineRoot engine = new EngineRoot())
+        using (EngineRun engine = new EngineRun())
         {
             File.Delete(Path.Combine(engine.Root, "Standards", "DReinfColumn", "DReinfColumn.dll"));
             RebarDrawingExtension2 ext = Extension(Beams, Columns);
@@ -215,7 +162,7 @@ public class GenerationTests
     [InlineData("OtherExtension", "1.0", false, false)]
     public void CheckModuleVersions_ReadyWhenTheRunForThisExtensionAsksNoNewerVersion(string extension, string version, bool ready, bool result)
     {
-        using (EngineRoot engine = new EngineRoot())
+        using (EngineRun engine = new EngineRun())
         {
             RunsFor(engine, "DReinfBeam", extension, version);
             RebarDrawingExtension2 ext = Extension(Beams);
@@ -231,36 +178,14 @@ public class GenerationTests
     static List<string> RunPreparation(RebarDrawingExtension2 ext, out bool result)
     {
         List<string> boxes = new List<string>();
-        Timer closer = new Timer { Interval = 100 };
-        closer.Tick += delegate
-        {
-            foreach (Form form in Application.OpenForms)
-            {
-                if (form.GetType().Name == "MessageBoxForm")
-                {
-                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    boxes.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.Close();
-                    break;
-                }
-            }
-        };
-        closer.Start();
-        try
-        {
-            result = ext.RunPreparation((IREXProgress2)ext.System.SystemBase.Tools.ProgressTask);
-        }
-        finally
-        {
-            closer.Stop();
-        }
+        result = EngineRun.ClosingBoxes(boxes, () => ext.RunPreparation((IREXProgress2)ext.System.SystemBase.Tools.ProgressTask));
         return boxes;
     }
 
     [Fact]
     public void RunPreparation_StopsAtTheFirstFailingStage()
     {
-        using (EngineRoot engine = new EngineRoot())
+        using (EngineRun engine = new EngineRun())
         {
             bool result;
             // No module installed: the modules are reported unavailable and their versions are not read.
@@ -290,17 +215,14 @@ public class GenerationTests
     [Fact]
     public void DWGImport_NamesTheNewViewAfterTheElement_NumberedWhenTheNameIsTaken()
     {
-        using (EngineRoot engine = new EngineRoot())
+        using (EngineRun engine = new EngineRun())
         {
-            string path = Path.Combine(engine.Root, "model.txt");
-            File.WriteAllText(path, "[ProjectInfo 1]\nProject Name = Test\n\n[ViewDrafting 5]\nName = Beam B1\n");
-            UIApplication host = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
-            Document document = host.OpenAndActivateDocument(path).Document;
+            Document document = engine.Open("[ViewDrafting 5]\nName = Beam B1\n");
             string dwg = Path.Combine(engine.Root, "plan.dwg");
             new RbctDatabase().Save(dwg);
 
             RebarDrawingExtension2 ext = Extension(Beams);
-            ext.ThisApplication.Context2.Product.Objects["CommandData"] = new ExternalCommandData(host);
+            ext.ThisApplication.Context2.Product.Objects["CommandData"] = new ExternalCommandData(engine.Host);
             ext.GetDataStore().elementSettings.SetDwgTransferEnabled(true);
             ext.GetDataStore().elementSettings.DrawingData.ElementName = "Beam B1";
             DrawingExtension process = new DrawingExtension(ext);

@@ -1,18 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Windows.Forms;
-using Application = System.Windows.Forms.Application;
-using Autodesk.REX.Framework;
-using Autodesk.Revit.DB;
-using Autodesk.Revit.UI;
 using App.Selection;
 using ProjectRegistry;
 using ProjectStorage;
 using Rebar.Selection;
 using ReinforcementDrawing;
-using REX.Common;
-using REX.DReinfDrawing;
 using REX.DReinfDrawing.Resources.Dialogs;
 using Xunit;
 
@@ -26,72 +17,13 @@ public class PagesTests
         + "[RebarBarType 13]\nName = 10M\nBar Diameter = 10\n\n";
     const string Beam = "[FamilyInstance {0}]\nName = {1} x {2}mm\nCategory = Structural Framing\nStructural Type = Beam\nBar Types = 12, 11\n"
         + "Stirrup Types = 13\nMark = {3}\nWidth = {1}\nHeight = {2}\nLength = 6000\nStructural Material = C30/37\nSelected = yes\n\n";
-    const string Column = "[FamilyInstance 201]\nName = 400 x 400mm\nCategory = Structural Columns\nStructural Type = Column\nBar Types = 11\n"
-        + "Stirrup Types = 13\nMark = C1\nWidth = 400\nDepth = 400\nLength = 3500\nSelected = yes\n\n";
 
     /// <summary>
-    /// A fresh copy of the built engine folder and one host session on a model; each Start opens the tool's window on it.
+    /// Runs the host's command and returns the extension behind the window it opened.
     /// </summary>
-    sealed class HostSession : IDisposable
+    static RebarDrawingExtension2 Start(EngineRun run)
     {
-        readonly string previous = Environment.GetEnvironmentVariable("REX_ENGINE_ROOT");
-        readonly string root = Path.Combine(Path.GetTempPath(), "rex-pages-" + Guid.NewGuid().ToString("N"));
-        readonly UIApplication host;
-
-        public HostSession(string model)
-        {
-            Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engine"), root);
-            Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", root);
-            REXExtension.MessageLog = new List<string>();
-            string path = Path.Combine(root, "model.txt");
-            File.WriteAllText(path, "[ProjectInfo 1]\nProject Name = Test\n\n" + BarTypes + model);
-            host = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
-            host.OpenAndActivateDocument(path);
-        }
-
-        static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from))
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            foreach (string folder in Directory.GetDirectories(from))
-                Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
-        }
-
-        /// <summary>
-        /// Runs the host's command and returns the extension behind the window it opened.
-        /// </summary>
-        public RebarDrawingExtension2 Start()
-        {
-            string message = "";
-            Assert.Equal(Result.Succeeded, new DirectRevitAccess().Execute(new ExternalCommandData(host), ref message, new ElementSet()));
-            REXExtensionForm form = null;
-            foreach (Form open in Application.OpenForms)
-                form = open as REXExtensionForm ?? form;
-            Assert.NotNull(form);
-            return (RebarDrawingExtension2)form.ThisExtension;
-        }
-
-        public static void CloseWindows()
-        {
-            foreach (Form form in new List<Form>(OpenForms()))
-                form.Close();
-            Application.DoEvents();
-        }
-
-        static IEnumerable<Form> OpenForms()
-        {
-            foreach (Form form in Application.OpenForms)
-                yield return form;
-        }
-
-        public void Dispose()
-        {
-            CloseWindows();
-            REXExtension.MessageLog = null;
-            Environment.SetEnvironmentVariable("REX_ENGINE_ROOT", previous);
-            Directory.Delete(root, true);
-        }
+        return (RebarDrawingExtension2)run.Start().ThisExtension;
     }
 
     static T Page<T>(RebarDrawingExtension2 ext, string name) where T : Control
@@ -107,9 +39,9 @@ public class PagesTests
     [Fact]
     public void General_ChoicesAreWrittenBackAndFoundAgainForTheProject()
     {
-        using (HostSession session = new HostSession(string.Format(Beam, 101, 300, 600, "B1")))
+        using (EngineRun run = new EngineRun(BarTypes + string.Format(Beam, 101, 300, 600, "B1")))
         {
-            RebarDrawingExtension2 ext = session.Start();
+            RebarDrawingExtension2 ext = Start(run);
             ComboBox country = Find<ComboBox>(Page<SubControlGeneral>(ext, "General"), "comboBoxCountry");
             Assert.Equal("United States", country.Text);
 
@@ -121,8 +53,8 @@ public class PagesTests
             Assert.Equal("en-GB", stored.GetRegional());
 
             // Started again on the same model, the page shows the stored choice.
-            HostSession.CloseWindows();
-            RebarDrawingExtension2 again = session.Start();
+            EngineRun.CloseForms();
+            RebarDrawingExtension2 again = Start(run);
             Assert.Equal("United Kingdom", Find<ComboBox>(Page<SubControlGeneral>(again, "General"), "comboBoxCountry").Text);
             Assert.Equal("en-GB", again.GetDataStore().elementSettings.GetRegional());
         }
@@ -131,10 +63,10 @@ public class PagesTests
     [Fact]
     public void Elements_EquivalentElementsMakeOneGroup()
     {
-        using (HostSession session = new HostSession(string.Format(Beam, 101, 300, 600, "B1") + string.Format(Beam, 102, 300, 600, "B1")
+        using (EngineRun run = new EngineRun(BarTypes + string.Format(Beam, 101, 300, 600, "B1") + string.Format(Beam, 102, 300, 600, "B1")
             + string.Format(Beam, 103, 400, 800, "B2")))
         {
-            RebarDrawingExtension2 ext = session.Start();
+            RebarDrawingExtension2 ext = Start(run);
             ext.OnSetData();
 
             SelectionState beams = ext.GetDataStore().elementSettings.GetSelections()["DReinfBeam"];
@@ -148,9 +80,9 @@ public class PagesTests
     [Fact]
     public void Mapping_ChosenDatabaseBarsAreWrittenIntoTheSettings()
     {
-        using (HostSession session = new HostSession(string.Format(Beam, 101, 300, 600, "B1")))
+        using (EngineRun run = new EngineRun(BarTypes + string.Format(Beam, 101, 300, 600, "B1")))
         {
-            RebarDrawingExtension2 ext = session.Start();
+            RebarDrawingExtension2 ext = Start(run);
             DataGridView grid = Find<Panel>(Page<SubControlMapping>(ext, "Mapping"), "panelMapping").Controls[0] as DataGridView;
             Assert.NotNull(grid);
             // The host's bar types with the database bars of nearest diameter.
@@ -170,9 +102,9 @@ public class PagesTests
     [Fact]
     public void General_OptionStates()
     {
-        using (HostSession session = new HostSession(string.Format(Beam, 101, 300, 600, "B1") + Column))
+        using (EngineRun run = new EngineRun(BarTypes + string.Format(Beam, 101, 300, 600, "B1") + EngineRun.Column))
         {
-            RebarDrawingExtension2 ext = session.Start();
+            RebarDrawingExtension2 ext = Start(run);
             SubControlGeneral general = Page<SubControlGeneral>(ext, "General");
             CheckBox import = Find<CheckBox>(general, "checkBoxAutoDWGImport");
             CheckBox formOnly = Find<CheckBox>(general, "checkBoxFormOnly");
