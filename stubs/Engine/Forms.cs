@@ -50,11 +50,6 @@ namespace REX.Common
             get { return extension; }
         }
 
-        public REXContext ThisContext
-        {
-            get { return extension.ThisContext; }
-        }
-
         public REXInterfaceType ThisProduct
         {
             get { return extension.ThisProduct; }
@@ -135,25 +130,19 @@ namespace REX.Common
             Dialog
         }
 
-        public LayoutType Type;
         public string Name;
         public string Group;
         public string Text;
-        public int Level;
         public Control Dialog;
-        public Control View;
         public Image Icon;
         public bool Visible = true;
 
         public REXLayoutItem(LayoutType type, string name, string group, string text, int level, Control dialog, Control view, Image icon)
         {
-            Type = type;
             Name = name;
             Group = group;
             Text = text;
-            Level = level;
             Dialog = dialog;
-            View = view;
             Icon = icon;
         }
     }

@@ -24,12 +24,10 @@ namespace Autodesk.REX.Framework
 
     public class REXEvent
     {
-        public string Name;
     }
 
     public class REXErrorsEventArgs : EventArgs
     {
-        public string Id;
     }
 
     public class REXExtensionNameContext
@@ -87,9 +85,6 @@ namespace Autodesk.REX.Framework
     /// </summary>
     public class REXApplicationInstance
     {
-        public string Name;
-        public string FileName;
-        public System.Reflection.Assembly Assembly;
         public global::REX.API.IREXApplication Extension;
     }
 }

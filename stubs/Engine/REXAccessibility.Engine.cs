@@ -27,7 +27,7 @@ namespace REX.Common
                     application = ((REXFoundationApplication)Activator.CreateInstance(type)).ApplicationRef;
                 if (application == null)
                     continue;
-                return new REXApplicationInstance { Name = name, FileName = assembly.Location, Assembly = assembly, Extension = application };
+                return new REXApplicationInstance { Extension = application };
             }
             return null;
         }

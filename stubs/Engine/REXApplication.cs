@@ -154,11 +154,6 @@ namespace REX.Common
             ApplicationRef.Show();
         }
 
-        public void Close()
-        {
-            ApplicationRef.Close();
-        }
-
         public object Command(ref REXCommand command)
         {
             return ApplicationRef.Command(ref command);

@@ -24,14 +24,8 @@ namespace Autodesk.REX.Framework
             BundleTemplates
         }
 
-        /// <summary>
-        /// The engine version this environment was created for.
-        /// </summary>
-        public string Version { get; private set; }
-
         public REXEnvironment(string version)
         {
-            Version = version;
         }
 
         /// <summary>

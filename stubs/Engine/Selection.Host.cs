@@ -11,7 +11,6 @@ namespace REX.Selection
 {
     public class REXSelection
     {
-        private readonly REXInterfaceType product;
         private readonly Autodesk.Revit.ApplicationServices.Application application;
 
         /// <summary>
@@ -19,7 +18,6 @@ namespace REX.Selection
         /// </summary>
         public REXSelection(REXInterfaceType product, object application)
         {
-            this.product = product;
             this.application = application as Autodesk.Revit.ApplicationServices.Application;
         }
 

@@ -1,10 +1,9 @@
 namespace App.Manifest
 {
     /// <summary>
-    /// One version entry of a module description (the name attribute of a version key).
+    /// One version entry of a module description.
     /// </summary>
     internal class VersionEntry
     {
-        public string Name;
     }
 }

@@ -257,7 +257,6 @@ namespace ProjectStorage
         public void SetBarDatabase(string value) { barDatabase = value; }
 
         public string GetShapeDatabase() { return shapeDatabase; }
-        public void SetShapeDatabase(string value) { shapeDatabase = value; }
 
         /// <summary>
         /// Template or drawing file the user picked; used while <see cref="IsTemporaryFile"/> is true.
@@ -292,7 +291,6 @@ namespace ProjectStorage
         public bool IsDwgTransferEnabled() { return dwgTransfer; }
         public void SetDwgTransferEnabled(bool value) { dwgTransfer = value; }
 
-        public string GetTemplateName() { return templateName; }
         public void SetTemplateName(string value) { templateName = value; }
 
         /// <summary>

@@ -83,7 +83,6 @@ namespace DReinfBeam
     internal class BeamDrawing : IDraw
     {
         private readonly BeamExtension extension;
-        private Dictionary<int, REXBoundBoxRevitElement> boxes;
 
         public BeamDrawing(BeamExtension extension)
         {
@@ -101,11 +100,10 @@ namespace DReinfBeam
         }
 
         /// <summary>
-        /// The boxes of the model's elements, kept for the drawings.
+        /// The boxes of the model's elements; the drawings here do not use them.
         /// </summary>
         public void SetBoxModel(Dictionary<int, REXBoundBoxRevitElement> boxes)
         {
-            this.boxes = boxes;
         }
 
         /// <summary>

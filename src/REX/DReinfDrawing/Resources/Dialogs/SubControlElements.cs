@@ -15,7 +15,6 @@ namespace REX.DReinfDrawing.Resources.Dialogs
     /// </summary>
     public class SubControlElements : REXExtensionControl
     {
-        private SubControlGeneral _subControlGeneral;
         private ElementsPage _page;
 
         private System.ComponentModel.IContainer components = null;
@@ -24,7 +23,6 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         public SubControlElements(REXExtension Ext, SubControlGeneral general)
             : base(Ext)
         {
-            _subControlGeneral = general;
             InitializeComponent();
         }
 

@@ -28,19 +28,6 @@ namespace REX.DReinfDrawing.Resources.Strings
 			}
 		}
 
-		[EditorBrowsable(EditorBrowsableState.Advanced)]
-		internal static CultureInfo Culture
-		{
-			get
-			{
-				return Texts.resourceCulture;
-			}
-			set
-			{
-				Texts.resourceCulture = value;
-			}
-		}
-
 		internal Texts()
 		{
 		}
