@@ -46,11 +46,14 @@ public class PagesTests
             Assert.Equal("United States", country.Text);
 
             country.SelectedItem = "United Kingdom";
+            // The drawing that the CAD application has open (Engine/Cad/cad.ini).
+            Find<ComboBox>(Page<SubControlGeneral>(ext, "General"), "comboBoxProjekt").SelectedItem = "Office.dwg";
             ext.OnSetData();
 
             Assert.Equal("en-GB", ext.GetDataStore().elementSettings.GetRegional());
             ProjectSettings stored = ProjectLookup.FindProjectSettings(ext.GetProductHandler().GetProjectId());
             Assert.Equal("en-GB", stored.GetRegional());
+            Assert.Equal("Office.dwg", stored.GetProjectName());
 
             // Started again on the same model, the page shows the stored choice.
             EngineRun.CloseForms();

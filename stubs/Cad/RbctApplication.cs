@@ -9,6 +9,8 @@
 // exists (<root> is the engine root, REXEnvironment.EngineRoot). Its lines are `key=value`:
 //   version=<installed version>      (RbctApplication.InstalledVersion; "" when the line is missing)
 //   templates=<templates folder>     (absolute, or relative to <root>/Cad/; default <root>/Cad/Templates/)
+//   open=<drawing file>[;<file>...]  drawings open as documents when the session starts (each absolute, or
+//                                    relative to <root>/Cad/); the last one is the active document
 // Drawing and template files are plain text in the format described in RbctDatabase.cs.
 using System;
 using System.Collections.Generic;
@@ -42,6 +44,11 @@ namespace RBCTCOMSERVERLib
             Documents = new RbctAcadDocuments(this);
             AutoCAD = new RbctAutoCADClass(this);
             RCad = new RbctRcadClass(this);
+            foreach (string file in ReadSetting("open").Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string path = Path.GetFullPath(Path.Combine(SettingsFolder, file.Trim()));
+                ((RbctAcadDocument)Documents.Add(path)).Named(path);
+            }
         }
 
         /// <summary>The folder of the settings file, &lt;root&gt;/Cad/.</summary>

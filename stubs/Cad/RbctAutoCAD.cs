@@ -145,6 +145,12 @@ namespace RBCTCOMSERVERLib
         {
             string path = Path.GetFullPath(FullFileName);
             Database.Save(path);
+            Named(path);
+        }
+
+        /// <summary>Makes the document the one of this file (saved there, or opened from it).</summary>
+        internal void Named(string path)
+        {
             FullName = path;
             name = Path.GetFileName(path);
         }
