@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Autodesk.REX.Framework;
 using App.Selection;
 using ProjectIntegration;
-using ProjectRegistry;
 using ProjectStorage;
 using REX.Common;
 using REX.Common.Robot;
@@ -16,7 +15,8 @@ namespace DrawingExtensions
 	/// Product handler for the structural-analysis host. The host hands its input to the extension
 	/// in the context as reinforcement settings (element ids, names, levels, reinforcement code,
 	/// bar and shape database, formwork only); the selection and the drawing data come from it.
-	/// Module preparation and the DWG transfer (BIM host only, so false here) are the ones of
+	/// Module preparation, the DWG transfer (BIM host only, so false here) and the project id (none
+	/// without a BIM host document, so nothing is kept per project) are the ones of
 	/// <see cref="DrawingExtension"/>.
 	/// </summary>
 	internal class BarHandler : DrawingExtension, IProjectExtension
@@ -103,24 +103,6 @@ namespace DrawingExtensions
 			project.SetRegion(settings.ReinfCode);
 			project.SetBarDatabase(settings.BarDbName);
 			project.SetFormworkOnly(settings.FormworkOnly);
-		}
-
-		/// <summary>
-		/// The host's input carries no project id, so no settings are kept per project.
-		/// </summary>
-		public new string GetProjectId()
-		{
-			return "";
-		}
-
-		public new ProjectSettings GetProjectSettings()
-		{
-			string projectId = GetProjectId();
-			if (projectId != "")
-			{
-				return ProjectLookup.FindProjectSettings(projectId);
-			}
-			return null;
 		}
 
 		/// <summary>

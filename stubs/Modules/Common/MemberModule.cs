@@ -56,6 +56,18 @@ namespace DrawingModules
         const int BarsPerMember = 4;
         const double StirrupSpacing = 200.0;
 
+        static System.Resources.ResourceManager texts;
+
+        /// <summary>
+        /// A string of the module's resources, &lt;module&gt;.Resources.Strings.RCADTXT.
+        /// </summary>
+        public static string Text(string id)
+        {
+            if (texts == null)
+                texts = new System.Resources.ResourceManager(typeof(Members).Assembly.GetName().Name + ".Resources.Strings.RCADTXT", typeof(Members).Assembly);
+            return texts.GetString(id);
+        }
+
         public static double Number(Element element, string name)
         {
             Parameter parameter = element.get_Parameter(name);

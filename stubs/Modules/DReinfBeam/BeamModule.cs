@@ -53,7 +53,7 @@ namespace DReinfBeam
 
         public override string OnGetText(string id)
         {
-            return Resources.Strings.RCADTXT.ResourceManager.GetString(id);
+            return Members.Text(id);
         }
 
         /// <summary>

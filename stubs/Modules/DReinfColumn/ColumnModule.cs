@@ -38,7 +38,7 @@ namespace DReinfColumn
 
         public override string OnGetText(string id)
         {
-            return Resources.Strings.RCADTXT.ResourceManager.GetString(id);
+            return Members.Text(id);
         }
 
         /// <summary>
