@@ -13,25 +13,25 @@ using Xunit;
 /// </summary>
 public class PagesTests
 {
-    const string BarTypes = "[RebarBarType 11]\nName = 12M\nBar Diameter = 12\n\n[RebarBarType 12]\nName = 20M\nBar Diameter = 20\n\n"
+    internal const string BarTypes = "[RebarBarType 11]\nName = 12M\nBar Diameter = 12\n\n[RebarBarType 12]\nName = 20M\nBar Diameter = 20\n\n"
         + "[RebarBarType 13]\nName = 10M\nBar Diameter = 10\n\n";
-    const string Beam = "[FamilyInstance {0}]\nName = {1} x {2}mm\nCategory = Structural Framing\nStructural Type = Beam\nBar Types = 12, 11\n"
+    internal const string Beam = "[FamilyInstance {0}]\nName = {1} x {2}mm\nCategory = Structural Framing\nStructural Type = Beam\nBar Types = 12, 11\n"
         + "Stirrup Types = 13\nMark = {3}\nWidth = {1}\nHeight = {2}\nLength = 6000\nStructural Material = C30/37\nSelected = yes\n\n";
 
     /// <summary>
     /// Runs the host's command and returns the extension behind the window it opened.
     /// </summary>
-    static RebarDrawingExtension2 Start(EngineRun run)
+    internal static RebarDrawingExtension2 Start(EngineRun run)
     {
         return (RebarDrawingExtension2)run.Start().ThisExtension;
     }
 
-    static T Page<T>(RebarDrawingExtension2 ext, string name) where T : Control
+    internal static T Page<T>(RebarDrawingExtension2 ext, string name) where T : Control
     {
         return (T)ext.Layout.GetItem(name).Dialog;
     }
 
-    static T Find<T>(Control page, string name) where T : Control
+    internal static T Find<T>(Control page, string name) where T : Control
     {
         return (T)page.Controls.Find(name, true)[0];
     }

@@ -1,13 +1,12 @@
 using System.Reflection;
 using System.Windows.Forms;
+using ProjectRegistry;
 using ReinforcementDrawing;
-using REX.DReinfDrawing;
 using REX.DReinfDrawing.Resources.Dialogs;
-using REX.Drawing;
 using Xunit;
 
 /// <summary>
-/// Tool data job: the data and results blocks saved through the menu's Save path and loaded back.
+/// Tool data job: the window's choices saved through the menu's Save into the model and brought back by the next start.
 /// </summary>
 public class ToolDataTests
 {
@@ -18,37 +17,45 @@ public class ToolDataTests
         save.PerformClick();
     }
 
-    [Fact]
-    public void SavedToolDataLoadsBackAndBlocksBeforeVersion1LeaveCurrentValues()
+    static CheckBox FormworkOnly(RebarDrawingExtension2 extension)
     {
-        RebarDrawingExtension2 extension = (RebarDrawingExtension2)new FoundationApplication().GetExtension();
-        RCADDrawingData drawing = extension.GetDataStore().elementSettings.L5yjXvArc();
-        drawing.AxisVertical = "C";
-        drawing.CultureInfoName = "fr-FR";
-        extension.GetResultsStore().PrimaryValue = 2.5;
-        extension.GetResultsStore().SecondaryValue = 7.0;
-        ClickSave(extension);
+        return PagesTests.Find<CheckBox>(PagesTests.Page<SubControlGeneral>(extension, "General"), "checkBoxFormOnly");
+    }
 
-        drawing.AxisVertical = "A";
-        drawing.CultureInfoName = "en-US";
-        extension.GetResultsStore().PrimaryValue = 0.0;
-        extension.GetResultsStore().SecondaryValue = 0.0;
-        Assert.True(extension.System.LoadFromFile(false));
-        Assert.Equal("C", drawing.AxisVertical);
-        Assert.Equal("fr-FR", drawing.CultureInfoName);
-        Assert.Equal(2.5, extension.GetResultsStore().PrimaryValue);
-        Assert.Equal(7.0, extension.GetResultsStore().SecondaryValue);
+    /// <summary>
+    /// Closes the window and starts the tool again on the saved model, as a new host process does.
+    /// </summary>
+    static RebarDrawingExtension2 StartAgain(EngineRun run)
+    {
+        EngineRun.CloseForms();
+        ProjectLookup.Projects.Clear();
+        return PagesTests.Start(run);
+    }
 
-        // Blocks written as version 0 carry nothing the current code reads.
-        extension.GetDataStore().VersionCurrent = 0;
-        extension.GetResultsStore().VersionCurrent = 0;
-        ClickSave(extension);
-        extension.GetDataStore().VersionCurrent = 1;
-        extension.GetResultsStore().VersionCurrent = 1;
-        drawing.AxisVertical = "D";
-        extension.GetResultsStore().PrimaryValue = 4.0;
-        Assert.True(extension.System.LoadFromFile(false));
-        Assert.Equal("D", drawing.AxisVertical);
-        Assert.Equal(4.0, extension.GetResultsStore().PrimaryValue);
+    [Fact]
+    public void SavedChoicesComeBackAtTheNextStartAndBlocksBeforeVersion1AreSkipped()
+    {
+        using (EngineRun run = new EngineRun(PagesTests.BarTypes + string.Format(PagesTests.Beam, 101, 300, 600, "B1")))
+        {
+            RebarDrawingExtension2 extension = PagesTests.Start(run);
+            Assert.False(FormworkOnly(extension).Checked);
+            FormworkOnly(extension).Checked = true;
+            extension.GetResultsStore().PrimaryValue = 2.5;
+            ClickSave(extension);
+            FormworkOnly(extension).Checked = false;
+
+            RebarDrawingExtension2 again = StartAgain(run);
+            Assert.True(FormworkOnly(again).Checked);
+            Assert.True(again.GetDataStore().elementSettings.L5yjXvArc().DrawFormworkOnly);
+            Assert.Equal(2.5, again.GetResultsStore().PrimaryValue);
+
+            // Blocks written as version 0 carry nothing the current code reads.
+            again.GetDataStore().VersionCurrent = 0;
+            again.GetResultsStore().VersionCurrent = 0;
+            ClickSave(again);
+            RebarDrawingExtension2 third = StartAgain(run);
+            Assert.False(FormworkOnly(third).Checked);
+            Assert.Equal(0.0, third.GetResultsStore().PrimaryValue);
+        }
     }
 }

@@ -724,17 +724,15 @@ namespace ReinforcementDrawing
             }
 
             // The formwork-only flag follows the group whose title matches the requested code, not
-            // the active group after a fallback. If no title matches, the flag is left unchanged.
+            // the active group after a fallback: a group without reinforcement is drawn as formwork
+            // only, and one with reinforcement keeps the saved choice. If no title matches, the flag
+            // is left unchanged.
             for (int k = 0; k < GetDataStore().elementSettings.GetSelections().GetCount(); k++)
             {
                 if (GetDataStore().elementSettings.GetSelections().GetItem(k).GetTitle() ==
                     code)
                 {
-                    if (GetDataStore().elementSettings.GetSelections().GetItem(k).HasReinforcement())
-                    {
-                        GetDataStore().elementSettings.SetFormworkOnly(false);
-                    }
-                    else
+                    if (!GetDataStore().elementSettings.GetSelections().GetItem(k).HasReinforcement())
                     {
                         GetDataStore().elementSettings.SetFormworkOnly(true);
                     }

@@ -133,14 +133,15 @@ namespace REX.Common
         public virtual bool Create()
         {
             createFail = false;
-            if (!OnInitialize() || createFail)
-                return false;
-
+            // The defaults come first, so that the data OnInitialize loads stays.
             REXUnitsSystemType units = ThisContext.Control.UnitsSystem;
             if (GetData() != null)
                 GetData().SetDefaults(units);
             if (GetResults() != null)
                 GetResults().SetDefaults(units);
+
+            if (!OnInitialize() || createFail)
+                return false;
 
             OnCreate();
             if (createFail)

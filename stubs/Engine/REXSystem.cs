@@ -54,6 +54,10 @@ namespace REX.Common
                 }
             }
 
+            // A save from the menu takes what the window shows, as OK does before the run.
+            if (selectFile || toCurrentFile)
+                ThisExtension.OnSetData();
+
             MemoryStream stream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(stream);
             if (!WriteBlock(writer, ThisExtension.GetData()) || !WriteBlock(writer, ThisExtension.GetResults()))

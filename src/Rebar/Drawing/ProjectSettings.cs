@@ -213,7 +213,6 @@ namespace ProjectStorage
         bool temporaryFile;
         string projectName = "";
         bool usesTemplateSettings = true;
-        bool formworkOnly;
         bool dwgTransfer = true;
         string templateName = "";
 
@@ -282,8 +281,11 @@ namespace ProjectStorage
         public bool UsesTemplateSettings() { return usesTemplateSettings; }
         public void SetUsesTemplateSettings(bool value) { usesTemplateSettings = value; }
 
-        public bool GetFormworkOnly() { return formworkOnly; }
-        public void SetFormworkOnly(bool value) { formworkOnly = value; }
+        /// <summary>
+        /// The drawing data's formwork-only flag, which is what the tool data saves and loads.
+        /// </summary>
+        public bool GetFormworkOnly() { return DrawingData.DrawFormworkOnly; }
+        public void SetFormworkOnly(bool value) { DrawingData.DrawFormworkOnly = value; }
 
         /// <summary>
         /// True when the drawing is brought back into the host as DWG.
