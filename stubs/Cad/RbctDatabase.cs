@@ -45,9 +45,6 @@ namespace RBCTCOMSERVERLib
         /// <summary>Extents of the last zoom to extents (x0, y0, x1, y1), null before any.</summary>
         public double[] ViewExtents { get; set; }
 
-        /// <summary>Number of full regenerations since the drawing was read.</summary>
-        public int Regenerations { get; set; }
-
         /// <summary>True when something changed since the drawing was read or written.</summary>
         public bool Modified { get; set; }
 

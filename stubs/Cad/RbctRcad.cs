@@ -186,12 +186,27 @@ namespace RBCTCOMSERVERLib
                 }
                 else if (command == "_regenall")
                 {
-                    doc.Database.Regenerations++;
+                    Show(doc);
                 }
             }
             finally
             {
                 session.EndCommand();
+            }
+        }
+
+        /// <summary>Regenerating shows the drawing, in place of the application's screen, on standard output.</summary>
+        static void Show(RbctAcadDocument doc)
+        {
+            RbctDatabase db = doc.Database;
+            Console.WriteLine("CAD drawing " + doc.name + (db.IsRbcr ? ": " + db.Reinforce + " / " + db.BarDataBaseFile : ""));
+            foreach (RbctComponent c in db.Components)
+            {
+                Console.WriteLine("  " + c.Label);
+                foreach (string line in c.Lines)
+                {
+                    Console.WriteLine("    " + line);
+                }
             }
         }
 

@@ -1,4 +1,5 @@
-// Stand-in for the column drawing module (DReinfColumn): the standard module, run once through its "RCad" command for the element the context names.
+// Stand-in for the column drawing module (DReinfColumn): the standard module, run once through its "RCad" command; it draws the selected columns of the
+// host, one component per group of equal columns.
 using System.Collections.Generic;
 using Autodesk.REX.Framework;
 using DrawingModules;
@@ -52,8 +53,8 @@ namespace DReinfColumn
         }
 
         /// <summary>
-        /// Draws the host's selected columns as one component, named and numbered as the drawing data in the context
-        /// says, with the reinforcement settings of the context.
+        /// Draws the host's selected columns of the context's module, one component per group of equal columns (name,
+        /// mark, size and bar types) with its count, with the reinforcement settings and drawing data of the context.
         /// </summary>
         private bool DrawColumns()
         {
@@ -68,46 +69,60 @@ namespace DReinfColumn
             REXSelectionGroupData group = new REXSelection(ThisProduct, Revit.Application()).Get(0, "").GetGroupByModule()[context.Extension.Name];
             if (group == null)
                 return false;
-            MemberGeometry geometry = null;
-            MemberReinforcement bars = null;
-            int count = 0;
+            List<ColumnGroup> columns = new List<ColumnGroup>();
             foreach (REXSelectionElement element in group.Elements)
             {
                 foreach (object host in element.Elements)
                 {
-                    MemberGeometry g = Members.ReadGeometry(host);
-                    if (g == null)
-                        continue;
+                    MemberGeometry geometry = Members.ReadGeometry(host);
                     if (geometry == null)
-                    {
-                        object s = null, material = null;
-                        string name = null, mark = null;
-                        double volume = 0;
-                        bool exist = false, rexData = false;
-                        List<object> levels = null;
-                        geometry = g;
-                        bars = Members.ReadReinforcement(host, ref s, ref name, ref mark, ref volume, ref exist, ref rexData, ref levels, ref material);
-                    }
-                    count++;
+                        continue;
+                    object s = null, material = null;
+                    string name = null, mark = null;
+                    double volume = 0;
+                    bool exist = false, rexData = false;
+                    List<object> levels = null;
+                    MemberReinforcement bars = Members.ReadReinforcement(host, ref s, ref name, ref mark, ref volume, ref exist, ref rexData, ref levels, ref material);
+                    ColumnGroup same = columns.Find(c => c.Name == name && c.Mark == mark && Members.CompareGeometry(c.Geometry, geometry) == 0
+                        && Members.CompareReinforcement(c.Bars, bars) == 0);
+                    if (same != null)
+                        same.Count++;
+                    else
+                        columns.Add(new ColumnGroup { Name = name, Mark = mark, Geometry = geometry, Bars = bars, Count = 1 });
                 }
             }
-            if (geometry == null)
-                return false;
 
-            List<string> lines = new List<string>();
-            lines.Add("Column " + drawingData.ElementName + " " + drawingData.Position + (count > 1 ? " x" + count : ""));
-            lines.Add("Section: " + Members.Size(geometry.Width) + " x " + Members.Size(geometry.Height));
-            lines.Add("Height: " + Members.Size(geometry.Length));
-            Members.SettingsLines(settings, lines);
-            if (drawingData.DrawFormworkOnly || (settings != null && settings.FormworkOnly))
-                lines.Add("Formwork only");
-            else
+            foreach (ColumnGroup column in columns)
             {
-                lines.Add("Bars: " + Members.Bars(bars.BarTypeIds, bars.BarTypeNames, settings != null ? settings.RstBarRebarBarFamilyId : null, settings != null ? settings.RsaBarDiamName : null));
-                lines.Add("Stirrups: " + Members.Bars(bars.StirrupTypeIds, bars.StirrupTypeNames, settings != null ? settings.RstStirRebarBarFamilyId : null, settings != null ? settings.RsaStirDiamName : null));
+                List<string> lines = new List<string>();
+                lines.Add("Column " + column.Name + (string.IsNullOrEmpty(column.Mark) ? "" : " " + column.Mark) + (column.Count > 1 ? " x" + column.Count : ""));
+                lines.Add("Section: " + Members.Size(column.Geometry.Width) + " x " + Members.Size(column.Geometry.Height));
+                lines.Add("Height: " + Members.Size(column.Geometry.Length));
+                Members.SettingsLines(settings, lines);
+                if (drawingData.DrawFormworkOnly || (settings != null && settings.FormworkOnly))
+                    lines.Add("Formwork only");
+                else
+                {
+                    lines.Add("Bars: " + Members.Bars(column.Bars.BarTypeIds, column.Bars.BarTypeNames, settings != null ? settings.RstBarRebarBarFamilyId : null, settings != null ? settings.RsaBarDiamName : null));
+                    lines.Add("Stirrups: " + Members.Bars(column.Bars.StirrupTypeIds, column.Bars.StirrupTypeNames, settings != null ? settings.RstStirRebarBarFamilyId : null, settings != null ? settings.RsaStirDiamName : null));
+                }
+                if (drawingData.UserPositioning)
+                    lines.Add("Placed by hand");
+                Members.DrawComponent(context, "DReinfColumn", column.Geometry.Width, column.Geometry.Length, lines);
             }
-            Members.DrawComponent(context, "DReinfColumn", geometry.Width, geometry.Length, lines);
-            return true;
+            return columns.Count > 0;
         }
+    }
+
+    /// <summary>
+    /// Equal columns drawn as one component.
+    /// </summary>
+    internal class ColumnGroup
+    {
+        public string Name;
+        public string Mark;
+        public MemberGeometry Geometry;
+        public MemberReinforcement Bars;
+        public int Count;
     }
 }
