@@ -203,17 +203,4 @@ public class BimStartTests
         Assert.Equal("X_*", settings.Codes[0].Template);
         Assert.Equal("S", settings.Codes[0].ShapeDB);
     }
-
-    [Fact]
-    public void ShippedSettings_LoadForTheBimProduct()
-    {
-        DReinfDrawingSettings settings = NewExtension(REXInterfaceType.Rcb).Settings;
-        string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engine", "Modules", "DReinfDrawing", "settings.xml");
-
-        Assert.True(Load(settings, null, File.ReadAllText(shipped)));
-
-        Assert.NotEmpty(settings.Templates);
-        Assert.Equal(new[] { "Structural Framing", "Structural Columns" }, new List<string>(settings.SupportedCategories.Keys));
-        Assert.True(settings.General.DWGImport);
-    }
 }

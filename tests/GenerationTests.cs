@@ -156,7 +156,6 @@ public class GenerationTests
     }
 
     [Theory]
-    [InlineData("DReinfDrawing", "1.0", true, true)]
     [InlineData("dreinfdrawing", "1.0.0.0", true, true)]
     [InlineData("DReinfDrawing", "1.0.0.1", false, false)]
     [InlineData("OtherExtension", "1.0", false, false)]

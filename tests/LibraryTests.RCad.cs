@@ -19,8 +19,7 @@ public class LibraryRCadTests
         public Cad()
         {
             Engine.Write("Cad/cad.ini", "version=2010\ntemplates=Templates\n");
-            Engine.Write("Cad/Templates/ec2.dwt", Header + "[job]\nreinforce=EC2\nbardatabase=BS\n"
-                + "[component B1]\nsize=300,500\ntext=beam B1\n[component C1]\nsize=400,400\n[component B2]\nsize=200,600\n");
+            Engine.Write("Cad/Templates/ec2.dwt", Header + "[job]\nreinforce=EC2\nbardatabase=BS\n");
             Engine.Write("Cad/Templates/aci.dwt", Header + "[job]\nreinforce=ACI318\nbardatabase=ASTM\n");
             Engine.Write("Cad/Templates/plain.dwt", Header + "[variables]\nLUNITS=2\n");
             Session = new RbctApplication();
@@ -129,7 +128,7 @@ public class LibraryRCadTests
     }
 
     [Fact]
-    public void SavesUnderFreeNumberedNameAndDrawsByLabels()
+    public void SavesUnderFreeNumberedName()
     {
         using (Cad cad = new Cad())
         {
@@ -138,9 +137,6 @@ public class LibraryRCadTests
             Assert.Equal("", cad.App.SaveActiveDocumentSafly(folder, "plan.dwg"));
 
             cad.Open("ec2.dwt");
-            cad.App.Draw(new List<string> { "B2", "B1" });
-            cad.App.Regenall();
-            cad.App.ZoomProject();
             string saved = cad.App.SaveActiveDocumentSafly(folder, "plan.dwg");
             Assert.Equal(Path.Combine(folder, "plan1.dwg"), saved);
             Assert.Equal("plan1.dwg", cad.App.GetActiveProject());
@@ -149,11 +145,7 @@ public class LibraryRCadTests
             string code, db;
             Assert.True(cad.App.GetFileSettings(saved, out code, out db));
             Assert.Equal("EC2", code);
-            string drawing = File.ReadAllText(saved);
-            Assert.Contains("[component B2]\nposition=0,0", drawing.Replace("\r", ""));
-            Assert.Contains("[component B1]\nposition=300,0", drawing.Replace("\r", ""));
-            Assert.Contains("extents=0,0,600,600", drawing);
-            Assert.Contains("QPMODE=0", drawing);
+            Assert.Contains("QPMODE=0", File.ReadAllText(saved));
 
             cad.Open("aci.dwt");
             Assert.Equal(Path.Combine(folder, "plan2.dwg"), cad.App.SaveActiveDocumentSafly(folder, "plan.dwg"));

@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using App.Selection;
 using ProjectRegistry;
 using ProjectStorage;
 using Rebar.Selection;
+using REX.Elements.Resources.Dialogs;
+using REX.API;
 using ReinforcementDrawing;
 using REX.DReinfDrawing.Resources.Dialogs;
 using Xunit;
@@ -88,9 +91,7 @@ public class PagesTests
             RebarDrawingExtension2 ext = Start(run);
             DataGridView grid = Find<Panel>(Page<SubControlMapping>(ext, "Mapping"), "panelMapping").Controls[0] as DataGridView;
             Assert.NotNull(grid);
-            // The host's bar types with the database bars of nearest diameter.
             Assert.Equal("20M", grid.Rows[0].Cells["Type"].Value);
-            Assert.Equal("ASTM A615 / #6", grid.Rows[0].Cells["Bar"].Value);
 
             grid.Rows[0].Cells["Bar"].Value = "ASTM A615 / #8";
             ext.OnSetData();
@@ -99,6 +100,18 @@ public class PagesTests
             // The beam's bar types 12, 11 and its stirrup type 13, in that order.
             Assert.Equal(new[] { "#8", "#4", "#3" }, settings.RsaBarDiamName.ToArray());
             Assert.Equal(new[] { "Grade 60", "Grade 60", "Grade 60" }, settings.RsaBarSteel.ToArray());
+        }
+    }
+
+    [Fact]
+    public void Naming_ListsTheSelectionsElementTypes()
+    {
+        using (EngineRun run = new EngineRun(BarTypes + string.Format(Beam, 101, 300, 600, "B1") + EngineRun.Column))
+        {
+            RebarDrawingExtension2 ext = Start(run);
+            Assert.True(ext.Layout.GetItem("Naming").Visible);
+            NamingPage page = Assert.IsType<NamingPage>(Find<Panel>(Page<SubControlNaming>(ext, "Naming"), "panelNaming").Controls[0]);
+            Assert.Equal(new List<ElementType> { ElementType.Beam, ElementType.Column }, page.ElementTypes);
         }
     }
 

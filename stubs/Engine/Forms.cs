@@ -36,10 +36,6 @@ namespace REX.Common
     {
         private readonly REXExtension extension;
 
-        public REXExtensionControl()
-        {
-        }
-
         public REXExtensionControl(REXExtension Ext)
         {
             extension = Ext;
@@ -131,7 +127,6 @@ namespace REX.Common
         }
 
         public string Name;
-        public string Group;
         public string Text;
         public Control Dialog;
         public Image Icon;
@@ -140,7 +135,6 @@ namespace REX.Common
         public REXLayoutItem(LayoutType type, string name, string group, string text, int level, Control dialog, Control view, Image icon)
         {
             Name = name;
-            Group = group;
             Text = text;
             Dialog = dialog;
             Icon = icon;
@@ -257,7 +251,6 @@ namespace REX.Controls.Forms.CREXToolbox
                     images.Images.Add(item.Icon);
                     image = images.Images.Count - 1;
                 }
-                SelectedCategory = item.Group;
                 list.Items.Add(new ListViewItem(item.Text, image) { Tag = item, Name = item.Name });
             }
             list.EndUpdate();
