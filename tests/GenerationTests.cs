@@ -230,6 +230,11 @@ public class GenerationTests
             Assert.True(process.DWGImport());
             Assert.True(process.DWGImport());
             Assert.Equal(new Dictionary<string, string> { { "Beam B1", null }, { "Beam B12", dwg }, { "Beam B13", dwg } }, Views(document));
+
+            // A name the host rejects with any suffix: the view keeps the name it was created with.
+            ext.GetDataStore().elementSettings.DrawingData.ElementName = "Beam: B1";
+            Assert.True(process.DWGImport());
+            Assert.Equal(dwg, Views(document)["Drafting View 1"]);
         }
     }
 }

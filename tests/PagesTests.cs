@@ -86,7 +86,8 @@ public class PagesTests
     [Fact]
     public void Mapping_ChosenDatabaseBarsAreWrittenIntoTheSettings()
     {
-        using (EngineRun run = new EngineRun(BarTypes + string.Format(Beam, 101, 300, 600, "B1")))
+        // Bar type 99 has no element in the model.
+        using (EngineRun run = new EngineRun(BarTypes + string.Format(Beam, 101, 300, 600, "B1").Replace("12, 11", "12, 99, 11")))
         {
             RebarDrawingExtension2 ext = Start(run);
             DataGridView grid = Find<Panel>(Page<SubControlMapping>(ext, "Mapping"), "panelMapping").Controls[0] as DataGridView;
@@ -97,9 +98,15 @@ public class PagesTests
             ext.OnSetData();
 
             REX.API.Reinforcement.ReinforcementSettings settings = ext.GetElementSelection().GetReinforcementSettings();
-            // The beam's bar types 12, 11 and its stirrup type 13, in that order.
-            Assert.Equal(new[] { "#8", "#4", "#3" }, settings.RsaBarDiamName.ToArray());
-            Assert.Equal(new[] { "Grade 60", "Grade 60", "Grade 60" }, settings.RsaBarSteel.ToArray());
+            // The beam's bar types 12, 99, 11 and its stirrup type 13, in that order.
+            Assert.Equal(new[] { "#8", "", "#4", "#3" }, settings.RsaBarDiamName.ToArray());
+            Assert.Equal(new[] { "Grade 60", "", "Grade 60", "Grade 60" }, settings.RsaBarSteel.ToArray());
+
+            // Stirrup ids alone (the bar list null), one of them without an element.
+            settings = new REX.API.Reinforcement.ReinforcementSettings { RstBarRebarBarFamilyId = null };
+            settings.RstStirRebarBarFamilyId.AddRange(new[] { 99, 13 });
+            new App.Rebar.RebarMapper(ext, settings, "ASTM A615").ApplyMapping();
+            Assert.Equal(new[] { "", "#3" }, settings.RsaStirDiamName.ToArray());
         }
     }
 

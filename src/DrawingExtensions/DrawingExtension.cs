@@ -239,9 +239,8 @@ namespace DrawingExtensions
 						REXElementData elementData = null;
 						for (int j = 0; j < context.SelectedElement.Elements.Count; j++)
 						{
-							element = context.SelectedElement.Elements[j];
-							elementData = selection.GetAutomation().GetElementData(context.SelectedElement.Elements[j]);
-							if (elementData == null)
+							REXElementData data = selection.GetAutomation().GetElementData(context.SelectedElement.Elements[j]);
+							if (data == null)
 							{
 								// Clears this module's type bits from the element type for each
 								// element that has no data.
@@ -250,6 +249,8 @@ namespace DrawingExtensions
 							else
 							{
 								hasData = true;
+								element = context.SelectedElement.Elements[j];
+								elementData = data;
 							}
 						}
 						// Elements with no data at all are skipped, leaving their context without
@@ -258,8 +259,7 @@ namespace DrawingExtensions
 						{
 							continue;
 						}
-						// Only the last sub-element's data and object are used, even when an
-						// earlier one had data and the last did not.
+						// The last sub-element that has data gives the data and object.
 						context.SelectedElement.GeometricalData = elementData;
 						REXElementData extendedData = selection.GetDrawing().GetExtendedElementData(element, ref reinforcementSettings, ref name, ref mark, ref volume, ref reinforcementExist, ref rexDataExist, ref levels, ref material);
 						if (extendedData != null)
@@ -363,7 +363,12 @@ namespace DrawingExtensions
 							}
 							catch
 							{
-								index++;
+								// A name that no suffix makes valid (one with a character the host
+								// rejects, such as ':') leaves the view the name it was created with.
+								if (++index > 1000)
+								{
+									break;
+								}
 							}
 						}
 						DWGImportOptions options = new DWGImportOptions();

@@ -193,8 +193,7 @@ namespace RebarDrawingExtension
                 }
             }
          }
-         // Returns false only when the module list is empty; selection groups removed above do not
-         // change this count.
+         // Returns false when no selection group is left, since the count is that of the groups.
          return GetHostExtension().GetProject().Settings.GetModules().GetCount() > 0;
       }
 
@@ -556,10 +555,10 @@ namespace RebarDrawingExtension
                      //categories arrangement for macro reinf
                      if (module.SelectedItems.Count > 0)
                      {
-                         // Uses the first element's tag of each selected item; a null tag throws
-                         // here because the result is not checked.
+                         // Uses the first element's tag of each selected item; an item whose
+                         // first element has no tag gives no label.
                          ReinforcementContext reinfContext = (module.SelectedItems[cntr].Elements[0] as REXSelectionElement).Tag as ReinforcementContext;
-                         if (!string.IsNullOrEmpty(reinfContext.Label))
+                         if (reinfContext != null && !string.IsNullOrEmpty(reinfContext.Label))
                              categories.Add(reinfContext.Label);
                      }
                  }
@@ -650,7 +649,7 @@ namespace RebarDrawingExtension
             // With both flags false every module is listed; otherwise a module is listed if it
             // fails either selected check.
             if ((!((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().GetItem(i).GetIsComplete() && incomplete) || (!((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().GetItem(i).GetIsReady() && notReady) || (!incomplete && !notReady))
-               s += (i == 0) ? ((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().GetItem(i).GetDisplayName() : "; " + ((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().GetItem(i).GetDisplayName();
+               s += (s == "") ? ((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().GetItem(i).GetDisplayName() : "; " + ((RebarDrawingExtension2)ThisExtension).GetProject().Settings.GetModules().GetItem(i).GetDisplayName();
          }
          return s;
       }

@@ -203,7 +203,9 @@ namespace Win32
                         // navigation a dialog gets.
                         handled = User32.IsDialogMessage(_form.Handle, e.lParam) != 0;
                     }
-                    else if (WParam == 27)
+                    // A key press gives key-down, character and key-up messages; only the
+                    // key-down (256) clicks the button.
+                    else if (WParam == 27 && Msg == 256)
                     {
                         // The button click does not consume the message, because handled stays
                         // false.
@@ -212,7 +214,7 @@ namespace Win32
                             _form.CancelButton.PerformClick();
                         }
                     }
-                    else if (WParam == 13)
+                    else if (WParam == 13 && Msg == 256)
                     {
                         if (_form != null && _form.AcceptButton != null)
                         {

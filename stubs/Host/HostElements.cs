@@ -207,7 +207,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>
-    /// A view; no two views of a document share a name.
+    /// A view; no two views of a document share a name, and a name is not empty and holds none of the characters the host rejects.
     /// </summary>
     public class View : Element
     {
@@ -216,6 +216,10 @@ namespace Autodesk.Revit.DB
             get { return base.Name; }
             set
             {
+                if (string.IsNullOrEmpty(value) || value.IndexOfAny("\\:{}[]|;<>?`~".ToCharArray()) >= 0)
+                {
+                    throw new ArgumentException("The name \"" + value + "\" is not a valid view name.");
+                }
                 if (Document != null && Document.IsViewNameTaken(value, this))
                 {
                     throw new ArgumentException("The name \"" + value + "\" is already in use by another view.");

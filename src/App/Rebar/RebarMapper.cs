@@ -144,8 +144,9 @@ namespace App.Rebar {
             if ((this.settings == null)) {
                 return;
             }
-            System.Collections.Generic.List<int> barIds = this.settings.RstBarRebarBarFamilyId;
-            System.Collections.Generic.List<int> stirrupIds = this.settings.RstStirRebarBarFamilyId;
+            // A null id list counts as empty when the other list has ids.
+            System.Collections.Generic.List<int> barIds = this.settings.RstBarRebarBarFamilyId ?? new System.Collections.Generic.List<int>();
+            System.Collections.Generic.List<int> stirrupIds = this.settings.RstStirRebarBarFamilyId ?? new System.Collections.Generic.List<int>();
             System.Collections.Generic.List<int> allIds = new System.Collections.Generic.List<int>();
             // Nothing is done when both the bar and stirrup id lists are null or empty.
             if (!(((barIds != null) && (barIds.Count > 0)) || ((stirrupIds != null) && (stirrupIds.Count > 0)))) {
@@ -158,10 +159,10 @@ namespace App.Rebar {
                     Autodesk.Revit.DB.Element barElement = this.extension.Revit.ActiveDocument.get_Element(barElementId);
                     if ((barElement != null)) {
                         this.barElements.Add(barElement);
-                        // Records each found element's position in the combined id list. Example:
-                        // bar ids [10, 11, 12] with 11 missing gives barIndices [0, 2].
-                        this.barIndices.Add((allIds.Count - 1));
                     }
+                    // Records for each id the number of its element among the found elements, or -1
+                    // when it has none. Example: bar ids [10, 11, 12] with 11 missing gives barIndices [0, -1, 1].
+                    this.barIndices.Add(((barElement != null) ? (this.barElements.Count - 1) : -1));
                 }
                 foreach (int stirrupId in stirrupIds) {
                     allIds.Add(stirrupId);
@@ -169,8 +170,9 @@ namespace App.Rebar {
                     Autodesk.Revit.DB.Element stirrupElement = this.extension.Revit.ActiveDocument.get_Element(stirrupElementId);
                     if ((stirrupElement != null)) {
                         this.stirrupElements.Add(stirrupElement);
-                        this.stirrupIndices.Add((allIds.Count - 1));
                     }
+                    // Stirrup elements are numbered after all bar elements.
+                    this.stirrupIndices.Add(((stirrupElement != null) ? ((this.barElements.Count + this.stirrupElements.Count) - 1) : -1));
                 }
                 this.familyConverter.ContentMapper.DialogSettings.RebarTypeSettings.Visible = true;
                 this.familyConverter.ContentMapper.DialogSettings.RebarTypeSettings.AllowToAddDatabases = false;
