@@ -174,7 +174,7 @@ public class BimStartTests
         string user = Settings("<modules><module name=\"DReinfBeam\" description=\"Beams\" manual_positioning=\"true\"/>"
             + "<module name=\"Plain\" manual_positioning=\"true\"/><module name=\"Unknown\" description=\"x\"/></modules>"
             + "<run><context name=\"RCad\" module=\"DReinfDrawing\" version=\"1.0\" manual_positioning=\"true\"/>"
-            + "<context name=\"Other\" module=\"M\" version=\"2.0\"/></run>");
+            + "<context name=\"Other\" module=\"M\" version=\"2.0\" manual_positioning=\"false\"/></run>");
 
         Assert.True(Load(settings, user, null));
 
@@ -183,7 +183,7 @@ public class BimStartTests
         // A described module ignores manual_positioning; an undescribed one takes it.
         Assert.False(beam.GetIsLocked());
         Assert.True(ext.GetDataStore().elementSettings.SelectionCache["Plain"].GetIsLocked());
-        // A run's manual_positioning goes to the module being read (ModuleName).
+        // The current run's manual_positioning goes to the module being read (ModuleName); other runs' do not.
         Assert.True(ext.GetDataStore().elementSettings.SelectionCache["DReinfColumn"].GetIsLocked());
         Assert.Equal(new[] { "RCad/DReinfDrawing/1.0", "Other/M/2.0" }, settings.Runs.ConvertAll(r => r.Name + "/" + r.Module + "/" + r.Version));
     }

@@ -66,14 +66,21 @@ public class LibraryExchangeTests
         Assert.Equal(new List<string> { "main" }, copy.BarFuncDesc);
         Assert.False(copy.ClosestDiam);
 
+        // A version-1 writer ends before the version-2 block (here eight empty lists, two empty names and a flag).
+        RobotReinfSettings writer = new RobotReinfSettings();
+        writer.Version = 1;
+        writer.ReinfCode = "ACI 318";
+        MemoryStream written = new MemoryStream();
+        Assert.True(writer.Write(ref written));
+        MemoryStream old = new MemoryStream(written.ToArray(), 0, (int)written.Length - 35);
+        RobotReinfSettings read = FilledSettings();
+        Assert.True(read.Read(ref old));
+        Assert.Equal("ACI 318", read.ReinfCode);
+        Assert.Equal("BS", read.BarDbName);
+        Assert.Equal(new List<string> { "B500B" }, read.RsaBarSteel);
+
         MemoryStream stream = new MemoryStream();
         Assert.True(FilledSettings().Write(ref stream));
-        RobotReinfSettings old = new RobotReinfSettings();
-        old.Version = 1;
-        Assert.True(old.Read(ref stream));
-        Assert.Equal("EN 1992-1-1", old.ReinfCode);
-        Assert.Equal("", old.BarDbName);
-        Assert.Empty(old.RsaBarSteel);
 
         MemoryStream cut = new MemoryStream(stream.ToArray(), 0, (int)stream.Length - 1);
         Assert.False(new RobotReinfSettings().Read(ref cut));

@@ -181,6 +181,7 @@ public class LibraryManagerTests
             try
             {
                 SetMachineValue("2.1", old);
+                SetMachineValue("2.1.5", old);
                 SetMachineValue("10.0", newest);
                 SetMachineValue("11.0", Path.Combine(engine.Root, "notinstalled") + Path.DirectorySeparatorChar);
                 string version;

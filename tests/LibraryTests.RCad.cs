@@ -211,4 +211,30 @@ public class LibraryRCadTests
             timer.Dispose();
         }
     }
+
+    /// <summary>
+    /// Waits for the command the way the caller does; a stuck wait is ended after a few seconds and counts as a failure.
+    /// </summary>
+    static bool EndsByItself(RCadWaitCommand wait)
+    {
+        bool rescued = false;
+        System.Windows.Forms.Timer rescue = new System.Windows.Forms.Timer { Interval = 3000 };
+        rescue.Tick += (s, e) => { rescue.Stop(); rescued = true; wait.CmdEnded(); };
+        rescue.Start();
+        wait.WaitForEndCommand();
+        rescue.Dispose();
+        return !rescued;
+    }
+
+    [Fact]
+    public void WaitCommandEndsOnAnEndDuringItsRunAndOnFailure()
+    {
+        RCadWaitCommand ended = new RCadWaitCommand();
+        ended.Started += (object s, ref RCadCommandEventArgs e) => ended.CmdEnded();
+        Assert.True(EndsByItself(ended));
+
+        RCadWaitCommand failed = new RCadWaitCommand();
+        failed.Started += (object s, ref RCadCommandEventArgs e) => failed.CmdFailed();
+        Assert.True(EndsByItself(failed));
+    }
 }

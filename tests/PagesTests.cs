@@ -63,6 +63,20 @@ public class PagesTests
             RebarDrawingExtension2 again = Start(run);
             Assert.Equal("United Kingdom", Find<ComboBox>(Page<SubControlGeneral>(again, "General"), "comboBoxCountry").Text);
             Assert.Equal("en-GB", again.GetDataStore().elementSettings.GetRegional());
+
+            // A template file chosen before stays chosen when the browse dialog is cancelled.
+            again.GetDataStore().elementSettings.SetTemporaryFile(true);
+            Timer cancel = new Timer { Interval = 200 };
+            cancel.Tick += delegate
+            {
+                foreach (Form form in EngineRun.OpenForms())
+                    if (!(form is REX.Common.REXExtensionForm))
+                        form.Close();
+            };
+            cancel.Start();
+            Find<Button>(Page<SubControlGeneral>(again, "General"), "ButtonSelect").PerformClick();
+            cancel.Dispose();
+            Assert.True(again.GetDataStore().elementSettings.IsTemporaryFile());
         }
     }
 

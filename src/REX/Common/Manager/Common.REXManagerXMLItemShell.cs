@@ -126,7 +126,11 @@ namespace REX.Common.Manager
                             return "";
                         }
                     }
-                    // Each found level replaces rkey; the intermediate keys are not closed.
+                    // Each found level replaces rkey, which is closed unless it is the hive itself.
+                    if (oldKey != "")
+                    {
+                        rkey.Close();
+                    }
                     rkey = tkey;
                     oldKey = k;
                 }
@@ -151,13 +155,12 @@ namespace REX.Common.Manager
                 if (skey != null)
                 {
                     string oso = (string)skey.GetValue(val);
+                    skey.Close();
                     // The value is concatenated, not path-combined, so it must end with a
                     // separator or program must start with one.
                     oso = oso + program;
                     if (System.IO.File.Exists(oso))
                     {
-                        // SortedList.Add throws if two subkeys compare equal, which happens when
-                        // they share the first and third number.
                         slist.Add(ver, oso);
                     }
                 }
@@ -227,7 +230,8 @@ namespace REX.Common.Manager
             public int Compare(object x, object y)
             {
 
-                // Only the first two numbers are compared; "2.1.3" and "2.1.7" are equal.
+                // The first two numbers decide; with those equal the whole versions are compared, so
+                // "2.1.3" is below "2.1.7".
                 if (getMajor((string)x) < getMajor((string)y))
                 {
                     return -1;
@@ -240,7 +244,7 @@ namespace REX.Common.Manager
                     }
                     else if (getMinor((string)x) == getMinor((string)y))
                     {
-                        return 0;
+                        return new System.Version((string)x).CompareTo(new System.Version((string)y));
                     }
 
                     return 1;

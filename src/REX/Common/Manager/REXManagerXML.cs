@@ -358,6 +358,7 @@ namespace REX.Common.Manager
             }
 
             object val = regHKey.GetValue(varKey);
+            regHKey.Close();
             if (val == null)
             {
                 return false;

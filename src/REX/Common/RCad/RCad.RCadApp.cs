@@ -276,9 +276,9 @@ namespace REX.Common.RCad
 
                 return ret;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                
+                REXLogger.Log(REXLogger.Level.EXCEPTION, "Draw error!", e);
                 return 0;
             }
         }
@@ -660,14 +660,13 @@ namespace REX.Common.RCad
 
             try
             {
-                // The window handle is read by late binding and cast to int, so a 64-bit handle
-                // may be cut off.
-                int iHWnd = (int)acad.AcadApplication.GetType().InvokeMember(
+                // The window handle is read by late binding; it may be a 32-bit or a 64-bit integer.
+                long iHWnd = Convert.ToInt64(acad.AcadApplication.GetType().InvokeMember(
                     "HWND",
                     BindingFlags.GetProperty,
                     null,
                     acad.AcadApplication,
-                    null);
+                    null));
                 Win32.User32.SetForegroundWindow((IntPtr)iHWnd);
             }
             catch

@@ -30,10 +30,9 @@ namespace REX.Common.RCad
         /// </summary>
         public void WaitForEndCommand()
         {
-            RunCmd();
-            // Busy is set after RunCmd, so an Ended notice raised during RunCmd is overwritten and
-            // the loop below never ends.
+            // Busy is set before RunCmd, so an end notice raised during RunCmd ends the wait.
             Busy = true;
+            RunCmd();
             // The loop pumps the message queue so COM callbacks can arrive; it has no timeout and
             // spins the CPU.
             while (Busy)
@@ -50,8 +49,8 @@ namespace REX.Common.RCad
         private void runCmd_Ended(object EventSource, ref RCadCommandEventArgs e)
         {
 
-            // Only Ended ends the wait; Failed and Cancelled leave Busy set.
-            if (e.Result == RCadCommandEventArgs.CmdResult.Ended)
+            // Ended, Failed and Cancelled end the wait.
+            if (e.Result == RCadCommandEventArgs.CmdResult.Ended || e.Result == RCadCommandEventArgs.CmdResult.Failed || e.Result == RCadCommandEventArgs.CmdResult.Cancelled)
             {
                 Busy = false;
             }

@@ -308,7 +308,7 @@ namespace REX.Common.Robot
                 }
 
                 // The block from here to FormworkOnly is the version-2 part of the format; Read
-                // only expects it when Version is greater than 1.
+                // only expects it when the stored version is greater than 1.
                 writer.Write(RstBarRebarBarFamilyId.Count);
                 foreach (int i in this.RstBarRebarBarFamilyId)
                 {
@@ -386,8 +386,7 @@ namespace REX.Common.Robot
                 // Set does.
                 Stream.Seek(0, SeekOrigin.Begin);
                 BinaryReader reader = new BinaryReader(Stream);
-                // The stored version is read only to move past it. The version-2 block is gated on
-                // this object's own Version field, which is 2 unless changed by the caller.
+                // The stored version gates the version-2 block below.
                 int verzie = reader.ReadInt32();
 
                 ReinfCode = reader.ReadString();
@@ -456,9 +455,8 @@ namespace REX.Common.Robot
                     }
                 }
 
-                // Because the test uses the in-memory Version and not the stored one, data written
-                // by a version-1 writer would make the reads below run past the end and fail.
-                if (Version > 1)
+                // Data written by a version-1 writer ends here.
+                if (verzie > 1)
                 {
                     RstBarRebarBarFamilyId.Clear();
                     count = reader.ReadInt32();

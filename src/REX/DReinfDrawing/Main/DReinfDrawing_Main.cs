@@ -474,9 +474,9 @@ namespace REX.DReinfDrawing.Main
 
             // Read manual positioning option for only the current run.
             SelectionState ext = GetFoundationExtension().GetDataStore().elementSettings.SelectionCache[ModuleName];
-            // The state is looked up by ModuleName, so each context entry with the attribute
-            // overwrites the locked flag and the last one read decides.
-            if(ext != null)
+            // The current run is the RCad entry for this extension, as CheckModuleVersions takes it;
+            // the state it sets is looked up by ModuleName.
+            if(ext != null && Run.Name == "RCad" && Run.Module.ToLower() == ThisContext.Extension.Name.ToLower())
             {
               if(REXXML.GetAttribute(Node.ChildNodes[i], "manual_positioning") != null)
                 ext.SetIsLocked(REXXML.GetAttributeAsBool(Node.ChildNodes[i], "manual_positioning"));

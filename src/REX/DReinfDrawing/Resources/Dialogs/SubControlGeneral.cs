@@ -294,10 +294,9 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                     // first entry.
                     if (comboBoxProject.Items.Count > 1)
                     {
-                        // FindString matches the start of an item, ignoring case, and returns the
-                        // first hit or -1. A saved name that is a prefix of another project can
-                        // therefore select the earlier one.
-                        int found = comboBoxProject.FindString(cd.elementSettings.GetProjectName());
+                        // FindStringExact matches a whole item, ignoring case, and returns the
+                        // first hit or -1.
+                        int found = comboBoxProject.FindStringExact(cd.elementSettings.GetProjectName());
                         if (found > -1)
                         {
                             comboBoxProject.SelectedIndex = found;
@@ -316,9 +315,9 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
             _updateInProgress = false;
             // The guard is cleared first because LoadControls sets and clears it again itself.
-            // UpdateOptionStates then runs once more on the loaded values.
-            LoadControls();
+            // LoadControls runs last, so the saved option flags it restores are kept.
             UpdateOptionStates(null);
+            LoadControls();
         }
 
         private void comboBoxProjekt_SelectedIndexChanged(object sender, EventArgs e)
@@ -571,12 +570,12 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             if (openFileDialog.Filter.Substring(openFileDialog.Filter.Length - 1) == ";")
                 openFileDialog.Filter = openFileDialog.Filter.Substring(0, openFileDialog.Filter.Length - 1);
 
-            // Pokud je zvolen soubor, pak následuje automaticky změna template na soubor
-            cd.elementSettings.SetTemporaryFile(false);
-
             // Browse file
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
+                // Pokud je zvolen soubor, pak následuje automaticky změna template na soubor
+                cd.elementSettings.SetTemporaryFile(false);
+
                 textBoxFile.Text = openFileDialog.FileName;
                 if (System.IO.File.Exists(textBoxFile.Text))
                 {
