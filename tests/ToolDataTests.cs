@@ -46,7 +46,7 @@ public class ToolDataTests
 
             RebarDrawingExtension2 again = StartAgain(run);
             Assert.True(FormworkOnly(again).Checked);
-            Assert.True(again.GetDataStore().elementSettings.L5yjXvArc().DrawFormworkOnly);
+            Assert.True(again.GetDataStore().elementSettings.DrawingData.DrawFormworkOnly);
             Assert.Equal(2.5, again.GetResultsStore().PrimaryValue);
 
             // Blocks written as version 0 carry nothing the current code reads.

@@ -13,14 +13,6 @@ namespace ReinforcementDrawing
         /// <summary>
         /// The extension's data; the same object as <see cref="GetDataStore"/>.
         /// </summary>
-        public ExtensionDataStore BijSiCOMA()
-        {
-            return GetDataStore();
-        }
-
-        /// <summary>
-        /// The extension's data; the same object as <see cref="GetDataStore"/>.
-        /// </summary>
         public ExtensionDataStore GetProject()
         {
             return GetDataStore();

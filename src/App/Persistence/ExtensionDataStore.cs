@@ -47,7 +47,7 @@ namespace App.Persistence {
             MemoryStream stream;
             byte[] buffer;
             stream = new MemoryStream();
-            this.elementSettings.L5yjXvArc().Write(ref stream);
+            this.elementSettings.DrawingData.Write(ref stream);
             buffer = stream.GetBuffer();
             writer.Write(((int)(stream.Length)));
             writer.Write(buffer, 0, ((int)(stream.Length)));
@@ -67,17 +67,17 @@ namespace App.Persistence {
             // quantity come from fresh defaults, so only the remaining stored fields carry over
             // from the file.
             if ((this.VersionLoaded >= 1)) {
-                elementName = this.elementSettings.L5yjXvArc().ElementName;
+                elementName = this.elementSettings.DrawingData.ElementName;
                 length = reader.ReadInt32();
                 buffer = new byte[length];
                 reader.Read(buffer, 0, ((int)(length)));
                 stream = new MemoryStream(buffer);
-                this.elementSettings.L5yjXvArc().Read(ref stream);
+                this.elementSettings.DrawingData.Read(ref stream);
                 defaults = new RCADDrawingData();
-                this.elementSettings.L5yjXvArc().UserPositioning = defaults.UserPositioning;
-                this.elementSettings.L5yjXvArc().ElementName = elementName;
-                this.elementSettings.L5yjXvArc().Position = defaults.Position;
-                this.elementSettings.L5yjXvArc().ElementQuantity = defaults.ElementQuantity;
+                this.elementSettings.DrawingData.UserPositioning = defaults.UserPositioning;
+                this.elementSettings.DrawingData.ElementName = elementName;
+                this.elementSettings.DrawingData.Position = defaults.Position;
+                this.elementSettings.DrawingData.ElementQuantity = defaults.ElementQuantity;
             }
             return true;
         }

@@ -221,12 +221,6 @@ namespace ProjectStorage
         /// </summary>
         public DrawingSettings GetSelections() { return SelectionCache; }
         public DrawingSettings GetModules() { return SelectionCache; }
-        public DrawingSettings kdeZfRe4R() { return SelectionCache; }
-
-        /// <summary>
-        /// Drawing data of this project; the same object as <see cref="DrawingData"/>.
-        /// </summary>
-        public RCADDrawingData L5yjXvArc() { return DrawingData; }
 
         /// <summary>
         /// Id of the host project these settings belong to (the key of ProjectLookup).

@@ -11,7 +11,7 @@ namespace REX.Common.RCad
         /// <summary>
         /// 
         /// </summary>
-        internal event Wrum3AFHgjgZYUZMD1.CommandEventHandler Started
+        internal event RCadCommandEvents.CommandEventHandler Started
         {
             add
             {
@@ -27,7 +27,7 @@ namespace REX.Common.RCad
         /// <summary>
         /// 
         /// </summary>
-        internal event Wrum3AFHgjgZYUZMD1.CommandEventHandler StatusChanged
+        internal event RCadCommandEvents.CommandEventHandler StatusChanged
         {
             add
             {
@@ -39,8 +39,8 @@ namespace REX.Common.RCad
             }
         }
 
-        private Wrum3AFHgjgZYUZMD1.CommandEventHandler runCmd;
-        private Wrum3AFHgjgZYUZMD1.CommandEventHandler cmdFail;
+        private RCadCommandEvents.CommandEventHandler runCmd;
+        private RCadCommandEvents.CommandEventHandler cmdFail;
 
         /// <summary>
         /// 

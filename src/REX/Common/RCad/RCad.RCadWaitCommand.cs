@@ -21,8 +21,8 @@ namespace REX.Common.RCad
         public RCadWaitCommand()
         {
             // Handlers are attached in the constructor so the end notice clears Busy.
-            Started += new Wrum3AFHgjgZYUZMD1.CommandEventHandler(runCmd_Executed);
-            StatusChanged += new Wrum3AFHgjgZYUZMD1.CommandEventHandler(runCmd_Ended);
+            Started += new RCadCommandEvents.CommandEventHandler(runCmd_Executed);
+            StatusChanged += new RCadCommandEvents.CommandEventHandler(runCmd_Ended);
         }
 
         /// <summary>

@@ -105,8 +105,8 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         internal void LoadControls()
         {
-            ExtensionDataStore cd = GetExtension().BijSiCOMA();
-            DrawingSettings hp = GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R();
+            ExtensionDataStore cd = GetExtension().GetDataStore();
+            DrawingSettings hp = GetExtension().GetDataStore().elementSettings.GetSelections();
 
             _updateInProgress = true;
 
@@ -175,13 +175,13 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             // [22831] User can change origin of DWG drawing for DSA task and DWG file created externally (in AutoCAD)
             UpdateOptionStates(null);
 
-            GetExtension().GetProductHandler().SetDrawingData(hp.CurrentEntry.GetTitle() , cd.elementSettings.L5yjXvArc());
+            GetExtension().GetProductHandler().SetDrawingData(hp.CurrentEntry.GetTitle() , cd.elementSettings.DrawingData);
 
             // [3829 FR 3] Draw formwork only
             checkBoxFormOnly.Checked = cd.elementSettings.GetFormworkOnly();
             // This is also set after UpdateOptionStates, which clears it. The saved flag is
             // restored while the enabled state stays as computed.
-            checkBoxUserPositioning.Checked = cd.elementSettings.L5yjXvArc().UserPositioning;
+            checkBoxUserPositioning.Checked = cd.elementSettings.DrawingData.UserPositioning;
 
             // Passing true keeps a chosen template file: ApplyProjectSelection returns early when
             // IsTemporaryFile() is set.
@@ -192,9 +192,9 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         internal void PopulateChoices(ref RcadReinforcementDrawer drawer)
         {
-            ExtensionDataStore cd = GetExtension().BijSiCOMA();
+            ExtensionDataStore cd = GetExtension().GetDataStore();
             RebarDrawingExtension2 re = GetExtension();
-            DrawingSettings hp = re.BijSiCOMA().elementSettings.kdeZfRe4R();
+            DrawingSettings hp = re.GetDataStore().elementSettings.GetSelections();
 
             _updateInProgress = true;
             textBoxFile.Enabled = false;
@@ -270,7 +270,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                 // it only when hp.GetBarDatabaseLoaded() is true.
                 if (ThisProduct == REXInterfaceType.RSA || ThisProduct == REXInterfaceType.RD && hp.GetBarDatabaseLoaded())
                 {
-                    projects = cadApp.GetProjectList(false, GetExtension().GetElementSelection().GetOptions().BarDbName, GetExtension().BijSiCOMA().elementSettings.GetRegion());
+                    projects = cadApp.GetProjectList(false, GetExtension().GetElementSelection().GetOptions().BarDbName, GetExtension().GetDataStore().elementSettings.GetRegion());
                 }
                 else
                 {
@@ -338,8 +338,8 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
             // Get regional according to selected Template
             RebarDrawingExtension2 re = GetExtension();
-            ExtensionDataStore cd = re.BijSiCOMA();
-            DrawingSettings hp = re.BijSiCOMA().elementSettings.kdeZfRe4R();
+            ExtensionDataStore cd = re.GetDataStore();
+            DrawingSettings hp = re.GetDataStore().elementSettings.GetSelections();
 
             // The first template with the same description sets the regional. If none matches, the
             // regional keeps its previous value.
@@ -357,9 +357,9 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         }
         public void SetData()
         {
-            ExtensionDataStore cd = GetExtension().BijSiCOMA();
+            ExtensionDataStore cd = GetExtension().GetDataStore();
             RebarDrawingExtension2 re = GetExtension();
-            DrawingSettings hp = re.BijSiCOMA().elementSettings.kdeZfRe4R();
+            DrawingSettings hp = re.GetDataStore().elementSettings.GetSelections();
             // This repeats the lookup from the country handler, so the regional is taken from the
             // combo text even if the change event was suppressed by the guard.
             for (int i = 0; i < re.Settings.Templates.Count; i++)
@@ -375,10 +375,10 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             ApplyElementTypes();
 
             // Get Drawing settings
-            cd.elementSettings.L5yjXvArc().CultureInfoName = cd.elementSettings.GetRegional();
+            cd.elementSettings.DrawingData.CultureInfoName = cd.elementSettings.GetRegional();
 
             // [#8870][#8871][36354]
-            cd.elementSettings.L5yjXvArc().UserPositioning = this.checkBoxUserPositioning.Checked; // User change location
+            cd.elementSettings.DrawingData.UserPositioning = this.checkBoxUserPositioning.Checked; // User change location
             
 
             // [12238] [8286]
@@ -387,10 +387,10 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             cd.elementSettings.SetFormworkOnly(checkBoxFormOnly.Checked);
 
             // [#3829 FR 3] Draw formwork only
-            cd.elementSettings.L5yjXvArc().DrawFormworkOnly = checkBoxFormOnly.Checked;
+            cd.elementSettings.DrawingData.DrawFormworkOnly = checkBoxFormOnly.Checked;
 
-            // The selection's FormworkOnly is written only when kdeZfRe4R().GetReadSettings() is false.
-            if(!cd.elementSettings.kdeZfRe4R().GetReadSettings()) // Import reinforcement data from file
+            // The selection's FormworkOnly is written only when GetSelections().GetReadSettings() is false.
+            if(!cd.elementSettings.GetSelections().GetReadSettings()) // Import reinforcement data from file
             {
                 // ECO #10004: Differences between Elements that should be detailed/reinforced outside Reinforcement Drawing Module and its data content in RC Data file are not updated with certification
                 GetExtension().GetElementSelection().GetOptions().FormworkOnly = checkBoxFormOnly.Checked; 
@@ -408,14 +408,14 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         {
             // Returning here leaves checkBoxFormOnly exactly as it was. Only the positioning
             // option is forced off.
-            if (GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().GetMacroMode()) // DWG
+            if (GetExtension().GetDataStore().elementSettings.GetSelections().GetMacroMode()) // DWG
             {
                 this.checkBoxUserPositioning.Enabled = false;
                 this.checkBoxUserPositioning.Checked = false;
                 return;
             }
 
-            if (!GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().GetReadSettings())
+            if (!GetExtension().GetDataStore().elementSettings.GetSelections().GetReadSettings())
             {
                 this.checkBoxUserPositioning.Enabled = true;
                 // The chained assignment clears both the checkbox and _positioningChanged.
@@ -429,9 +429,9 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
             // When none of these selection and reinforcement combinations holds, formwork-only is
             // forced on and cannot be changed.
-            if (GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.GetSelectionGroup().Module.REXDataExist && !GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasMultiselection() ||
-              (GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasReinforcement() && GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasMultiselection() ||
-              !GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasReinforcement() && GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.GetSelectionGroup().Module.REXDataExist && GetExtension().BijSiCOMA().elementSettings.kdeZfRe4R().CurrentEntry.HasMultiselection()
+            if (GetExtension().GetDataStore().elementSettings.GetSelections().CurrentEntry.GetSelectionGroup().Module.REXDataExist && !GetExtension().GetDataStore().elementSettings.GetSelections().CurrentEntry.HasMultiselection() ||
+              (GetExtension().GetDataStore().elementSettings.GetSelections().CurrentEntry.HasReinforcement() && GetExtension().GetDataStore().elementSettings.GetSelections().CurrentEntry.HasMultiselection() ||
+              !GetExtension().GetDataStore().elementSettings.GetSelections().CurrentEntry.HasReinforcement() && GetExtension().GetDataStore().elementSettings.GetSelections().CurrentEntry.GetSelectionGroup().Module.REXDataExist && GetExtension().GetDataStore().elementSettings.GetSelections().CurrentEntry.HasMultiselection()
               ))
             {
                 this.checkBoxFormOnly.Checked = false;
@@ -446,15 +446,15 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         private void ApplyElementTypes()
         {
-            ExtensionDataStore cd = GetExtension().BijSiCOMA();
+            ExtensionDataStore cd = GetExtension().GetDataStore();
 
-            if (!cd.elementSettings.kdeZfRe4R().GetMacroMode())
+            if (!cd.elementSettings.GetSelections().GetMacroMode())
             {
-                // Element types are copied only when kdeZfRe4R().GetMacroMode() is false. Otherwise
+                // Element types are copied only when GetSelections().GetMacroMode() is false. Otherwise
                 // the tags are left unchanged.
-                for (int i = 0; i < cd.elementSettings.kdeZfRe4R().GroupCount; i++)
+                for (int i = 0; i < cd.elementSettings.GetSelections().GroupCount; i++)
                 {
-                    SelectionState j = cd.elementSettings.kdeZfRe4R()[i];
+                    SelectionState j = cd.elementSettings.GetSelections()[i];
                     for (int k = 0; k < j.GetElementCount(); k++)
                     {
                         j.GetElementTag(k).SelectedElement.ElementType = j.GetElementTag(k).ElementKind;
@@ -465,7 +465,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         internal void SaveProjectData()
         {
-            ExtensionDataStore cd = GetExtension().BijSiCOMA();
+            ExtensionDataStore cd = GetExtension().GetDataStore();
 
             if (ThisProduct == REXInterfaceType.RD)
             {
@@ -485,7 +485,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                         pRD.SetProjectName(cd.elementSettings.GetProjectName());// Project name
                         pRD.SetDrawingFile(cd.elementSettings.GetDrawingFile());// DWG_template_path
                         pRD.SetTemporaryFile(cd.elementSettings.IsTemporaryFile());// Exist
-                        pRD.L5yjXvArc().Set(cd.elementSettings.L5yjXvArc());
+                        pRD.DrawingData.Set(cd.elementSettings.DrawingData);
                         return;
                     }
                     // if does not exist already, create new
@@ -496,7 +496,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                     pRD.SetProjectName(cd.elementSettings.GetProjectName());// Project name
                     pRD.SetDrawingFile(cd.elementSettings.GetDrawingFile()); // DWG_template_path
                     pRD.SetTemporaryFile(cd.elementSettings.IsTemporaryFile());// Exist
-                    pRD.L5yjXvArc().Set(cd.elementSettings.L5yjXvArc());
+                    pRD.DrawingData.Set(cd.elementSettings.DrawingData);
                     ProjectLookup.Projects.Add(pRD);
                 }
             }
@@ -508,7 +508,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         private void ApplyProjectSelection(bool keepFileTemplate)
         {
-            ExtensionDataStore cd = GetExtension().BijSiCOMA();
+            ExtensionDataStore cd = GetExtension().GetDataStore();
 
             // During a refresh, a file template choice must not be overwritten by the project
             // combo.
@@ -561,7 +561,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         private void buttonOpenFilter_Click(object sender, EventArgs e)
         {
-            ExtensionDataStore cd = GetExtension().BijSiCOMA();
+            ExtensionDataStore cd = GetExtension().GetDataStore();
 
             openFileDialog.CheckFileExists = true;
             openFileDialog.FileName = cd.elementSettings.GetDrawingFile();

@@ -3,7 +3,7 @@ namespace REX.Common.RCad
     /// <summary>
     /// Holds the handler type of the command notifications
     /// </summary>
-    public static class Wrum3AFHgjgZYUZMD1
+    public static class RCadCommandEvents
     {
         /// <summary>
         /// Handles a command notification; the handler may replace the result
