@@ -53,8 +53,7 @@ namespace DrawingExtensions
 		/// </summary>
 		public void SetDrawingData(string name, RCADDrawingData drawingData)
 		{
-			var drawingSettings = RebarExtension.GetDataStore().elementSettings.SelectionCache;
-			SelectionState selection = drawingSettings[name];
+			SelectionState selection = RebarExtension.GetDataStore().elementSettings.SelectionCache[name];
 			if (selection == null)
 			{
 				return;
@@ -145,8 +144,7 @@ namespace DrawingExtensions
 		public void InitializeProject()
 		{
 			RebarExtension.GetDataStore().elementSettings.SetRegional("en-US");
-			RebarDrawingExtension2 extension = (RebarDrawingExtension2)ThisExtension;
-			foreach (DReinfDrawingTemplate template in extension.Settings.Templates)
+			foreach (DReinfDrawingTemplate template in RebarExtension.Settings.Templates)
 			{
 				if (template.Regional == ThisExtension.System.RegionalSettings.Regional.Name)
 				{
@@ -244,7 +242,7 @@ namespace DrawingExtensions
 							{
 								// Clears this module's type bits from the element type for each
 								// element that has no data.
-								context.SelectedElement.ElementType &= (REX.API.ElementType)~(int)selection.GetSelectionGroup().Module.Type;
+								context.SelectedElement.ElementType &= ~selection.GetSelectionGroup().Module.Type;
 							}
 							else
 							{

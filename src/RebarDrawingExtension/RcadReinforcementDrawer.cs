@@ -201,9 +201,8 @@ namespace RebarDrawingExtension
     {
        try
        {
-          string rcadConnectionName = connectionName;
-          if (!string.IsNullOrEmpty(rcadConnectionName))
-             ((REXRCADAccess)ThisExtension.RCAD).RCadConnectionName = rcadConnectionName;
+          if (!string.IsNullOrEmpty(connectionName))
+             ((REXRCADAccess)ThisExtension.RCAD).RCadConnectionName = connectionName;
 
           // Connects with the "rbcr" type, an empty template and the current ASD version; a failed
           // connect returns false without setting rcad or autoCad.
@@ -440,11 +439,11 @@ namespace RebarDrawingExtension
            ((RebarDrawingExtension2)ThisExtension).CadApp.RCadCmd.StatusChanged += OnCommandFinished;
             return ((RebarDrawingExtension2)ThisExtension).CadApp.RunCmd();
         }
-        bool retrect = DrawModules();
+        bool drawn = DrawModules();
         ((RebarDrawingExtension2)ThisExtension).ExportDwg();
         ((RebarDrawingExtension2)ThisExtension).MarkActivateOnClose();
 
-      return retrect;
+      return drawn;
     }
 
     void OnCommandFinished(object Sender, ref  RCadCommandEventArgs args)
@@ -600,8 +599,7 @@ namespace RebarDrawingExtension
               context.Extension.Name = module.GetTitle();
             if (module.GetApplication() != null && module.GetApplication().Extension != null)
             {
-              RebarDrawingExtension2 host = ((RebarDrawingExtension2)ThisExtension);
-                   host.GetProject().Settings.DrawingData.Write(ref context);
+                   GetHostExtension().GetProject().Settings.DrawingData.Write(ref context);
                
 
                if (module.GetDrawing() != null)

@@ -65,9 +65,9 @@ namespace ReinforcementDrawing
         private SubControlMapping _subControlMapping;
         private RcadReinforcementDrawer _drawer;
         private ElementSelection _elementSelection;
-        private IProjectExtension _process;
+        private IProjectExtension _productHandler;
 
-        private bool _close;
+        private bool _activateCadOnClose;
         private bool _canceled;
         private bool _mappingVisible;
         #endregion
@@ -80,13 +80,13 @@ namespace ReinforcementDrawing
             // Set main process depends on product.
             if (ThisContext.Product.Type == REXInterfaceType.Rcb)
             {
-                _process = new DrawingExtension(this);
+                _productHandler = new DrawingExtension(this);
             }
             if (ThisContext.Product.Type == REXInterfaceType.Rcim)
             {
-                _process = new BarHandler(this);
+                _productHandler = new BarHandler(this);
             }
-            if (_process == null)
+            if (_productHandler == null)
             {
                 SetCreateFail();
                 return false;
@@ -145,7 +145,7 @@ namespace ReinforcementDrawing
             ExtensionContext.Control.ShowErrorsDialog = false;
 
             // Initialize project and units.
-            _process.InitializeProject();
+            _productHandler.InitializeProject();
 
             if (!RunPreparation(progress))
             {
@@ -176,7 +176,7 @@ namespace ReinforcementDrawing
         internal bool ValidateSelection(IREXProgress2 progressBar)
         {
             // Start the gathering of selection
-            bool selectionSucceeded = _process.IdentifySelection();
+            bool selectionSucceeded = _productHandler.IdentifySelection();
 
             // Load settings.
             Settings.LoadSettings();
@@ -297,8 +297,8 @@ namespace ReinforcementDrawing
                 progressBar.Hide();
                 System.SystemBase.Errors.AddError("ErrCreate", "", null);
 
-                // Check what is the reason of reading failue.
-                int failue = -1;
+                // Check what is the reason of reading failure.
+                int failedIndex = -1;
                 // Look for the first selection that has a file name but is not ready. Such an item
                 // means its template came from a different module version; if there is none, the
                 // failure is reported as missing units or templates.
@@ -307,19 +307,19 @@ namespace ReinforcementDrawing
                     if (!GetDataStore().elementSettings.GetSelections().GetItem(k).GetIsReady() &&
                         !string.IsNullOrEmpty(GetDataStore().elementSettings.GetSelections().GetItem(k).GetFileName()))
                     {
-                        failue = k;
+                        failedIndex = k;
                         break;
                     }
                 }
 
-                if (failue != -1)
+                if (failedIndex != -1)
                 {
                     // Template code is diferent.
                     string eMessage = _drawer.FormatModuleMessage(Texts.VersionMismatchMessage(), false, true);
                     // The %v1 placeholder takes this assembly's version and %v2 takes the failing
                     // item's file name.
                     eMessage = eMessage.Replace("%v1", Assembly.GetExecutingAssembly().GetName().Version.ToString());
-                    eMessage = eMessage.Replace("%v2", GetDataStore().elementSettings.GetSelections().GetItem(failue).GetFileName());
+                    eMessage = eMessage.Replace("%v2", GetDataStore().elementSettings.GetSelections().GetItem(failedIndex).GetFileName());
                     MessageBox.Show(GetWindowForParent(), eMessage, Texts.ModuleDescription(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 else
@@ -335,21 +335,21 @@ namespace ReinforcementDrawing
             // Pruning runs before and after each of the two following stages, so elements dropped
             // by one stage never reach the next. The chain stops at the first stage that reports
             // false.
-            bool checked1 = true;
-            checked1 &= _drawer.PruneSelection();
-            if (checked1)
-                checked1 &= _drawer.CreateModuleExtensions(false, progressBar);
+            bool prepared = true;
+            prepared &= _drawer.PruneSelection();
+            if (prepared)
+                prepared &= _drawer.CreateModuleExtensions(false, progressBar);
 
-            if (checked1)
-                checked1 &= _drawer.PruneSelection();
-            if (checked1)
-                checked1 &= _drawer.UpdateSelectionState();
-            if (checked1)
-                checked1 &= _drawer.PruneSelection();
+            if (prepared)
+                prepared &= _drawer.PruneSelection();
+            if (prepared)
+                prepared &= _drawer.UpdateSelectionState();
+            if (prepared)
+                prepared &= _drawer.PruneSelection();
 
             // The ignored-elements message is shown at most once per run. It is skipped here if
             // selection validation already showed it and set the warning flag.
-            if (!checked1 && !_warning)
+            if (!prepared && !_warning)
             {
                 progressBar.Hide();
                 ShowMessageBox(Texts.ElementsIgnoredMessage().Replace("\\n", "\n"));
@@ -357,7 +357,7 @@ namespace ReinforcementDrawing
                 progressBar.Show(GetWindowForParent());
             }
 
-            return checked1;
+            return prepared;
         }
 
         /// <summary>
@@ -624,9 +624,9 @@ namespace ReinforcementDrawing
         public override string OnGetExtensionName(REXExtensionNameContext e)
         {
             string extensionName = null;
-            if (_process != null)
+            if (_productHandler != null)
             {
-                extensionName = ((IREXExtension2)_process).OnGetExtensionName(e);
+                extensionName = ((IREXExtension2)_productHandler).OnGetExtensionName(e);
             }
             if (string.IsNullOrEmpty(extensionName))
                 return base.OnGetExtensionName(e);
@@ -965,7 +965,7 @@ namespace ReinforcementDrawing
         }
         private ProjectSettings GetProjectSettings()
         {
-            return _process.GetProjectSettings();
+            return _productHandler.GetProjectSettings();
 
         }
         #endregion
@@ -979,16 +979,15 @@ namespace ReinforcementDrawing
 
         public bool DisableFormAndProcess()
         {
-            ((Control)GetForm()).Enabled = false;
-            bool succeeded = _drawer.DrawModules();
-            return succeeded;
+            GetForm().Enabled = false;
+            return _drawer.DrawModules();
         }
         #endregion
 
         #region ButtonsFunctions
         public bool MarkActivateOnClose()
         {
-            _close = true;
+            _activateCadOnClose = true;
             _subControlGeneral.NotifyRefreshRequested();
             return true;
         }
@@ -1006,17 +1005,17 @@ namespace ReinforcementDrawing
             ExtensionContext.Control.ForceHideManager = true;
             OnClose();
             ThisApplication.Close();
-            ((Form) GetForm()).DialogResult = DialogResult.OK;
+            GetForm().DialogResult = DialogResult.OK;
             return true;
         }
 
         public bool ExportDwg()
         {
-            return _process.DWGExport();
+            return _productHandler.DWGExport();
         }
         public bool ImportDwg()
         {
-            return _process.DWGImport();
+            return _productHandler.DWGImport();
         }
         #endregion
 
@@ -1058,7 +1057,7 @@ namespace ReinforcementDrawing
             // MarkActivateOnClose. The CAD connection is always uninitialized.
             if (CadApp != null)
             {
-                if (_close)
+                if (_activateCadOnClose)
                     CadApp.ActivateMainWindow();
 
                 CadApp.UnInitialize();
@@ -1085,9 +1084,7 @@ namespace ReinforcementDrawing
 
         public override bool Create()
         {
-            bool ok = base.Create();
-
-            return ok;
+            return base.Create();
         }
 
         public override void Setup()
@@ -1115,7 +1112,7 @@ namespace ReinforcementDrawing
         /// </summary>
         public MainControl GetMainControl()
         {
-            if ((object)_control == null)
+            if (_control == null)
             {
                 // this class is inheritted from UserControl
                 _control = new MainControl(this);
@@ -1125,7 +1122,7 @@ namespace ReinforcementDrawing
 
         public override REXExtensionForm GetForm()
         {
-            if ((object)_form == null)
+            if (_form == null)
             {
                 // this class is inheritted from System.Windows.Forms.Form
                 _form = new MainForm(this);
@@ -1152,15 +1149,15 @@ namespace ReinforcementDrawing
 
         public IProjectExtension GetProductHandler()
         {
-            return _process;
+            return _productHandler;
         }
         public override REXResults GetResults()
         {
-            return (REXResults)GetResultsStore();
+            return GetResultsStore();
         }
         public override REXData GetData()
         {
-            return (REXData)GetDataStore();
+            return GetDataStore();
         }
         
         /// <summary>

@@ -61,7 +61,7 @@ namespace REX.DReinfDrawing
           if(ctx.Control.References.TryGetValue("REX_Parent", out hWnd))
             ctx.Control.Parent = new HWnd((IntPtr)hWnd);
 
-          if(foundationApp.Create(ref ctx) == true)
+          if(foundationApp.Create(ref ctx))
           {
             // Show REX non-modal control window if you need
             foundationApp.Show();

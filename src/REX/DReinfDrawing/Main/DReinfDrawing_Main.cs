@@ -122,18 +122,18 @@ namespace REX.DReinfDrawing.Main
       return Result;
 		}
 
-    public bool LoadSettings(string Folder, bool res)
+    public bool LoadSettings(string Folder, bool keepLoadedTemplates)
 		{
 			try
 			{
         // Stays set after the call, so it reflects the last folder read.
-        resettings = res;
+        this.keepLoadedTemplates = keepLoadedTemplates;
 
         string sPath = Folder;
         // An empty folder path is logged and fails the load.
         if(sPath == "")
         {
-          REXLogger.Log(REXErrors.ErrorCode.WrongDataSettings, System.Environment.StackTrace.ToString());
+          REXLogger.Log(REXErrors.ErrorCode.WrongDataSettings, System.Environment.StackTrace);
           return false;
         }
 
@@ -154,7 +154,7 @@ namespace REX.DReinfDrawing.Main
 				return false;
 			}
 		}
-    bool resettings = false;
+    bool keepLoadedTemplates = false;
 
 		private bool ParseFile(string sFile)
 		{
@@ -302,7 +302,7 @@ namespace REX.DReinfDrawing.Main
 		{
       // Current file will be parsed multiple times (from module, from user settings, ...), 
       // so wasted time is avoided.
-      if(resettings && Templates.Count > 0)
+      if(keepLoadedTemplates && Templates.Count > 0)
         return true;
 
 			if(Node.HasChildNodes == true)
@@ -411,7 +411,7 @@ namespace REX.DReinfDrawing.Main
       return true;
     }
 
-    private bool Parse_CategoryModules(XmlNode Node, List<DReinfDrawingModule> Modules)
+    private bool Parse_CategoryModules(XmlNode Node, List<DReinfDrawingModule> categoryModules)
     {
       if(Node.HasChildNodes == true)
       {
@@ -422,7 +422,7 @@ namespace REX.DReinfDrawing.Main
             // Add module.
             DReinfDrawingModule module = new DReinfDrawingModule();
             module.Name = REXXML.GetAttributeAsString(Node.ChildNodes[i], "name");
-            Modules.Add(module);
+            categoryModules.Add(module);
           }
         }
       }

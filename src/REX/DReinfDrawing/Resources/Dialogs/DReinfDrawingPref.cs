@@ -81,7 +81,6 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         private void enbDisButtons()
         {
             RebarDrawingExtension2 ext = GetExt();
-            ExtensionDataStore extData = ext.GetDataStore();
 
             // Rebar mapping is turned off under Robot, where the source data already comes from
             // the Robot selection.
@@ -99,7 +98,6 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 
         private void DReinfDrawingPref_Shown(System.Object sender, System.EventArgs e)
         {
-            ExtensionDataStore extData = (ExtensionDataStore)ThisExtension.GetData();
             this.enbDisButtons();
         }
 

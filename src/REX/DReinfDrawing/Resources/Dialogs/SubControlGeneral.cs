@@ -106,7 +106,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         internal void LoadControls()
         {
             ExtensionDataStore cd = GetExtension().GetDataStore();
-            DrawingSettings hp = GetExtension().GetDataStore().elementSettings.GetSelections();
+            DrawingSettings selections = GetExtension().GetDataStore().elementSettings.GetSelections();
 
             _updateInProgress = true;
 
@@ -175,7 +175,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             // [22831] User can change origin of DWG drawing for DSA task and DWG file created externally (in AutoCAD)
             UpdateOptionStates(null);
 
-            GetExtension().GetProductHandler().SetDrawingData(hp.CurrentEntry.GetTitle() , cd.elementSettings.DrawingData);
+            GetExtension().GetProductHandler().SetDrawingData(selections.CurrentEntry.GetTitle() , cd.elementSettings.DrawingData);
 
             // [3829 FR 3] Draw formwork only
             checkBoxFormOnly.Checked = cd.elementSettings.GetFormworkOnly();
@@ -194,7 +194,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         {
             ExtensionDataStore cd = GetExtension().GetDataStore();
             RebarDrawingExtension2 re = GetExtension();
-            DrawingSettings hp = re.GetDataStore().elementSettings.GetSelections();
+            DrawingSettings selections = re.GetDataStore().elementSettings.GetSelections();
 
             _updateInProgress = true;
             textBoxFile.Enabled = false;
@@ -267,8 +267,8 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                 List<string> projects;
 
                 // && binds tighter than ||, so RSA always takes the filtered list, while RD takes
-                // it only when hp.GetBarDatabaseLoaded() is true.
-                if (ThisProduct == REXInterfaceType.RSA || ThisProduct == REXInterfaceType.RD && hp.GetBarDatabaseLoaded())
+                // it only when selections.GetBarDatabaseLoaded() is true.
+                if (ThisProduct == REXInterfaceType.RSA || ThisProduct == REXInterfaceType.RD && selections.GetBarDatabaseLoaded())
                 {
                     projects = cadApp.GetProjectList(false, GetExtension().GetElementSelection().GetOptions().BarDbName, GetExtension().GetDataStore().elementSettings.GetRegion());
                 }
@@ -339,7 +339,6 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             // Get regional according to selected Template
             RebarDrawingExtension2 re = GetExtension();
             ExtensionDataStore cd = re.GetDataStore();
-            DrawingSettings hp = re.GetDataStore().elementSettings.GetSelections();
 
             // The first template with the same description sets the regional. If none matches, the
             // regional keeps its previous value.
@@ -359,7 +358,6 @@ namespace REX.DReinfDrawing.Resources.Dialogs
         {
             ExtensionDataStore cd = GetExtension().GetDataStore();
             RebarDrawingExtension2 re = GetExtension();
-            DrawingSettings hp = re.GetDataStore().elementSettings.GetSelections();
             // This repeats the lookup from the country handler, so the regional is taken from the
             // combo text even if the change event was suppressed by the guard.
             for (int i = 0; i < re.Settings.Templates.Count; i++)
@@ -454,10 +452,10 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                 // the tags are left unchanged.
                 for (int i = 0; i < cd.elementSettings.GetSelections().GroupCount; i++)
                 {
-                    SelectionState j = cd.elementSettings.GetSelections()[i];
-                    for (int k = 0; k < j.GetElementCount(); k++)
+                    SelectionState module = cd.elementSettings.GetSelections()[i];
+                    for (int k = 0; k < module.GetElementCount(); k++)
                     {
-                        j.GetElementTag(k).SelectedElement.ElementType = j.GetElementTag(k).ElementKind;
+                        module.GetElementTag(k).SelectedElement.ElementType = module.GetElementTag(k).ElementKind;
                     }
                 }
             }
@@ -515,7 +513,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
             if (keepFileTemplate && cd.elementSettings.IsTemporaryFile())
                 return;
 
-            // Index 0 is the fixed first entry. It clears the project name and sets dt(false).
+            // Index 0 is the fixed first entry. It clears the project name and calls SetTemporaryFile(false).
             if (comboBoxProject.SelectedIndex == 0)
             {
                 cd.elementSettings.SetUsesTemplateSettings(true);
@@ -592,7 +590,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
                             ThisExtension.ShowMessageBox("The selected template can not be used to generate a drawing\nbecause the template settings are not compatible with Reinforcement Drawing module.");
                         cd.elementSettings.SetTemporaryFile(false);
                         // The assignment empties the text box and passes the same empty string to
-                        // cWoiorOit.
+                        // SetDrawingFile.
                         cd.elementSettings.SetDrawingFile(textBoxFile.Text = "");
                     }
                 }
