@@ -179,7 +179,7 @@ public class BimStartTests
         Assert.True(Load(settings, user, null));
 
         SelectionState beam = ext.GetDataStore().elementSettings.SelectionCache["DReinfBeam"];
-        Assert.Equal("Beams", beam.GetAuthor());
+        Assert.Equal("Beams", beam.GetModuleDescription());
         // A described module ignores manual_positioning; an undescribed one takes it.
         Assert.False(beam.GetIsLocked());
         Assert.True(ext.GetDataStore().elementSettings.SelectionCache["Plain"].GetIsLocked());

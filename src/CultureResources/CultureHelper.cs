@@ -36,8 +36,7 @@ namespace CultureResources
 		{
 			if (CultureHelper.resourceAssembly == null)
 			{
-				Assembly executingAssembly = Assembly.GetExecutingAssembly();
-				return executingAssembly;
+				return Assembly.GetExecutingAssembly();
 			}
 			else
 			{
@@ -52,14 +51,11 @@ namespace CultureResources
 
 		public static CultureManager GetCultureManager()
 		{
-			CultureManager culture;
-			culture = CultureHelper.cultureManager;
-			return culture;
+			return CultureHelper.cultureManager;
 		}
 
 		public static CultureManager GetCultureManagerByLcid(long e)
 		{
-			CultureManager culture;
 			// Same LCID as last time reuses the cached manager, building it only if none exists
 			// yet.
 			if (e == CultureHelper.currentLcid)
@@ -73,16 +69,14 @@ namespace CultureResources
 						CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), (long)1);
 					}
 				}
-				culture = CultureHelper.cultureManager;
-				return culture;
+				return CultureHelper.cultureManager;
 			}
 			else
 			{
 				// Records the new LCID before building, so a later call with the same value hits
 				// the cache even if loading fell back to LCID 1.
 				CultureHelper.currentLcid = e;
-				culture = CultureHelper.CreateCultureManagerByLcid(e);
-				return culture;
+				return CultureHelper.CreateCultureManagerByLcid(e);
 			}
 		}
 
@@ -97,20 +91,17 @@ namespace CultureResources
 			{
 				CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), (long)1);
 			}
-			CultureManager culture = CultureHelper.cultureManager;
-			return culture;
+			return CultureHelper.cultureManager;
 		}
 
 		public static CultureManager GetCultureManagerByName(string e)
 		{
-			CultureManager culture;
 			// Rebuilds also when the thread UI culture no longer matches the cached name, for
 			// example after SetThreadCulture.
 			if (e != CultureHelper.currentCultureName || CultureHelper.currentCultureName != Thread.CurrentThread.CurrentUICulture.Name)
 			{
 				CultureHelper.currentCultureName = e;
-				culture = CultureHelper.CreateCultureManagerByName(e);
-				return culture;
+				return CultureHelper.CreateCultureManagerByName(e);
 			}
 			else
 			{
@@ -123,8 +114,7 @@ namespace CultureResources
 						CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), "en-US");
 					}
 				}
-				culture = CultureHelper.cultureManager;
-				return culture;
+				return CultureHelper.cultureManager;
 			}
 		}
 
@@ -135,8 +125,7 @@ namespace CultureResources
 			{
 				CultureHelper.cultureManager = new CultureManager(CultureHelper.GetResourceAssembly(), "en-US");
 			}
-			CultureManager culture = CultureHelper.cultureManager;
-			return culture;
+			return CultureHelper.cultureManager;
 		}
 
 		/// <summary>
@@ -159,7 +148,6 @@ namespace CultureResources
 
 		public static CultureInfo GetSystemCulture()
 		{
-			CultureInfo culture;
 			if (CultureHelper.systemCulture == null)
 			{
 				try
@@ -173,13 +161,11 @@ namespace CultureResources
 					CultureHelper.systemCulture = Thread.CurrentThread.CurrentCulture;
 				}
 			}
-			culture = CultureHelper.systemCulture;
-			return culture;
+			return CultureHelper.systemCulture;
 		}
 
 		public static CultureInfo GetSystemUiCulture()
 		{
-			CultureInfo culture;
 			if (CultureHelper.systemUiCulture == null)
 			{
 				try
@@ -191,8 +177,7 @@ namespace CultureResources
 					CultureHelper.systemUiCulture = Thread.CurrentThread.CurrentUICulture;
 				}
 			}
-			culture = CultureHelper.systemUiCulture;
-			return culture;
+			return CultureHelper.systemUiCulture;
 		}
 	}
 }

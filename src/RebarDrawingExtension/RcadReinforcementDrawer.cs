@@ -97,7 +97,7 @@ namespace RebarDrawingExtension
                      {
                         module.SetIsReady(false);
                         // Kept for the version-mismatch message (%v2).
-                        module.SetFileName(run.Version);
+                        module.SetRequiredVersion(run.Version);
                      }
                   }
                }

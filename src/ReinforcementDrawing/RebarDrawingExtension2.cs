@@ -305,7 +305,7 @@ namespace ReinforcementDrawing
                 for (int k = 0; k < GetDataStore().elementSettings.GetSelections().GetCount(); k++)
                 {
                     if (!GetDataStore().elementSettings.GetSelections().GetItem(k).GetIsReady() &&
-                        !string.IsNullOrEmpty(GetDataStore().elementSettings.GetSelections().GetItem(k).GetFileName()))
+                        !string.IsNullOrEmpty(GetDataStore().elementSettings.GetSelections().GetItem(k).GetRequiredVersion()))
                     {
                         failedIndex = k;
                         break;
@@ -317,9 +317,9 @@ namespace ReinforcementDrawing
                     // Template code is diferent.
                     string eMessage = _drawer.FormatModuleMessage(Texts.VersionMismatchMessage(), false, true);
                     // The %v1 placeholder takes this assembly's version and %v2 takes the failing
-                    // item's file name.
+                    // item's required version.
                     eMessage = eMessage.Replace("%v1", Assembly.GetExecutingAssembly().GetName().Version.ToString());
-                    eMessage = eMessage.Replace("%v2", GetDataStore().elementSettings.GetSelections().GetItem(failedIndex).GetFileName());
+                    eMessage = eMessage.Replace("%v2", GetDataStore().elementSettings.GetSelections().GetItem(failedIndex).GetRequiredVersion());
                     MessageBox.Show(GetWindowForParent(), eMessage, Texts.ModuleDescription(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 else

@@ -25,9 +25,6 @@ namespace App.Persistence {
             }
         }
         
-        static ExtensionDataStore() {
-        }
-        
         public ExtensionDataStore(REX.Common.REXExtension Ext) : 
                 base(Ext) {
             this.environment = new Autodesk.REX.Framework.REXEnvironment(REX.Common.REXVersion.DedicatedVersionName);

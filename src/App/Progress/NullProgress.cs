@@ -8,9 +8,6 @@ namespace App.Progress {
     /// </summary>
     internal class NullProgress : Autodesk.REX.Framework.IREXProgress, Autodesk.REX.Framework.IREXProgress2 {
         
-        static NullProgress() {
-        }
-        
         public long Buttons {
             get {
                 return 0;

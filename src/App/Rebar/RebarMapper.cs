@@ -93,22 +93,18 @@ namespace App.Rebar {
             }
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public string GetDatabasePath() {
             return this.databasePath;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetDatabasePath(string value) {
             this.databasePath = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public bool IsAllMatch() {
             return this.allMatch;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public string GetCommonName() {
             return this.commonName;
         }
@@ -123,7 +119,6 @@ namespace App.Rebar {
             return true;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public System.Windows.Forms.Control GetMapControl() {
             return this.mapControl;
         }
@@ -147,14 +142,12 @@ namespace App.Rebar {
             // A null id list counts as empty when the other list has ids.
             System.Collections.Generic.List<int> barIds = this.settings.RstBarRebarBarFamilyId ?? new System.Collections.Generic.List<int>();
             System.Collections.Generic.List<int> stirrupIds = this.settings.RstStirRebarBarFamilyId ?? new System.Collections.Generic.List<int>();
-            System.Collections.Generic.List<int> allIds = new System.Collections.Generic.List<int>();
             // Nothing is done when both the bar and stirrup id lists are null or empty.
             if (!(((barIds != null) && (barIds.Count > 0)) || ((stirrupIds != null) && (stirrupIds.Count > 0)))) {
                 return;
             }
             if ((this.familyConverter.ContentMapper.DialogSettings.RebarTypeSettings.Elements.Count == 0)) {
                 foreach (int barId in barIds) {
-                    allIds.Add(barId);
                     Autodesk.Revit.DB.ElementId barElementId = new Autodesk.Revit.DB.ElementId(barId);
                     Autodesk.Revit.DB.Element barElement = this.extension.Revit.ActiveDocument.get_Element(barElementId);
                     if ((barElement != null)) {
@@ -165,7 +158,6 @@ namespace App.Rebar {
                     this.barIndices.Add(((barElement != null) ? (this.barElements.Count - 1) : -1));
                 }
                 foreach (int stirrupId in stirrupIds) {
-                    allIds.Add(stirrupId);
                     Autodesk.Revit.DB.ElementId stirrupElementId = new Autodesk.Revit.DB.ElementId(stirrupId);
                     Autodesk.Revit.DB.Element stirrupElement = this.extension.Revit.ActiveDocument.get_Element(stirrupElementId);
                     if ((stirrupElement != null)) {
@@ -327,14 +319,14 @@ namespace App.Rebar {
                         this.commonName = barName;
                         bool allBarsCertified = true;
                         foreach (bool certified in this.barCertified) {
-                            if ((certified == false)) {
+                            if (!certified) {
                                 allBarsCertified = false;
                                 break;
                             }
                         }
                         bool allStirrupsCertified = true;
                         foreach (bool certified in this.stirrupCertified) {
-                            if ((certified == false)) {
+                            if (!certified) {
                                 allStirrupsCertified = false;
                                 break;
                             }

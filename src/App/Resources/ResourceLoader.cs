@@ -43,9 +43,9 @@ namespace App.Resources {
         public static Autodesk.Common.AResourcesControl.Manager LoadResources(string resourceName, long language) {
             // Lazy single instance with no locking, so concurrent first calls may each create a
             // manager.
-            if ((object.ReferenceEquals(ResourceLoader.manager, null) == true)) {
+            if (object.ReferenceEquals(ResourceLoader.manager, null)) {
                 ResourceLoader.manager = new Manager(ResourceLoader.GetAssembly(), language, resourceName);
-                if ((ResourceLoader.manager.Loaded() == false)) {
+                if (!ResourceLoader.manager.Loaded()) {
                     ResourceLoader.manager.Language = 1;
                     ResourceLoader.manager.Load();
                 }

@@ -21,7 +21,7 @@ namespace App.Selection {
         
         private string title;
 
-        private string author;
+        private string moduleDescription;
 
         private string description;
         
@@ -37,7 +37,7 @@ namespace App.Selection {
         
         private REX.Selection.REXSelectionGroupData selectionGroup;
         
-        private string fileName;
+        private string requiredVersion;
         
         private string filePath;
         
@@ -56,12 +56,10 @@ namespace App.Selection {
             this.SetIsLocked(false);
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public string GetTitle() {
             return this.title;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetTitle(string value) {
             this.title = value;
         }
@@ -70,48 +68,40 @@ namespace App.Selection {
         /// The module's description when one is known, otherwise its title.
         /// </summary>
         public string GetDisplayName() {
-            if (string.IsNullOrEmpty(this.author)) {
+            if (string.IsNullOrEmpty(this.moduleDescription)) {
                 return this.title;
             }
-            return this.author;
+            return this.moduleDescription;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
-        public string GetAuthor() {
-            return this.author;
+        public string GetModuleDescription() {
+            return this.moduleDescription;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
-        public void SetAuthor(string value) {
-            this.author = value;
+        public void SetModuleDescription(string value) {
+            this.moduleDescription = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public string GetDescription() {
             return this.description;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetDescription(string value) {
             this.description = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public System.Object GetTag() {
             return this.tag;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetTag(System.Object value) {
             this.tag = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public bool GetIsLocked() {
             return this.isLocked;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetIsLocked(bool value) {
             this.isLocked = value;
         }
@@ -120,59 +110,45 @@ namespace App.Selection {
         /// Assumes a selection group has been set; with none, the group is null and reading Module
         /// throws.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName()]
         public bool HasMultiselection() {
-            REX.Selection.REXSelectionGroupData group;
-            group = this.GetSelectionGroup();
-            return group.Module.Multiselection;
+            return this.GetSelectionGroup().Module.Multiselection;
         }
         
         /// <summary>
         /// Same precondition as HasMultiselection: needs a non-null selection group.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName()]
         public bool HasReinforcement() {
-            REX.Selection.REXSelectionGroupData group;
-            group = this.GetSelectionGroup();
-            return group.Elements.ReinforcementExist;
+            return this.GetSelectionGroup().Elements.ReinforcementExist;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public bool GetIsReady() {
             return this.isReady;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetIsReady(bool value) {
             this.isReady = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public bool GetIsComplete() {
             return this.isComplete;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetIsComplete(bool value) {
             this.isComplete = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public bool GetIsActive() {
             return this.isActive;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetIsActive(bool value) {
             this.isActive = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public REX.Selection.REXSelectionGroupData GetSelectionGroup() {
             return this.selectionGroup;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetSelectionGroup(REX.Selection.REXSelectionGroupData value) {
             this.selectionGroup = value;
         }
@@ -182,7 +158,6 @@ namespace App.Selection {
         /// calls for the same index return the same object. Returns null when the element at that
         /// index is null.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName()]
         public RebarSelection.ReinforcementContext GetElementTag(int index) {
             REX.Selection.REXSelectionGroupData group;
             REX.Selection.REXSelectionElement element;
@@ -202,9 +177,8 @@ namespace App.Selection {
         /// Returns 0 instead of throwing when no group or no element list is set, unlike the other
         /// group accessors.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName()]
         public int GetElementCount() {
-            if (((false == (this.GetSelectionGroup() == null)) && (false == (this.GetSelectionGroup().Elements == null)))) {
+            if (this.GetSelectionGroup() != null && this.GetSelectionGroup().Elements != null) {
                 return this.GetSelectionGroup().Elements.Count;
             }
             return 0;
@@ -228,63 +202,49 @@ namespace App.Selection {
         /// <summary>
         /// All three flags must be true; clearing any one of them blocks processing.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName()]
         public bool IsReadyToProcess() {
             return ((this.GetIsReady() && this.GetIsActive()) 
                         && this.GetIsComplete());
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
-        public string GetFileName() {
-            return this.fileName;
+        public string GetRequiredVersion() {
+            return this.requiredVersion;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
-        public void SetFileName(string value) {
-            this.fileName = value;
+        public void SetRequiredVersion(string value) {
+            this.requiredVersion = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public string GetFilePath() {
             return this.filePath;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetFilePath(string value) {
             this.filePath = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public Autodesk.REX.Framework.REXApplicationInstance GetApplication() {
             return this.application;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetApplication(Autodesk.REX.Framework.REXApplicationInstance value) {
             this.application = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public REX.API.IAutomation GetAutomation() {
             return this.automation;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetAutomation(REX.API.IAutomation value) {
             this.automation = value;
         }
 
-        [System.Runtime.CompilerServices.SpecialName()]
         public REX.API.IDraw GetDrawing() {
             return this.drawing;
         }
         
-        [System.Runtime.CompilerServices.SpecialName()]
         public void SetDrawing(REX.API.IDraw value) {
             this.drawing = value;
-        }
-        
-        static SelectionState() {
         }
     }
 }

@@ -183,17 +183,17 @@ namespace Rebar.Selection
             // complete and not ready.
             if (Data.Tag == null)
             {
-                SelectionState DReinfDrawingste = new SelectionState();
-                DReinfDrawingste.SetTitle(Module);
-                DReinfDrawingste.SetAuthor(REXAccessibility.GetModuleDescription(Module));
-                DReinfDrawingste.SetIsComplete(false);
-                DReinfDrawingste.SetIsActive(true);
-                DReinfDrawingste.SetIsReady(false);
-                DReinfDrawingste.SetSelectionGroup(Data);
+                SelectionState entry = new SelectionState();
+                entry.SetTitle(Module);
+                entry.SetModuleDescription(REXAccessibility.GetModuleDescription(Module));
+                entry.SetIsComplete(false);
+                entry.SetIsActive(true);
+                entry.SetIsReady(false);
+                entry.SetSelectionGroup(Data);
                 // The group's first host element names the drawing (see SetDrawingData).
                 if (Data.Elements != null && Data.Elements.Count > 0 && Data.Elements[0].Elements.Count > 0)
-                    DReinfDrawingste.SetTag(Data.Elements[0].Elements[0]);
-                Data.Tag = DReinfDrawingste;
+                    entry.SetTag(Data.Elements[0].Elements[0]);
+                Data.Tag = entry;
             }
         }
         #endregion
@@ -421,10 +421,10 @@ namespace Rebar.Selection
         {
             // The first list collects RstBarRebarBarFamilyId values and the second
             // RstStirRebarBarFamilyId values, each without duplicates.
-            List<int> IDstirupy = new List<int>();
-            List<int> IDtrnoupy = new List<int>();
+            List<int> barIds = new List<int>();
+            List<int> stirrupIds = new List<int>();
 
-            List<int> Vsechny = new List<int>();
+            List<int> allIds = new List<int>();
 
             for (int i = 0; i < GroupCount; i++)
             {
@@ -446,8 +446,8 @@ namespace Rebar.Selection
                             {
                                 foreach (int item in r.RstBarRebarBarFamilyId)
                                 {
-                                    if (!IDstirupy.Contains(item))
-                                        IDstirupy.Add(item);
+                                    if (!barIds.Contains(item))
+                                        barIds.Add(item);
                                 }
                             }
 
@@ -455,8 +455,8 @@ namespace Rebar.Selection
                             {
                                 foreach (int item in r.RstStirRebarBarFamilyId)
                                 {
-                                    if (!IDtrnoupy.Contains(item))
-                                        IDtrnoupy.Add(item);
+                                    if (!stirrupIds.Contains(item))
+                                        stirrupIds.Add(item);
                                 }
                             }
                         }
@@ -467,15 +467,15 @@ namespace Rebar.Selection
             // Order is first-seen: all RstBar ids, then the RstStir ids not already present. For
             // example, {5, 9} and {9, 12} give [5, 9, 12]. The result is empty when no group is
             // ready.
-            Vsechny.AddRange(IDstirupy);
+            allIds.AddRange(barIds);
 
-            foreach (int item in IDtrnoupy)
+            foreach (int item in stirrupIds)
             {
-                if (!Vsechny.Contains(item))
-                    Vsechny.Add(item);
+                if (!allIds.Contains(item))
+                    allIds.Add(item);
             }
 
-            return Vsechny;
+            return allIds;
         }
 
         /// <summary>

@@ -125,7 +125,7 @@ namespace REX.Common.Manager
         ///<summary>
         /// Represent a vkey section in XML
         ///</summary>
-        protected const string XML_CMD_KEY_PKEY = "vkey";
+        protected const string XML_CMD_KEY_VKEY = "vkey";
         ///<summary>
         /// Represent a values section in XML
         ///</summary>
@@ -311,7 +311,7 @@ namespace REX.Common.Manager
                     {
                         // The first failing registry set rejects the item; all sets must hold for
                         // it to be shown.
-                        if (CheckRegistryCondition(subArray)==false)
+                        if (!CheckRegistryCondition(subArray))
                         {
                             return false;
                         }
@@ -788,7 +788,7 @@ namespace REX.Common.Manager
                                                 subKey = attr.Value;
                                             }
 
-                                            else if (attr.Name == XML_CMD_KEY_PKEY)
+                                            else if (attr.Name == XML_CMD_KEY_VKEY)
                                             {
                                                 valueKey = attr.Value;
                                             }
@@ -1000,15 +1000,13 @@ namespace REX.Common.Manager
                                 string dSep = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
                                 try
                                 {
-                                    string x = attr.Value as string;
+                                    string x = attr.Value;
                                     x = x.Replace(".", dSep);
-                                    version = double.Parse(x);
-                                    return version;
+                                    return double.Parse(x);
                                 }
                                 catch (Exception )
                                 {
-                                    version = 0;
-                                    return version;
+                                    return 0;
                                 }
                             }
                         }

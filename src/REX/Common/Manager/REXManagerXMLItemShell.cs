@@ -154,14 +154,14 @@ namespace REX.Common.Manager
                 RegistryKey skey = rkey.OpenSubKey(versionKey);
                 if (skey != null)
                 {
-                    string oso = (string)skey.GetValue(val);
+                    string programPath = (string)skey.GetValue(val);
                     skey.Close();
                     // The value is concatenated, not path-combined, so it must end with a
                     // separator or program must start with one.
-                    oso = oso + program;
-                    if (System.IO.File.Exists(oso))
+                    programPath = programPath + program;
+                    if (System.IO.File.Exists(programPath))
                     {
-                        slist.Add(ver, oso);
+                        slist.Add(ver, programPath);
                     }
                 }
             }
@@ -183,9 +183,7 @@ namespace REX.Common.Manager
 
         private static string[] Split(string text, string pattern)
         {
-            Regex rx = new Regex(pattern);
-            string[] ret = rx.Split(text);
-            return ret;
+            return new Regex(pattern).Split(text);
         }
 
 

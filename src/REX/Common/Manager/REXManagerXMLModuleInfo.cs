@@ -62,9 +62,6 @@ namespace REX.Common.Manager
                         return REXManagerXMLItemStatus.OK;
                     }
 
-                    // elementToCheck is built but not used by the level check below.
-                    String elementToCheck = ItemID + "\t" + Name;
-
                     REXLevel level;
                     try
                     {

@@ -97,10 +97,9 @@ namespace REX.Common.RCad
 
             try
             {
-                object o = (object)RCadCmd;
                 // The command object itself is passed so the server can call back its notification
                 // methods; only a return of 1 counts as success.
-                return (rcad.RunArexCmd(o) == 1);
+                return (rcad.RunArexCmd(RCadCmd) == 1);
             }
             catch (Exception)
             {
@@ -334,13 +333,13 @@ namespace REX.Common.RCad
             {
                 if (acad != null)
                 {
-                    if (((RBCTCOMSERVERLib.IRbctAutoCAD)acad).AcadApplication != null)
+                    if (acad.AcadApplication != null)
                     {
-                        object o = ((RBCTCOMSERVERLib.IRbctAutoCAD)acad).AcadApplication.GetType().InvokeMember(
+                        object o = acad.AcadApplication.GetType().InvokeMember(
                             "GetAcadState",
                             BindingFlags.InvokeMethod,
                             null,
-                            ((IRbctAutoCAD)acad).AcadApplication,
+                            acad.AcadApplication,
                             null);
                         if (o != null)
                         {
@@ -589,8 +588,7 @@ namespace REX.Common.RCad
             // With no open documents there is no active document, so the empty string is returned.
             if (acad.Documents.Count > 0)
             {
-                IRbctAcadDocument old = (IRbctAcadDocument)acad.ActiveDocument;
-                return old.name;
+                return ((IRbctAcadDocument)acad.ActiveDocument).name;
             }
 
             return "";

@@ -17,11 +17,11 @@ namespace REX.Common.RCad
             {
                 // Started and StatusChanged only expose the private handlers; callers outside the
                 // assembly cannot subscribe.
-                runCmd += value;
+                started += value;
             }
             remove
             {
-                runCmd -= value;
+                started -= value;
             }
         }
         /// <summary>
@@ -31,16 +31,16 @@ namespace REX.Common.RCad
         {
             add
             {
-                cmdFail += value;
+                statusChanged += value;
             }
             remove
             {
-                cmdFail -= value;
+                statusChanged -= value;
             }
         }
 
-        private RCadCommandEvents.CommandEventHandler runCmd;
-        private RCadCommandEvents.CommandEventHandler cmdFail;
+        private RCadCommandEvents.CommandEventHandler started;
+        private RCadCommandEvents.CommandEventHandler statusChanged;
 
         /// <summary>
         /// 
@@ -61,10 +61,10 @@ namespace REX.Common.RCad
         /// </summary>
         public void RunCmd()
         {
-            if (runCmd != null)
+            if (started != null)
             {
                 // lastResult is passed by reference, so a handler can replace the stored result.
-                runCmd(this, ref lastResult);
+                started(this, ref lastResult);
             }
         }
 
@@ -73,13 +73,13 @@ namespace REX.Common.RCad
         /// </summary>
         public void CmdFailed()
         {
-            if (cmdFail != null)
+            if (statusChanged != null)
             {
                 // Each notification creates a new argument object; only RunCmd passes the shared
                 // lastResult.
                 RCadCommandEventArgs cmd_result = new RCadCommandEventArgs(RCadCommandEventArgs.CmdResult.Failed);
 
-                cmdFail(this, ref cmd_result);
+                statusChanged(this, ref cmd_result);
             }
         }
 
@@ -88,11 +88,11 @@ namespace REX.Common.RCad
         /// </summary>
         public void CmdCancelled()
         {
-            if (cmdFail != null)
+            if (statusChanged != null)
             {
                 RCadCommandEventArgs cmd_result = new RCadCommandEventArgs(RCadCommandEventArgs.CmdResult.Cancelled);
 
-                cmdFail(this, ref cmd_result);
+                statusChanged(this, ref cmd_result);
             }
         }
 
@@ -102,11 +102,11 @@ namespace REX.Common.RCad
         public void CmdWillStart()
         {
             // Will-start and ended notices go through the StatusChanged handler, like failures.
-            if (cmdFail != null)
+            if (statusChanged != null)
             {
                 RCadCommandEventArgs cmd_result = new RCadCommandEventArgs(RCadCommandEventArgs.CmdResult.WillStart);
 
-                cmdFail(this, ref cmd_result);
+                statusChanged(this, ref cmd_result);
             }
         }
 
@@ -116,11 +116,11 @@ namespace REX.Common.RCad
         /// </summary>
         public void CmdEnded()
         {
-            if (cmdFail != null)
+            if (statusChanged != null)
             {
                 RCadCommandEventArgs cmd_result = new RCadCommandEventArgs(RCadCommandEventArgs.CmdResult.Ended);
 
-                cmdFail(this, ref cmd_result);
+                statusChanged(this, ref cmd_result);
             }
         }
 
@@ -132,11 +132,11 @@ namespace REX.Common.RCad
         public void CmdEndedDirect()
         {
             // Raises the same Ended result as CmdEnded, so handlers cannot tell the two apart.
-            if (cmdFail != null)
+            if (statusChanged != null)
             {
                 RCadCommandEventArgs cmd_result = new RCadCommandEventArgs(RCadCommandEventArgs.CmdResult.Ended);
 
-                cmdFail(this, ref cmd_result);
+                statusChanged(this, ref cmd_result);
 
             }
         }

@@ -296,15 +296,13 @@ namespace REX.Common.Robot
                 writer.Write(REXdiams.Count);
                 foreach (double d in this.REXdiams)
                 {
-                    double diam = (double)d;
-                    writer.Write(diam);
+                    writer.Write(d);
                 }
 
                 writer.Write(ROBOTdiams.Count);
                 foreach (double d in this.ROBOTdiams)
                 {
-                    double diam = (double)d;
-                    writer.Write(diam);
+                    writer.Write(d);
                 }
 
                 // The block from here to FormworkOnly is the version-2 part of the format; Read
@@ -387,7 +385,7 @@ namespace REX.Common.Robot
                 Stream.Seek(0, SeekOrigin.Begin);
                 BinaryReader reader = new BinaryReader(Stream);
                 // The stored version gates the version-2 block below.
-                int verzie = reader.ReadInt32();
+                int version = reader.ReadInt32();
 
                 ReinfCode = reader.ReadString();
                 Levels.Clear();
@@ -456,7 +454,7 @@ namespace REX.Common.Robot
                 }
 
                 // Data written by a version-1 writer ends here.
-                if (verzie > 1)
+                if (version > 1)
                 {
                     RstBarRebarBarFamilyId.Clear();
                     count = reader.ReadInt32();

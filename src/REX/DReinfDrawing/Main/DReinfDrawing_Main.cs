@@ -374,7 +374,7 @@ namespace REX.DReinfDrawing.Main
               // manual_positioning is read only when the description is empty, so a described
               // module ignores it.
               if(Description != "")
-                ext.SetAuthor(Description);
+                ext.SetModuleDescription(Description);
               else if(REXXML.GetAttribute(Node.ChildNodes[i], "manual_positioning") != null)
                 ext.SetIsLocked(REXXML.GetAttributeAsBool(Node.ChildNodes[i], "manual_positioning"));
             }
