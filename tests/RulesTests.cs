@@ -18,7 +18,7 @@ using REX.Selection;
 using Xunit;
 
 /// <summary>
-/// The rules the project's own classes carry for the jobs: code and database resolution, template
+/// The rules the project's own classes carry for drawing: code and database resolution, template
 /// lookup, element equivalence, rebar ids and the selection pruning before drawing.
 /// </summary>
 public class RulesTests

@@ -6,7 +6,7 @@ using REX.DReinfDrawing.Resources.Dialogs;
 using Xunit;
 
 /// <summary>
-/// Tool data job: the window's choices saved through the menu's Save into the model and brought back by the next start.
+/// Tool data: the window's choices saved through the menu's Save into the model and brought back by the next start.
 /// </summary>
 public class ToolDataTests
 {

@@ -14,7 +14,7 @@ namespace Win32
 		/// Controls of these types, or subclasses of them, keep their z-order, but their children
 		/// are still reordered.
 		/// </summary>
-		private static Type[] _rexDialog = new Type[]
+		private static Type[] _containerTypes = new Type[]
 		{
 			typeof(System.Windows.Forms.SplitterPanel),
 			typeof(System.Windows.Forms.ToolStripContainer),
@@ -68,7 +68,7 @@ namespace Win32
         #region IsContainer
         private static bool IsContainer(Control c)
         {
-            foreach (Type item in _rexDialog)
+            foreach (Type item in _containerTypes)
             {
                 if (c.GetType().IsSubclassOf(item) || c.GetType().Equals(item))
                 {
