@@ -860,7 +860,7 @@ namespace ReinforcementDrawing
         #region OnUpdateDialogs
         public override void OnUpdateDialogs()
         {
-            ((MainForm)GetForm()).ReservedHook();
+            ((MainForm)GetForm()).UpdateView();
 
             _subControlGeneral.LoadControls();
             _subControlMapping.UpdateDialog();

@@ -86,7 +86,7 @@ namespace REX.DReinfDrawing.Resources.Dialogs
 		{
 		}
 
-		internal void ReservedHook()
+		internal void UpdateView()
 		{
 		}
 
